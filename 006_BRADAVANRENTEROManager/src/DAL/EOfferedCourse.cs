@@ -1,0 +1,9 @@
+namespace BRADAVAN.RENTERO.Manager.DAL
+{
+    public enum EOfferedCourse
+    {
+        Director,
+        Instructor,
+        Student
+    }
+}

@@ -1,0 +1,9 @@
+namespace BRADAVAN.RENTERO.Manager.Survey
+{
+    public class AnswerCollection
+    {
+        public AnswerCollection()
+        {
+        }
+    }
+}

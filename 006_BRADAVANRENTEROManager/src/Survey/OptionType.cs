@@ -1,0 +1,8 @@
+namespace BRADAVAN.RENTERO.Manager.Survey
+{
+    public enum OptionType
+    {
+        SingleSelect,
+        MultiSelect
+    }
+}

@@ -1,0 +1,7 @@
+namespace BRADAVAN.RENTERO.Manager.UI
+{
+    public partial class _Default
+    {
+        protected global::System.Web.UI.HtmlControls.HtmlForm form1;
+    }
+}

@@ -1,0 +1,17 @@
+using System;
+
+namespace BRADAVAN.RENTERO.Manager.UI.Events
+{
+    public delegate void AnnouncementSelectedEventHandler(Object sender, AnnouncementEventArgs e);
+    public delegate void CourseSelectedEventHandler(Object sender, CourseEventArgs e);
+    public delegate void DateSelectedEventHandler(Object sender, DateEventArgs e);
+    public delegate void DirectorSavedEventHandler(Object sender, DirectorEventArgs e);
+    public delegate void InstructorSavedEventHandler(Object sender, InstructorEventArgs e);
+    public delegate void NoAnnouncementEventHandler(Object sender, EventArgs e);
+    public delegate void OfferedCourseSelectedEventHandler(Object sender, OfferedCourseEventArgs e);
+    public delegate void OrganizationSelectedEventHandler(Object sender, OrganizationEventArgs e);
+    public delegate void PersonSavedEventHandler(Object sender, PersonEventArgs e);
+    public delegate void PersonSelectedEventHandler(Object sender, PersonEventArgs e);
+    public delegate void SearchEventHandler(Object sender, SearchEventArgs e);
+    public delegate void StudentSavedEventHandler(Object sender, StudentEventArgs e);
+}

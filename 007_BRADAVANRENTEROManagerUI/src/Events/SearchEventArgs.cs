@@ -1,0 +1,28 @@
+using System;
+
+namespace BRADAVAN.RENTERO.Manager.UI.Events
+{
+    /// <summary>
+    /// Arama sonuçlarının geçirildiği SearchEventArgs veri tutucusu.
+    /// </summary>
+    public class SearchEventArgs:EventArgs
+    {
+        private System.Data.DataSet searchResult;
+
+        public System.Data.DataSet SearchResult
+        {
+            get
+            {
+                if (searchResult == null)
+                {
+                    searchResult = new System.Data.DataSet();
+                }
+                return searchResult;
+            }
+            set
+            {
+                searchResult = value;
+            }
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace BRADAVAN.RENTERO.Manager.UI
+{
+    public partial class PreviewMediaFile
+    {
+        protected global::System.Web.UI.WebControls.GridView mediaGridView;
+    }
+}

@@ -1,0 +1,8 @@
+namespace BRADAVAN.RENTERO.Manager.UI
+{
+    public partial class TestAnnouncement
+    {
+        protected global::System.Web.UI.HtmlControls.HtmlForm form1;
+        protected global::BRADAVAN.RENTERO.Manager.UI.WebUserControls.AnnouncementManagement AnnouncementManagement1;
+    }
+}

@@ -1,0 +1,7 @@
+namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
+{
+    public partial class InstructorLiveClassListBrief
+    {
+        protected global::System.Web.UI.WebControls.Label lblInstructorLiveClassWarning;
+    }
+}

@@ -1,0 +1,7 @@
+namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
+{
+    public partial class OfferedListForCourse
+    {
+        protected global::System.Web.UI.WebControls.GridView offeredListGridView;
+    }
+}

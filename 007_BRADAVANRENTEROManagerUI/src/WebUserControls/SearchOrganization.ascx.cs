@@ -1,0 +1,79 @@
+using System;
+using System.Data;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using BRADAVAN.RENTERO.Manager.UI.Events;
+
+namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
+{
+    public partial class SearchOrganization : System.Web.UI.UserControl
+    {
+        public event OrganizationSelectedEventHandler OrganizationSelected;
+
+        protected void Page_Load(object sender, EventArgs e)
+        {
+            if (!IsPostBack)
+            {
+                SetConstants();
+            }
+        }
+
+        public bool ShowOKButton
+        {
+            get { return btnOK.Visible; }
+            set { btnOK.Visible = value; }
+        }
+
+        private void SetConstants()
+        {
+            lblOrganizationName.Text = "Birim Adı";
+            btnOK.Text = "Tamam";
+            btnSearch.Text = "Ara";
+        }
+
+        protected void btnSearch_Click(object sender, EventArgs e)
+        {
+            DataSet dsOrganizations = Organization.Search(new SearchOrganizationParameters() { Name = this.txtOrganizationName.Text });
+
+            gwOrganizations.DataSource = dsOrganizations;
+            gwOrganizations.DataBind();
+        }
+
+        protected void gwOrganizations_RowCommand(object sender, GridViewCommandEventArgs e)
+        {
+            Organization organization = new Organization();
+            organization.Id = Int32.Parse(e.CommandArgument.ToString());
+            OrganizationEventArgs args = new OrganizationEventArgs();
+            args.Organization = organization;
+
+            OnOrganizationSelected(args);
+        }
+
+        protected virtual void OnOrganizationSelected(OrganizationEventArgs e)
+        {
+            if (OrganizationSelected != null)
+            {
+                OrganizationSelected(this, e);
+            }
+        }
+
+        protected void btnOK_Click(object sender, EventArgs e)
+        {
+            string organizationId = string.Empty;
+            string organizationName = string.Empty;
+
+            if (gwOrganizations.SelectedDataKey != null)
+            {
+                organizationId = gwOrganizations.SelectedDataKey["Id"].ToString();
+                organizationName = gwOrganizations.SelectedDataKey["Name"].ToString();
+            }
+
+            this.Page.ClientScript.RegisterStartupScript(typeof(SearchOrganization), "closeThickBox", "self.parent.setValues('" + EscapeForScript(organizationName) + "', '" + EscapeForScript(organizationId) + "');", true);
+        }
+
+        private static string EscapeForScript(string value)
+        {
+            return value.Replace("\\", "\\\\").Replace("'", "\\'").Replace("\r", "\\r").Replace("\n", "\\n").Replace("<", "\\x3C");
+        }
+    }
+}
