@@ -1,0 +1,104 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Http;
+using System.Text.RegularExpressions;
+using System.Threading;
+using Xunit;
+
+namespace BRADAVAN.Tests
+{
+    /// <summary>Starts the site as run.sh does, on ports of its own, from a copy of the web root whose web.config points at them.</summary>
+    public class SiteFixture : IDisposable
+    {
+        public const string Url = "http://127.0.0.1:18080/";
+        private readonly Process run;
+
+        public SiteFixture()
+        {
+            string root = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../.."));
+            string temp = Path.Combine(Path.GetTempPath(), "rentero-test-" + Guid.NewGuid().ToString("N"));
+            string site = Path.Combine(temp, "site");
+            Directory.CreateDirectory(temp);
+            Process.Start("cp", "-r \"" + Path.Combine(root, "007_BRADAVANRENTEROManagerUI/src") + "\" \"" + site + "\"").WaitForExit();
+            string config = Path.Combine(site, "web.config");
+            File.WriteAllText(config, File.ReadAllText(config).Replace("127.0.0.1,14330", "127.0.0.1,24331"));
+            var start = new ProcessStartInfo("bash", "\"" + Path.Combine(root, "run.sh") + "\"") { UseShellExecute = false };
+            start.EnvironmentVariables["NO_BUILD"] = "1";
+            start.EnvironmentVariables["WEB_PORT"] = "18080";
+            start.EnvironmentVariables["FCGI_PORT"] = "19000";
+            start.EnvironmentVariables["SQL_PORT"] = "24331";
+            start.EnvironmentVariables["SITE"] = site;
+            start.EnvironmentVariables["RUN_DIR"] = Path.Combine(temp, "run");
+            run = Process.Start(start);
+            for (int i = 0; i < 240; i++)
+            {
+                try { if (new Browser().Get("Default.aspx").Contains("form1")) return; }
+                catch (Exception) { }
+                Thread.Sleep(500);
+            }
+            throw new Exception("the site did not start");
+        }
+
+        public void Dispose()
+        {
+            Process.Start("pkill", "-TERM -P " + run.Id).WaitForExit();
+            run.Kill();
+        }
+    }
+
+    [CollectionDefinition("site")]
+    public class SiteCollection : ICollectionFixture<SiteFixture> { }
+
+    /// <summary>A user's browser: keeps cookies, and posts a page's form back with its current values.</summary>
+    public class Browser
+    {
+        private readonly HttpClient client = new HttpClient(new HttpClientHandler { CookieContainer = new CookieContainer() }) { BaseAddress = new Uri(SiteFixture.Url), Timeout = TimeSpan.FromMinutes(3) };
+        public string Page { get; private set; }
+        public string Path { get; private set; }
+
+        public string Get(string path)
+        {
+            Path = path;
+            return Page = client.GetStringAsync(path).Result;
+        }
+
+        /// <summary>Posts the form of the last page: its fields as the page holds them, changed by <paramref name="fields"/>.</summary>
+        public string Post(IDictionary<string, string> fields, string eventTarget = "", string eventArgument = "")
+        {
+            var values = new Dictionary<string, string>();
+            foreach (Match input in Regex.Matches(Page, @"<input\b[^>]*>", RegexOptions.IgnoreCase))
+            {
+                string type = Attribute(input.Value, "type") ?? "text", name = Attribute(input.Value, "name");
+                if (name == null || type == "submit" || type == "button" || type == "image") continue;
+                if ((type == "checkbox" || type == "radio") && !input.Value.Contains("checked")) continue;
+                values[name] = Attribute(input.Value, "value") ?? (type == "checkbox" ? "on" : "");
+            }
+            foreach (Match select in Regex.Matches(Page, @"<select\b[^>]*name=""([^""]*)""[^>]*>(.*?)</select>", RegexOptions.Singleline))
+            {
+                Match option = Regex.Match(select.Groups[2].Value, @"<option[^>]*selected[^>]*value=""([^""]*)""");
+                if (!option.Success) option = Regex.Match(select.Groups[2].Value, @"<option[^>]*value=""([^""]*)""");
+                if (option.Success) values[WebUtility.HtmlDecode(select.Groups[1].Value)] = WebUtility.HtmlDecode(option.Groups[1].Value);
+            }
+            foreach (Match area in Regex.Matches(Page, @"<textarea\b[^>]*name=""([^""]*)""[^>]*>(.*?)</textarea>", RegexOptions.Singleline))
+                values[WebUtility.HtmlDecode(area.Groups[1].Value)] = WebUtility.HtmlDecode(area.Groups[2].Value).TrimStart('\r', '\n');
+            values["__EVENTTARGET"] = eventTarget;
+            values["__EVENTARGUMENT"] = eventArgument;
+            foreach (var field in fields) values[field.Key] = field.Value;
+            string action = WebUtility.HtmlDecode(Regex.Match(Page, @"<form[^>]*action=""([^""]*)""").Groups[1].Value);
+            var target = new Uri(new Uri(client.BaseAddress, Path), action);
+            Path = target.PathAndQuery.TrimStart('/');
+            var response = client.PostAsync(target, new FormUrlEncodedContent(values)).Result;
+            Path = response.RequestMessage.RequestUri.PathAndQuery.TrimStart('/');
+            return Page = response.Content.ReadAsStringAsync().Result;
+        }
+
+        private static string Attribute(string tag, string name)
+        {
+            Match m = Regex.Match(tag, @"\b" + name + @"=""([^""]*)""", RegexOptions.IgnoreCase);
+            return m.Success ? WebUtility.HtmlDecode(m.Groups[1].Value) : null;
+        }
+    }
+}
