@@ -50,8 +50,8 @@ namespace System.DirectoryServices
             string[][] accounts =
             {
                 new[] { "yonetici", "Yönetici", "", "Directors" },
-                new[] { "ayilmaz", "Ayşe", "Yılmaz", "Instructors" },
-                new[] { "mdemir", "Mehmet", "Demir", "Students" }
+                new[] { "ayilmaz", "Ayşe", "Yılmaz", "Students" },
+                new[] { "mdemir", "Mehmet", "Demir", "Instructors" }
             };
             foreach (string[] account in accounts)
             {
