@@ -1,0 +1,37 @@
+<%@ Control Language="C#" AutoEventWireup="true" CodeBehind="UserManagement.ascx.cs" Inherits="BRADAVAN.RENTERO.Manager.UI.WebUserControls.UserManagement" %>
+<%@ Register Src="~/WebUserControls/PopupControl.ascx" TagPrefix="uc" TagName="PopupControl" %>
+<script type="text/javascript">
+    function setValues(name, id) {
+        document.getElementById('<%= txtOrganizationName.ClientID %>').value = name;
+        document.getElementById('<%= hdnOrganizationId.ClientID %>').value = id;
+    }
+</script>
+<asp:Label ID="lblUserWarning" runat="server" Visible="false" />
+<table>
+    <tr><td><asp:Label ID="lblName" runat="server" /></td><td><asp:TextBox ID="txtName" runat="server" /></td></tr>
+    <tr><td><asp:Label ID="lblLastname" runat="server" /></td><td><asp:TextBox ID="txtLastname" runat="server" /></td></tr>
+    <tr><td><asp:Label ID="lblUsername" runat="server" /></td><td><asp:TextBox ID="txtUsername" runat="server" /></td></tr>
+    <tr><td><asp:Label ID="lblEMail" runat="server" /></td><td><asp:TextBox ID="txtEmail" runat="server" /></td></tr>
+    <tr><td><asp:Label ID="lblAddress" runat="server" /></td><td><asp:TextBox ID="txtAddress" runat="server" /></td></tr>
+    <tr><td><asp:Label ID="lblPhoneNo" runat="server" /></td><td><asp:TextBox ID="txtPhone" runat="server" /></td></tr>
+    <tr><td><asp:Label ID="lblOrganization" runat="server" /></td><td><asp:TextBox ID="txtOrganizationName" runat="server" /><uc:PopupControl ID="ucPopupControl" runat="server" /></td></tr>
+</table>
+<asp:CheckBoxList ID="chklist" runat="server" AutoPostBack="true">
+    <asp:ListItem Value="Director" />
+    <asp:ListItem Value="Instructor" />
+    <asp:ListItem Value="Student" />
+</asp:CheckBoxList>
+<asp:Panel ID="pnlLevel" runat="server">
+    <div id="studentLevel">
+        <asp:Label ID="lblStudentLevel" runat="server" />
+        <asp:DropDownList ID="ddlLevels" runat="server" />
+    </div>
+</asp:Panel>
+<asp:Label ID="lblMessage" runat="server" Visible="false" />
+<asp:HiddenField ID="hdnOrganizationId" runat="server" />
+<asp:HiddenField ID="hdnPersonId" runat="server" />
+<asp:HiddenField ID="hdnUserSelection" runat="server" />
+<asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" />
+<asp:Button ID="btnFindUser" runat="server" OnClick="btnFindUser_Click" />
+<asp:Button ID="btnClear" runat="server" OnClick="btnClear_Click" />
+<asp:Button ID="btnDelete" runat="server" Visible="false" OnClick="btnDelete_Click" OnClientClick="return confirm('Kayıt silinsin mi?');" />
