@@ -1,0 +1,7 @@
+<%@ Control Language="C#" AutoEventWireup="true" CodeBehind="InstructorLiveClassListBrief.ascx.cs" Inherits="BRADAVAN.RENTERO.Manager.UI.WebUserControls.InstructorLiveClassListBrief" %>
+<asp:Label ID="lblInstructorLiveClassWarning" runat="server" Visible="false" />
+<ul>
+<% foreach (var item in LiveClassItemList) { %>
+    <li><%: item.title %> (<%: item.EventDate.ToString("g") %> - <%: item.EndDate.ToString("g") %>) <a href="<%: item.LiveClassLink %>"><%: item.LiveClassLink %></a></li>
+<% } %>
+</ul>
