@@ -21,6 +21,9 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
 
         protected void BtnLoginClick(object sender, EventArgs e)
         {
+            using (AD.Manager.ADManager adManager = new AD.Manager.ADManager())
+                if (adManager.userAuthenticate(txtUsername.Text, txtPassword.Text))
+                    FormsAuthentication.RedirectFromLoginPage(txtUsername.Text, false);
         }
     }
 }

@@ -1,0 +1,12 @@
+using Microsoft.SharePoint;
+
+namespace BRADAVAN.RENTERO.Manager.DAL
+{
+    public static class SharepointHelper
+    {
+        public static SPWeb CurrentWeb
+        {
+            get { return SPContext.Current.Web; }
+        }
+    }
+}

@@ -1,0 +1,29 @@
+// Stands in for the SharePoint page that holds web parts (the host's part): registered in web.config for
+// _layouts/Host.aspx, it loads the user control named by its "control" query-string value (a path under the web
+// root, e.g. WebUserControls/WelcomeScreen.ascx) into its form, the control's file name being its ID.
+using System.IO;
+using System.Web.UI;
+using System.Web.UI.HtmlControls;
+
+namespace Microsoft.SharePoint.WebPartPages
+{
+    public class WebPartPage : Page
+    {
+        protected override void FrameworkInitialize()
+        {
+            base.FrameworkInitialize();
+            string path = "~/" + Request.QueryString["control"];
+            HtmlHead head = new HtmlHead();
+            head.Controls.Add(new HtmlTitle { Text = "RENTERO" });
+            HtmlForm form = new HtmlForm { ID = "form1" };
+            Control control = LoadControl(path);
+            control.ID = Path.GetFileNameWithoutExtension(path);
+            form.Controls.Add(control);
+            Controls.Add(new LiteralControl("<!DOCTYPE html>\n<html>\n"));
+            Controls.Add(head);
+            Controls.Add(new LiteralControl("\n<body>\n"));
+            Controls.Add(form);
+            Controls.Add(new LiteralControl("\n</body>\n</html>\n"));
+        }
+    }
+}
