@@ -13,8 +13,18 @@ namespace BRADAVAN.Tests
     /// <summary>Starts the site as run.sh does, on ports of its own, from a copy of the web root whose web.config points at them.</summary>
     public class SiteFixture : IDisposable
     {
-        public const string Url = "http://127.0.0.1:18080/";
+        public static readonly int WebPort = FreePort(), SqlPort = FreePort();
+        public static readonly string Url = "http://127.0.0.1:" + WebPort + "/";
         private readonly Process run;
+
+        private static int FreePort()
+        {
+            var listener = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
+        }
 
         public SiteFixture()
         {
@@ -24,12 +34,12 @@ namespace BRADAVAN.Tests
             Directory.CreateDirectory(temp);
             Process.Start("cp", "-r \"" + Path.Combine(root, "007_BRADAVANRENTEROManagerUI/src") + "\" \"" + site + "\"").WaitForExit();
             string config = Path.Combine(site, "web.config");
-            File.WriteAllText(config, File.ReadAllText(config).Replace("127.0.0.1,14330", "127.0.0.1,24331"));
+            File.WriteAllText(config, File.ReadAllText(config).Replace("127.0.0.1,14330", "127.0.0.1," + SqlPort));
             var start = new ProcessStartInfo("bash", "\"" + Path.Combine(root, "run.sh") + "\"") { UseShellExecute = false };
             start.EnvironmentVariables["NO_BUILD"] = "1";
-            start.EnvironmentVariables["WEB_PORT"] = "18080";
-            start.EnvironmentVariables["FCGI_PORT"] = "19000";
-            start.EnvironmentVariables["SQL_PORT"] = "24331";
+            start.EnvironmentVariables["WEB_PORT"] = WebPort.ToString();
+            start.EnvironmentVariables["FCGI_PORT"] = FreePort().ToString();
+            start.EnvironmentVariables["SQL_PORT"] = SqlPort.ToString();
             start.EnvironmentVariables["SITE"] = site;
             start.EnvironmentVariables["RUN_DIR"] = Path.Combine(temp, "run");
             run = Process.Start(start);
