@@ -1,0 +1,53 @@
+-- RENTERO database: the tables the managers in src/DAL read and write.
+CREATE TABLE Level (
+    Id int IDENTITY(1,1) PRIMARY KEY,
+    Name nvarchar(255) NOT NULL,
+    Priority int NOT NULL,
+    Deleted bit NOT NULL DEFAULT 0,
+    Created datetime NULL,
+    CreatedBy int NULL,
+    Changed datetime NULL,
+    ChangedBy int NULL
+);
+
+CREATE TABLE GradeSchema (
+    Id int IDENTITY(1,1) PRIMARY KEY,
+    Name nvarchar(255) NOT NULL,
+    PassingGrade real NULL,
+    Deleted bit NOT NULL DEFAULT 0,
+    Created datetime NULL,
+    CreatedBy int NULL,
+    Changed datetime NULL,
+    ChangedBy int NULL
+);
+
+CREATE TABLE GradeSchemaPoint (
+    Id int IDENTITY(1,1) PRIMARY KEY,
+    GradeSchemaId int NOT NULL,
+    Value nvarchar(50) NOT NULL,
+    StartPoint int NOT NULL,
+    EndPoint int NOT NULL
+);
+
+CREATE TABLE Course (
+    Id int IDENTITY(1,1) PRIMARY KEY,
+    GradeSchemaId int NULL
+);
+
+CREATE TABLE AssignmentGradeWeights (
+    Id int IDENTITY(1,1) PRIMARY KEY,
+    AssignmentItemId int NOT NULL,
+    Weight real NOT NULL
+);
+
+CREATE TABLE Exception (
+    Id int IDENTITY(1,1) PRIMARY KEY,
+    [Time] datetime NOT NULL,
+    [Type] nvarchar(512) NOT NULL,
+    Method nvarchar(512) NOT NULL,
+    ParentPage nvarchar(512) NULL,
+    ParentUserControl nvarchar(512) NULL,
+    ParentCodeBlock nvarchar(512) NULL,
+    UserName nvarchar(256) NULL,
+    [Message] nvarchar(max) NULL
+);
