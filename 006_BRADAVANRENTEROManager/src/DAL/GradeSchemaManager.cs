@@ -289,7 +289,7 @@ namespace BRADAVAN.RENTERO.Manager.DAL
             return gradeSchema;
         }
 
-        private static bool isGradeSchemaUsedInCourse(int gradeSchemaId)
+        internal static bool isGradeSchemaUsedInCourse(int gradeSchemaId)
         {
             bool retVal = false;
             int count;

@@ -255,7 +255,7 @@ namespace BRADAVAN.RENTERO.Manager.DAL
                 strCommandText += string.Format("where {0}={1}", COLUMN_NAME__ID, PARAMETER_NAME__ID);
                 strCommandText += string.Format(" and {0}={1} ", COLUMN_NAME__DELETED, 0);
                
-                isThereAnyRecord = dbProvider.ExecuteReader(strCommandText, ref dataReader, parameters);
+                isThereAnyRecord = dbProvider.ExecuteReader(strCommandText, out dataReader, parameters);
                 if (isThereAnyRecord)
                 {
                     if (dataReader.Read())
