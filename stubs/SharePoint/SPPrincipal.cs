@@ -1,7 +1,10 @@
 // Stands in for Microsoft.SharePoint.SPPrincipal, SPUser, SPGroup and their collections: the users and groups of the
 // site collection. Users come in by EnsureUser(login name); a login name such as "Directors", "Instructors" or
-// "Students" names a group of the user directory, whose members are the signed-in users in that role.
+// "Students" names a group of the user directory (the Active Directory stand-in), which holds its members.
 using System;
+using System.Collections.Specialized;
+using System.Configuration;
+using System.DirectoryServices;
 using System.Linq;
 
 namespace Microsoft.SharePoint
@@ -37,12 +40,17 @@ namespace Microsoft.SharePoint
             }
         }
 
-        internal override bool Includes(SPUser user)
+        internal override bool Includes(SPUser user) { return user == this || IsDirectoryMember(LoginName, user.LoginName); }
+
+        // as SharePoint resolves a domain group: whether the directory (the Active Directory web.config names) lists the user in it
+        private static bool IsDirectoryMember(string group, string user)
         {
-            if (user == this) return true;
-            System.Web.HttpContext http = System.Web.HttpContext.Current;
-            return http != null && http.User != null && http.User.Identity.IsAuthenticated
-                && string.Equals(http.User.Identity.Name, user.LoginName, StringComparison.OrdinalIgnoreCase) && http.User.IsInRole(LoginName);
+            NameValueCollection settings = ConfigurationManager.AppSettings;
+            DirectoryEntry domain = new DirectoryEntry("LDAP://" + settings["DCName"] + "/DC=" + settings["DomainName"].Replace(".", ",DC="), settings["ADUsername"], settings["ADPassword"]);
+            SearchResult found = new DirectorySearcher(domain) { Filter = "(&(objectClass=group)(sAMAccountName=" + group.Substring(group.IndexOf('\\') + 1) + "))" }.FindOne();
+            if (found == null) return false;
+            string path = found.GetDirectoryEntry().Path, dn = path.Substring(path.IndexOf('/', "LDAP://".Length) + 1);
+            return new DirectorySearcher(domain) { Filter = "(&(objectClass=user)(sAMAccountName=" + user.Substring(user.IndexOf('\\') + 1) + ")(memberOf=" + dn + "))" }.FindOne() != null;
         }
     }
 

@@ -13,7 +13,7 @@ namespace Microsoft.SharePoint
     {
         internal static readonly object Sync = new object();
         private static readonly Guid id = Guid.NewGuid();
-        private static readonly SPWeb rootWeb = new SPWeb(null, "", "RENTERO");
+        private static readonly SPWeb rootWeb = NewRootWeb();
         internal static readonly SPUserCollection Users = new SPUserCollection();
         internal static readonly SPGroupCollection Groups = new SPGroupCollection();
         internal static readonly SPRoleDefinitionCollection RoleDefinitions = new SPRoleDefinitionCollection();
@@ -49,6 +49,14 @@ namespace Microsoft.SharePoint
             string url = "/" + serverRelativeUrl.Trim('/');
             SPWeb web = rootWeb.Find(w => string.Equals(w.ServerRelativeUrl, url, StringComparison.OrdinalIgnoreCase));
             if (web == null) throw new FileNotFoundException("No web at " + url);
+            return web;
+        }
+
+        // the root web as the RENTERO site holds it: with the list of its surveys, RENTEROAnket (title, survey list id)
+        private static SPWeb NewRootWeb()
+        {
+            SPWeb web = new SPWeb(null, "", "RENTERO");
+            web.Lists[web.Lists.Add("RENTEROAnket", "", SPListTemplateType.GenericList)].Fields.Add("SurveyId", SPFieldType.Text, true);
             return web;
         }
 

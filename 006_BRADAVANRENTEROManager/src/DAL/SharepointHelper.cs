@@ -2,7 +2,7 @@ using Microsoft.SharePoint;
 
 namespace BRADAVAN.RENTERO.Manager.DAL
 {
-    public static class SharepointHelper
+    public static partial class SharepointHelper
     {
         public static SPWeb CurrentWeb
         {

@@ -126,7 +126,7 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
         {
             Guid surveyGuid = new Guid(guid);
 
-            return string.Concat(SharepointHelper.GetSurvey(surveyGuid, false).relativeUrl, "/NewForm.aspx?Source=", Request.Url);
+            return string.Concat(SharepointHelper.GetSurvey(surveyGuid, false).relativeUrl, "/NewForm.aspx?Source=", System.Web.HttpUtility.UrlEncode(Request.Url.ToString()));
         }
 
         #endregion

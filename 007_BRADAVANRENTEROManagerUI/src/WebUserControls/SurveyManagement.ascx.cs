@@ -142,6 +142,7 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
             chkInstructor.Checked = false;
             chkStudent.Checked = false;
             hdnSurveyForm.Value = string.Empty;
+            gvSurveyQuestion.Visible = btnAddSurveyQuestion.Visible = false;
         }
 
         #endregion
@@ -155,6 +156,7 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
             txtSurveyQuestionTitle.Text = "Sorunuzu buraya yazın...";
             txtSurveyQuestionOptions.Text = "1. Seçeneği Girin\n2. Seçeneği Girin\n3. Seçeneği Girin";
             hdnSurveyQuestion.Value = string.Empty;
+            chkSurveyQuestionRequired.Checked = false;
         }
 
 
@@ -204,15 +206,15 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
                 foreach (SPPrincipal contributer in principals)
                 {
                     System.Globalization.CultureInfo t = new System.Globalization.CultureInfo(1033);
-                    if (contributer.Name.Contains("Directors".ToLower(t)))
+                    if (contributer.Name.ToLower(t).Contains("Directors".ToLower(t)))
                     {
                         chkDirector.Checked = true;
                     }
-                    else if (contributer.Name.Contains("Instructors".ToLower(t)))
+                    else if (contributer.Name.ToLower(t).Contains("Instructors".ToLower(t)))
                     {
                         chkInstructor.Checked = true;
                     }
-                    else if (contributer.Name.Contains("Students".ToLower(t)))
+                    else if (contributer.Name.ToLower(t).Contains("Students".ToLower(t)))
                     {
                         chkStudent.Checked = true;
                     }
@@ -220,6 +222,7 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
                 }
             }
             hdnSurveyForm.Value = selectedSurvey.guid.ToString();
+            gvSurveyQuestion.Visible = btnAddSurveyQuestion.Visible = true;
         }
 
         #endregion
@@ -375,16 +378,16 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
             {
                 SharepointHelper.DeleteSurveyQuestion(surveyId, questionId);
 
-                lblSurveyListWarning.Text = "Kayıt Silindi.";
-                lblSurveyListWarning.CssClass = "green";
-                lblSurveyListWarning.Visible = true;
+                lblSurveyFormWarning.Text = "Kayıt Silindi.";
+                lblSurveyFormWarning.CssClass = "green";
+                lblSurveyFormWarning.Visible = true;
 
             }
             catch (Exception)
             {
-                lblSurveyListWarning.Text = "İşleminiz Yapılamadı.";
-                lblSurveyListWarning.CssClass = "red";
-                lblSurveyListWarning.Visible = true;
+                lblSurveyFormWarning.Text = "İşleminiz Yapılamadı.";
+                lblSurveyFormWarning.CssClass = "red";
+                lblSurveyFormWarning.Visible = true;
             }
             selectedSurvey = SharepointHelper.GetSurvey(surveyId, true);
             BindSurveyQuestionsGridView();
@@ -487,7 +490,7 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
         {
             SPQuestion question = new SPQuestion();
             question.title = txtSurveyQuestionTitle.Text;
-            string[] selectedoptions = txtSurveyQuestionOptions.Text.Split('\n');
+            string[] selectedoptions = txtSurveyQuestionOptions.Text.Split(new char[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
             System.Collections.Specialized.StringCollection optionlist = new System.Collections.Specialized.StringCollection();
             foreach (string s in selectedoptions)
             {
