@@ -7,6 +7,7 @@ WEB_PORT=${WEB_PORT:-8080}; FCGI_PORT=${FCGI_PORT:-9000}; SQL_PORT=${SQL_PORT:-1
 SITE=$(realpath "${SITE:-007_BRADAVANRENTEROManagerUI/src}"); RUN=$(realpath -m "${RUN_DIR:-run}")
 [ -n "$NO_BUILD" ] || dotnet build BRADAVAN.sln -v q -nologo
 rm -rf "$RUN"; mkdir -p "$RUN"
+export MONO_MANAGED_WATCHER=disabled
 trap 'kill $(jobs -p) 2>/dev/null' EXIT
 dotnet stubs/SqlServer/bin/Debug/net10.0/SqlServer.dll --port $SQL_PORT --data "$RUN/sql" --db RENTERO=006_BRADAVANRENTEROManager/sql/RENTERO.sql --db SLK=stubs/SqlServer/SLK.sql >"$RUN/sql.log" 2>&1 &
 until grep -q listening "$RUN/sql.log"; do kill -0 $! || exit 1; sleep 0.2; done
