@@ -49,6 +49,7 @@ namespace BRADAVAN.Tests
                 catch (Exception) { }
                 Thread.Sleep(500);
             }
+            Dispose();
             throw new Exception("the site did not start");
         }
 
