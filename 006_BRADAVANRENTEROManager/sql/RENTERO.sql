@@ -31,7 +31,20 @@ CREATE TABLE GradeSchemaPoint (
 
 CREATE TABLE Course (
     Id int IDENTITY(1,1) PRIMARY KEY,
-    GradeSchemaId int NULL
+    GradeSchemaId int NULL,
+    OrganizationId int NULL
+);
+
+CREATE TABLE Organization (
+    Id int IDENTITY(1,1) PRIMARY KEY,
+    Name nvarchar(255) NOT NULL,
+    ParentOrganizationId int NOT NULL DEFAULT 0
+);
+
+CREATE TABLE Person (
+    Id int IDENTITY(1,1) PRIMARY KEY,
+    OrganizationId int NULL,
+    Deleted bit NOT NULL DEFAULT 0
 );
 
 CREATE TABLE AssignmentGradeWeights (

@@ -9,6 +9,7 @@ using BRADAVAN.RENTERO.Manager.DAL;
 
 namespace BRADAVAN.RENTERO.Manager.UI.Events
 {
+    public delegate void OrganizationSelectedEventHandler(Object sender, OrganizationEventArgs e);
     /// <summary>
     /// Organization selected event arguments
     /// </summary>

@@ -97,6 +97,7 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
                     TreeNode node = new TreeNode();
                     node.Text = NodeOrganization.Name;
                     node.Value = NodeOrganization.Id.ToString();
+                    AddNodeToTree(this.OrganizationDetailTree, node);
                     FillTreeView(node);
                 }
             }
