@@ -32,7 +32,22 @@ CREATE TABLE GradeSchemaPoint (
 CREATE TABLE Course (
     Id int IDENTITY(1,1) PRIMARY KEY,
     GradeSchemaId int NULL,
-    OrganizationId int NULL
+    OrganizationId int NULL,
+    Name nvarchar(255) NULL,
+    Information nvarchar(max) NULL,
+    LevelId int NULL,
+    WebUrl nvarchar(255) NULL
+);
+
+CREATE TABLE Certificate (
+    Id int IDENTITY(1,1) PRIMARY KEY,
+    Title nvarchar(255) NOT NULL,
+    [Text] nvarchar(max) NULL
+);
+
+CREATE TABLE CertificateCourse (
+    CertificateId int NOT NULL,
+    CourseId int NOT NULL
 );
 
 CREATE TABLE Organization (

@@ -3,6 +3,7 @@ using BRADAVAN.RENTERO.Manager.DAL;
 
 namespace BRADAVAN.RENTERO.Manager.UI.Events
 {
+    public delegate void CourseSelectedEventHandler(Object sender, CourseEventArgs e);
     public class CourseEventArgs : EventArgs
     {
         private Course m_Course;

@@ -3,7 +3,6 @@ using System;
 namespace BRADAVAN.RENTERO.Manager.UI.Events
 {
     public delegate void AnnouncementSelectedEventHandler(Object sender, AnnouncementEventArgs e);
-    public delegate void CourseSelectedEventHandler(Object sender, CourseEventArgs e);
     public delegate void DateSelectedEventHandler(Object sender, DateEventArgs e);
     public delegate void DirectorSavedEventHandler(Object sender, DirectorEventArgs e);
     public delegate void InstructorSavedEventHandler(Object sender, InstructorEventArgs e);

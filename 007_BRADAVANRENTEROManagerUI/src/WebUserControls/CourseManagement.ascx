@@ -15,8 +15,8 @@
             <tr><td><asp:Label ID="lblOrganizationName" runat="server" /></td><td><asp:TextBox ID="txtOrganizationName" runat="server" ReadOnly="true" /></td></tr>
             <tr><td><asp:Label ID="lblName" runat="server" /></td><td><asp:TextBox ID="txtCourseName" runat="server" /></td></tr>
             <tr><td><asp:Label ID="lblDescription" runat="server" /></td><td><SharePoint:InputFormTextBox ID="txtInformation" runat="server" TextMode="MultiLine" /></td></tr>
-            <tr><td><asp:Label ID="lblGradeSchema" runat="server" /></td><td><asp:DropDownList ID="ddlGradeSchema" runat="server" /></td></tr>
-            <tr><td><asp:Label ID="lblLevel" runat="server" /></td><td><asp:DropDownList ID="ddlLevel" runat="server" /></td></tr>
+            <tr><td><asp:Label ID="lblGradeSchema" runat="server" /></td><td><asp:DropDownList ID="ddlGradeSchema" runat="server" AppendDataBoundItems="true"><asp:ListItem Text=" " Value="0" /></asp:DropDownList></td></tr>
+            <tr><td><asp:Label ID="lblLevel" runat="server" /></td><td><asp:DropDownList ID="ddlLevel" runat="server" AppendDataBoundItems="true"><asp:ListItem Text=" " Value="0" /></asp:DropDownList></td></tr>
         </table>
         <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" />
         <asp:Button ID="btnCancel" runat="server" OnClick="btnCancel_Click" />

@@ -308,6 +308,8 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
 			bool b = true;
 			b &= Classes.FormValidator.ValidateTextBox(txtCourseName);
 			b &= Classes.FormValidator.ValidateTextBox(txtOrganizationName);
+			b &= Classes.FormValidator.ValidateDropdownList(ddlGradeSchema);
+			b &= Classes.FormValidator.ValidateDropdownList(ddlLevel);
 			return b;
 		}
 
