@@ -58,9 +58,38 @@ CREATE TABLE Organization (
 
 CREATE TABLE Person (
     Id int IDENTITY(1,1) PRIMARY KEY,
+    Name nvarchar(255) NULL,
+    LastName nvarchar(255) NULL,
+    UserName nvarchar(255) NULL,
+    Email nvarchar(255) NULL,
+    Address nvarchar(1000) NULL,
+    PhoneNo nvarchar(50) NULL,
     OrganizationId int NULL,
-    Deleted bit NOT NULL DEFAULT 0
+    SecurityId nvarchar(255) NULL,
+    SipAddress nvarchar(255) NULL,
+    Deleted bit NOT NULL DEFAULT 0,
+    Created datetime NULL,
+    Changed datetime NULL
 );
+
+-- roles: a row with the person's Id
+CREATE TABLE Director (
+    PersonId int NOT NULL PRIMARY KEY
+);
+
+CREATE TABLE Instructor (
+    PersonId int NOT NULL PRIMARY KEY
+);
+
+CREATE TABLE Student (
+    PersonId int NOT NULL PRIMARY KEY,
+    LevelId int NOT NULL
+);
+
+-- the first director: the directory's administrator account (web.config ADUsername)
+INSERT INTO Person (Name, LastName, UserName, Email, SecurityId, SipAddress)
+VALUES (N'Yönetici', N'', 'yonetici', 'yonetici@rentero.local', 'S-1-5-21-2009152637-1409208714-3350267451-1101', 'sip:yonetici@rentero.local');
+INSERT INTO Director (PersonId) VALUES (1);
 
 CREATE TABLE AssignmentGradeWeights (
     Id int IDENTITY(1,1) PRIMARY KEY,

@@ -3,6 +3,6 @@ namespace BRADAVAN.RENTERO.Manager.UI
     public partial class TestUser
     {
         protected global::System.Web.UI.HtmlControls.HtmlForm form1;
-        protected global::BRADAVAN.RENTERO.Manager.UI.WebControls.UserManagement UserManagement1;
+        protected global::BRADAVAN.RENTERO.Manager.UI.WebUserControls.UserManagement UserManagement1;
     }
 }

@@ -17,7 +17,7 @@ namespace BRADAVAN.Tests
         public static readonly string Url = "http://127.0.0.1:" + WebPort + "/";
         private readonly Process run;
 
-        private static int FreePort()
+        internal static int FreePort()
         {
             var listener = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
             listener.Start();
@@ -26,7 +26,10 @@ namespace BRADAVAN.Tests
             return port;
         }
 
-        public SiteFixture()
+        public SiteFixture() : this(WebPort, SqlPort, "/tmp/rentero-mail") { }
+
+        /// <summary>A site on the given ports, whose mail goes into <paramref name="mailFolder"/>.</summary>
+        protected SiteFixture(int webPort, int sqlPort, string mailFolder)
         {
             string root = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../.."));
             string temp = Path.Combine(Path.GetTempPath(), "rentero-test-" + Guid.NewGuid().ToString("N"));
@@ -34,18 +37,18 @@ namespace BRADAVAN.Tests
             Directory.CreateDirectory(temp);
             Process.Start("cp", "-r \"" + Path.Combine(root, "007_BRADAVANRENTEROManagerUI/src") + "\" \"" + site + "\"").WaitForExit();
             string config = Path.Combine(site, "web.config");
-            File.WriteAllText(config, File.ReadAllText(config).Replace("127.0.0.1,14330", "127.0.0.1," + SqlPort));
+            File.WriteAllText(config, File.ReadAllText(config).Replace("127.0.0.1,14330", "127.0.0.1," + sqlPort).Replace("/tmp/rentero-mail", mailFolder));
             var start = new ProcessStartInfo("bash", "\"" + Path.Combine(root, "run.sh") + "\"") { UseShellExecute = false };
             start.EnvironmentVariables["NO_BUILD"] = "1";
-            start.EnvironmentVariables["WEB_PORT"] = WebPort.ToString();
+            start.EnvironmentVariables["WEB_PORT"] = webPort.ToString();
             start.EnvironmentVariables["FCGI_PORT"] = FreePort().ToString();
-            start.EnvironmentVariables["SQL_PORT"] = SqlPort.ToString();
+            start.EnvironmentVariables["SQL_PORT"] = sqlPort.ToString();
             start.EnvironmentVariables["SITE"] = site;
             start.EnvironmentVariables["RUN_DIR"] = Path.Combine(temp, "run");
             run = Process.Start(start);
             for (int i = 0; i < 240; i++)
             {
-                try { if (new Browser().Get("Default.aspx").Contains("form1")) return; }
+                try { if (new Browser("http://127.0.0.1:" + webPort + "/").Get("Default.aspx").Contains("form1")) return; }
                 catch (Exception) { }
                 Thread.Sleep(500);
             }
@@ -66,9 +69,14 @@ namespace BRADAVAN.Tests
     /// <summary>A user's browser: keeps cookies, and posts a page's form back with its current values.</summary>
     public class Browser
     {
-        private readonly HttpClient client = new HttpClient(new HttpClientHandler { CookieContainer = new CookieContainer() }) { BaseAddress = new Uri(SiteFixture.Url), Timeout = TimeSpan.FromMinutes(3) };
+        private readonly HttpClient client;
         public string Page { get; private set; }
         public string Path { get; private set; }
+
+        public Browser(string url = null)
+        {
+            client = new HttpClient(new HttpClientHandler { CookieContainer = new CookieContainer() }) { BaseAddress = new Uri(url ?? SiteFixture.Url), Timeout = TimeSpan.FromMinutes(3) };
+        }
 
         public string Get(string path)
         {

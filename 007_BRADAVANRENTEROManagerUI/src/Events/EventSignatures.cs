@@ -8,8 +8,5 @@ namespace BRADAVAN.RENTERO.Manager.UI.Events
     public delegate void InstructorSavedEventHandler(Object sender, InstructorEventArgs e);
     public delegate void NoAnnouncementEventHandler(Object sender, EventArgs e);
     public delegate void OfferedCourseSelectedEventHandler(Object sender, OfferedCourseEventArgs e);
-    public delegate void PersonSavedEventHandler(Object sender, PersonEventArgs e);
-    public delegate void PersonSelectedEventHandler(Object sender, PersonEventArgs e);
-    public delegate void SearchEventHandler(Object sender, SearchEventArgs e);
     public delegate void StudentSavedEventHandler(Object sender, StudentEventArgs e);
 }

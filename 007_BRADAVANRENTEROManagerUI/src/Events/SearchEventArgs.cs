@@ -2,6 +2,7 @@ using System;
 
 namespace BRADAVAN.RENTERO.Manager.UI.Events
 {
+    public delegate void SearchEventHandler(Object sender, SearchEventArgs e);
     /// <summary>
     /// Arama sonuçlarının geçirildiği SearchEventArgs veri tutucusu.
     /// </summary>

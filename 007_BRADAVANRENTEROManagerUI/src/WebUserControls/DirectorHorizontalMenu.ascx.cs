@@ -21,7 +21,7 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
     public class DirectorHorizontalMenu : System.Web.UI.UserControl
     {
         #region Fields
-        protected Menu directorMainMenu;
+        protected System.Web.UI.WebControls.Menu directorMainMenu;
         #endregion
 
         #region Page Events

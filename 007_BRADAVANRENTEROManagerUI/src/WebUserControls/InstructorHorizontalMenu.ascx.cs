@@ -9,7 +9,7 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
     {
         protected void Page_Load(object sender, EventArgs e)
         {
-
+            SetMenuItems();
         }
 
         public string PersonalSiteUrl

@@ -8,7 +8,7 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
 {
     public class StudentHorizontalMenu : System.Web.UI.UserControl
     {
-        protected Menu studentMainMenu;
+        protected System.Web.UI.WebControls.Menu studentMainMenu;
 
         public string PersonalSiteUrl
         {

@@ -8,7 +8,6 @@ using BRADAVAN.RENTERO.Manager.UI.Events;
 using BRADAVAN.RENTERO.Manager.UI.Classes;
 using BRADAVAN.RENTERO.Manager.DAL;
 using BRADAVAN.RENTERO.Manager.Exceptions;
-using BRADAVAN.RENTERO.Manager.UI.Pages;
 using System.Data;
 
 namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
@@ -232,7 +231,7 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
             _person.SecurityId = userSecurityId;
         }
 
-        private int Save()
+        private int Save(ref int personId)
         {
             bool sufficientData = false;
             //check whether user enters sufficient data
@@ -298,7 +297,9 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
                 }
                 personGroup.Student.LevelId = Convert.ToInt32(this.ddlLevels.SelectedValue);
             }
-            return personGroup.Save() ? 1 : 0;
+            bool saved = personGroup.Save();
+            personId = lastPerson.Id;
+            return saved ? 1 : 0;
         }
 
         private bool doesUserSetsSufficientData()
@@ -390,7 +391,7 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
             int personId;
             if (!int.TryParse(hdnPersonId.Value, out personId))
             {
-                result = Save();
+                result = Save(ref personId);
             }
             else
             {
@@ -432,7 +433,8 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
                 
                 PersonEventArgs eventArguments = new PersonEventArgs();
                 eventArguments.PersonId = personId;
-                PersonSaved(this, eventArguments);
+                if (PersonSaved != null)
+                    PersonSaved(this, eventArguments);
             }
 
             this.lblUserWarning.Visible = true;
@@ -550,7 +552,8 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
             SearchEventArgs eventArgs = new SearchEventArgs();
             DataSet foundMemberCollection = GetMembers();
             eventArgs.SearchResult = foundMemberCollection;
-            SearchCompleted(this, eventArgs);
+            if (SearchCompleted != null)
+                SearchCompleted(this, eventArgs);
         }
 
         private DataSet GetMembers()

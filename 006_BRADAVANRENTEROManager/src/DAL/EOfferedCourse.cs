@@ -1,9 +1,0 @@
-namespace BRADAVAN.RENTERO.Manager.DAL
-{
-    public enum EOfferedCourse
-    {
-        Director,
-        Instructor,
-        Student
-    }
-}
