@@ -59,7 +59,7 @@ namespace BRADAVAN.Tests
         public void Dispose()
         {
             Process.Start("pkill", "-TERM -P " + run.Id).WaitForExit();
-            run.Kill();
+            if (!run.WaitForExit(10000)) run.Kill();
         }
     }
 
