@@ -50,6 +50,28 @@ CREATE TABLE CertificateCourse (
     CourseId int NOT NULL
 );
 
+CREATE TABLE OfferedCourse (
+    Id int IDENTITY(1,1) PRIMARY KEY,
+    CourseId int NOT NULL,
+    OfferedName nvarchar(255) NULL,
+    Description nvarchar(max) NULL,
+    StartDate datetime NOT NULL,
+    EndDate datetime NULL,
+    IsActive int NOT NULL,
+    WebUrl nvarchar(255) NULL,
+    SPWebGuid uniqueidentifier NULL
+);
+
+CREATE TABLE OfferedCourseStudent (
+    OfferedCourseId int NOT NULL,
+    PersonId int NOT NULL
+);
+
+CREATE TABLE OfferedCourseInstructor (
+    OfferedCourseId int NOT NULL,
+    PersonId int NOT NULL
+);
+
 CREATE TABLE Organization (
     Id int IDENTITY(1,1) PRIMARY KEY,
     Name nvarchar(255) NOT NULL,

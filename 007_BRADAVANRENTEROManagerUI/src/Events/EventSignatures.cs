@@ -7,6 +7,5 @@ namespace BRADAVAN.RENTERO.Manager.UI.Events
     public delegate void DirectorSavedEventHandler(Object sender, DirectorEventArgs e);
     public delegate void InstructorSavedEventHandler(Object sender, InstructorEventArgs e);
     public delegate void NoAnnouncementEventHandler(Object sender, EventArgs e);
-    public delegate void OfferedCourseSelectedEventHandler(Object sender, OfferedCourseEventArgs e);
     public delegate void StudentSavedEventHandler(Object sender, StudentEventArgs e);
 }

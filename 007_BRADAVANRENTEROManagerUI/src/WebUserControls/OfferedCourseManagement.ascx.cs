@@ -162,7 +162,7 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
                 if (!string.IsNullOrEmpty(hdnOfferedCourseId.Value))
                 {
                     m_OfferedCourse.Id = int.Parse(hdnOfferedCourseId.Value);
-                    
+                    m_OfferedCourse.Load();
                 }
 
                 //Get selected course id
@@ -426,6 +426,8 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
             txtDescription.Text = string.Empty;
             txtEndDate.Text = string.Empty;
             txtStartDate.Text = string.Empty;
+            rbActive.Checked = true;
+            rbNotActive.Checked = false;
 
             pnlWebUrl.Visible = false;
         }

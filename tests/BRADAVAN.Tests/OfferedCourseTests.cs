@@ -1,0 +1,102 @@
+using System;
+using System.Collections.Generic;
+using System.Data.SqlClient;
+using System.Net;
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace BRADAVAN.Tests
+{
+    [Collection("site")]
+    public class OfferedCourseTests
+    {
+        const string O = "OfferedCourseManagement1$";
+
+        static object Sql(string statement)
+        {
+            using (var connection = new SqlConnection(SqlServerFixture.Rentero.Replace("127.0.0.1,24330", "127.0.0.1," + SiteFixture.SqlPort)))
+            {
+                connection.Open();
+                return new SqlCommand(statement, connection).ExecuteScalar();
+            }
+        }
+
+        static string Text(Browser browser)
+        {
+            return WebUtility.HtmlDecode(browser.Page);
+        }
+
+        /// <summary>A new unit with the course "Analiz I"; answers the unit's name and the course's Id.</summary>
+        static string Course(out string courseId)
+        {
+            string unit = "Matematik Bölümü " + Guid.NewGuid().ToString("N").Substring(0, 6);
+            Sql("INSERT INTO Organization (Name) VALUES ('" + unit + "')");
+            Sql("INSERT INTO Course (Name, OrganizationId) SELECT 'Analiz I', Id FROM Organization WHERE Name = '" + unit + "'");
+            courseId = Sql("SELECT Course.Id FROM Course JOIN Organization ON Organization.Id = OrganizationId WHERE Organization.Name = '" + unit + "'").ToString();
+            return unit;
+        }
+
+        /// <summary>Picks the unit in the tree and its course "Analiz I" in the course list.</summary>
+        static void PickCourse(Browser browser, string prefix, string unit)
+        {
+            string node = Regex.Match(Text(browser), @"'sel\|([0-9_]+)'\)"">" + Regex.Escape(unit) + "<").Groups[1].Value;
+            browser.Post(new Dictionary<string, string>(), prefix + "OrganizationTree1$OrganizationDetailTree", "sel|" + node);
+            Click(browser, "Analiz I", "Seç");
+        }
+
+        /// <summary>Clicks <paramref name="link"/> in a grid row showing <paramref name="row"/>.</summary>
+        static string Click(Browser browser, string row, string link)
+        {
+            foreach (Match tr in Regex.Matches(Text(browser), "<tr.*?</tr>", RegexOptions.Singleline))
+            {
+                Match a = Regex.Match(tr.Value, @"__doPostBack\('([^']+)','([^']*)'\)[^>]*>" + link + "<");
+                if (tr.Value.Contains(">" + row + "<") && a.Success)
+                    return WebUtility.HtmlDecode(browser.Post(new Dictionary<string, string>(), a.Groups[1].Value, a.Groups[2].Value));
+            }
+            throw new Exception(row + " is not listed with " + link);
+        }
+
+        static string Press(Browser browser, string button, params string[] fields)
+        {
+            var values = new Dictionary<string, string> { { button, "x" } };
+            for (int i = 0; i < fields.Length; i += 2) values[fields[i]] = fields[i + 1];
+            browser.Post(values);
+            return Text(browser);
+        }
+
+        /// <summary>Opens a class of "Analiz I" starting today, open-ended; answers its code.</summary>
+        static string OpenClass(Browser browser, string unit, string courseId)
+        {
+            browser.Get("TestOfferedCourse.aspx");
+            PickCourse(browser, O, unit);
+            Press(browser, O + "btnNew");
+            Assert.Contains("Kayıt başarılı", Press(browser, O + "btnSave", O + "txtDescription", "Güz dönemi", O + "txtStartDate", DateTime.Today.ToString("yyyy-MM-dd")));
+            return courseId + DateTime.Today.ToString("yyyyMM") + Sql("SELECT MAX(Id) FROM OfferedCourse WHERE CourseId = " + courseId);
+        }
+
+        [Fact]
+        public void AClassIsOpenedWithItsCodeAndWebEditedAndDeleted()
+        {
+            string courseId, unit = Course(out courseId);
+            var browser = new Browser();
+            browser.Get("TestOfferedCourse.aspx");
+            PickCourse(browser, O, unit);
+            Press(browser, O + "btnNew");
+            Assert.Contains("Yetersiz bilgi girdiniz.", Press(browser, O + "btnSave", O + "txtDescription", "Güz dönemi"));
+            Assert.Equal(0, Convert.ToInt32(Sql("SELECT COUNT(*) FROM OfferedCourse WHERE CourseId = " + courseId)));
+
+            string code = OpenClass(browser, unit, courseId);
+            Assert.Matches("<a [^>]*href=\"" + SiteFixture.Url + code + "\">" + code + "</a></td><td>[^<]+</td><td></td><td>Açık</td>", Text(browser));
+            Assert.Equal(1, Convert.ToInt32(Sql("SELECT COUNT(*) FROM OfferedCourse WHERE OfferedName = '" + code + "' AND WebUrl = '/" + code + "' AND EndDate IS NULL AND SPWebGuid IS NOT NULL")));
+
+            Assert.Contains("value=\"" + code + "\"", Click(browser, code, "Düzenle"));
+            Press(browser, O + "btnSave", O + "txtDescription", "Bahar dönemi", O + "txtEndDate", DateTime.Today.AddMonths(6).ToString("yyyy-MM-dd"), O + "Active", "rbNotActive");
+            Assert.Matches("href=\"" + SiteFixture.Url + code + "\">" + code + "</a></td><td>[^<]+</td><td>[^<]+</td><td>Kapalı</td>", Text(browser));
+            Assert.Equal(1, Convert.ToInt32(Sql("SELECT COUNT(*) FROM OfferedCourse WHERE OfferedName = '" + code + "' AND Description = 'Bahar dönemi' AND IsActive = 0 AND SPWebGuid IS NOT NULL")));
+
+            Assert.Contains("Kayıt Silindi.", Click(browser, code, "Sil"));
+            Assert.DoesNotContain(code, Text(browser));
+            Assert.Equal(0, Convert.ToInt32(Sql("SELECT COUNT(*) FROM OfferedCourse WHERE CourseId = " + courseId)));
+        }
+    }
+}
