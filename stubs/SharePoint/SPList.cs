@@ -51,6 +51,7 @@ namespace Microsoft.SharePoint
             Items = new SPListItemCollection(this);
             Fields = new SPFieldCollection(this);
             Fields.Add("Title", SPFieldType.Text, false);
+            if (templateType == SPListTemplateType.Announcements) { Fields.Add("Body", SPFieldType.Note, false); Fields.Add("Expires", SPFieldType.DateTime, false); }
             RootFolder = new SPFolder(web, (templateType == SPListTemplateType.DocumentLibrary ? "" : "Lists/") + title);
         }
 

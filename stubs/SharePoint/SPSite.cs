@@ -75,6 +75,7 @@ namespace Microsoft.SharePoint
             Title = title;
             Webs = new SPWebCollection(this);
             Lists = new SPListCollection(this);
+            Lists.Add("Duyurular", "", SPListTemplateType.Announcements); // as a team site (LCID 1055) starts
             if (parent == null) BreakRoleInheritance(false);
         }
 

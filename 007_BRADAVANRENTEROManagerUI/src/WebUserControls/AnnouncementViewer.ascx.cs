@@ -49,13 +49,12 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
 
         protected void Page_Load(object sender, EventArgs e)
         {
-            if (!IsPostBack)
             {
                 Initialize();
 
                 Announcements = Announcement.GetUnexpiredAnnouncementsForUsers();
 
-                if (SPContext.Current.Site.RootWeb != SPContext.Current.Web)
+                if (SPContext.Current.Site.RootWeb.ID != SPContext.Current.Web.ID)
                 {
                     WebAnnouncements = Announcement.GetUnexpiredAnnouncementsFromWeb(SPContext.Current.Web);
                 }
