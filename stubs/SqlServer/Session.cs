@@ -10,7 +10,7 @@ using Microsoft.Data.Sqlite;
 
 namespace SqlServerStandIn
 {
-    class Session : IDisposable
+    partial class Session : IDisposable
     {
         public static string Dir;
         public static List<string> Names = new();
@@ -137,6 +137,7 @@ namespace SqlServerStandIn
             string sql = null;
             try
             {
+                if (Variables(words, prms, w, done) is bool ran) return ran;
                 if (words[0].Is("SET")) { w.Done(done, 1, 0, 0); return true; }
                 if (words[0].Is("USE"))
                 {

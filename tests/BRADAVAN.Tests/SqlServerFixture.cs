@@ -28,8 +28,9 @@ namespace BRADAVAN.Tests
             string root = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../.."));
             string dll = Directory.GetFiles(Path.Combine(root, "stubs/SqlServer/bin"), "SqlServer.dll", SearchOption.AllDirectories)
                 .OrderByDescending(File.GetLastWriteTimeUtc).First();
-            string args = string.Format("\"{0}\" --port {1} --data \"{2}\" --db RENTERO=\"{3}\" --db SLK=\"{4}\"", dll, port, dataDir,
-                Path.Combine(root, "006_BRADAVANRENTEROManager/sql/RENTERO.sql"), Path.Combine(root, "stubs/SqlServer/SLK.sql"));
+            string args = string.Format("\"{0}\" --port {1} --data \"{2}\" --db RENTERO=\"{3}\" --db SLK=\"{4},{5}\"", dll, port, dataDir,
+                Path.Combine(root, "006_BRADAVANRENTEROManager/sql/RENTERO.sql"), Path.Combine(root, "stubs/SqlServer/SLK.sql"),
+                Path.Combine(root, "006_BRADAVANRENTEROManager/sql/SLK.sql"));
             var process = Process.Start(new ProcessStartInfo(Environment.GetEnvironmentVariable("DOTNET_HOST_PATH") ?? "dotnet", args)
             {
                 UseShellExecute = false,
