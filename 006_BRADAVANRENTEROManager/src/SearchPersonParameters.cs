@@ -9,6 +9,8 @@ namespace BRADAVAN.RENTERO.Manager
         public string Address { get; set; }
         public string PhoneNo { get; set; }
         public int OrganizationId { get; set; }
+        //> 0: leaves out the members of that class
+        public int excludeOfferedCourseId { get; set; }
 
         //PersonId > 0: only persons in that role
         public SearchRoleParameters directorParameters = new SearchRoleParameters();

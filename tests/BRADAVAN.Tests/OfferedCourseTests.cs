@@ -74,6 +74,64 @@ namespace BRADAVAN.Tests
             return courseId + DateTime.Today.ToString("yyyyMM") + Sql("SELECT MAX(Id) FROM OfferedCourse WHERE CourseId = " + courseId);
         }
 
+        /// <summary>A new person in the role's table (Student with its level); answers the Id.</summary>
+        static string Person(string name, string lastName, string unitId, string role, string levelId = null)
+        {
+            Sql("INSERT INTO Person (Name, LastName, OrganizationId) VALUES ('" + name + "', '" + lastName + "', " + unitId + ")");
+            string id = Sql("SELECT Id FROM Person WHERE LastName = '" + lastName + "'").ToString();
+            Sql("INSERT INTO " + role + " (PersonId" + (levelId == null ? "" : ", LevelId") + ") VALUES (" + id + (levelId == null ? "" : ", " + levelId) + ")");
+            return id;
+        }
+
+        /// <summary>The name of the check box in the row of <paramref name="grid"/> showing <paramref name="lastName"/>.</summary>
+        static string Box(Browser browser, string grid, string lastName)
+        {
+            return Regex.Match(Text(browser), "name=\"([^\"]*" + Regex.Escape(grid) + "[^\"]*)\"[^>]*/></td><td>[^<]*</td><td>" + lastName + "<").Groups[1].Value;
+        }
+
+        [Fact]
+        public void StudentsFoundByNameUnitOrLevelAndInstructorsAreAddedListedAndRemoved()
+        {
+            const string N = "OfferedCourseMemberManagement1$", S = N + "StudentSelector1$";
+            string tag = Guid.NewGuid().ToString("N").Substring(0, 6), courseId, unit = Course(out courseId);
+            string unitId = Sql("SELECT Id FROM Organization WHERE Name = '" + unit + "'").ToString();
+            Sql("INSERT INTO Level (Name, Priority) VALUES ('Başlangıç " + tag + "', 1)");
+            Sql("INSERT INTO Level (Name, Priority) VALUES ('İleri " + tag + "', 2)");
+            string level = Sql("SELECT Id FROM Level WHERE Name = 'Başlangıç " + tag + "'").ToString(), other = Sql("SELECT Id FROM Level WHERE Name = 'İleri " + tag + "'").ToString();
+            string ayse = Person("Ayşe", "Yılmaz " + tag, unitId, "Student", level);
+            Person("Ali", "Kaya " + tag, "0", "Student", other);
+            Person("Mehmet", "Demir " + tag, "0", "Instructor");
+            var browser = new Browser();
+            string code = OpenClass(browser, unit, courseId);
+            browser.Get("TestOfferedCourseMembers.aspx");
+            PickCourse(browser, N, unit);
+            Click(browser, code, "Öğrenci Ekle");
+            foreach (string[] by in new[] { new[] { S + "txtName", "Ay" }, new[] { S + "ddlLevel", level }, new[] { S + "hdnOrganizationId", unitId } })
+            {
+                string found = Press(browser, S + "btnSearch", S + "txtLastname", tag, by[0], by[1]);
+                Assert.Contains(">Yılmaz " + tag + "<", found);
+                Assert.DoesNotContain(">Kaya " + tag + "<", found);
+            }
+            Assert.Contains("Öğrenci derse eklendi", Press(browser, N + "btnAddStudents", Box(browser, "StudentSelector1", "Yılmaz " + tag), "on"));
+            Assert.NotEmpty(Box(browser, "offeredCourseStudentList", "Yılmaz " + tag));
+            string again = Press(browser, S + "btnSearch", S + "txtLastname", tag, S + "txtName", "", S + "ddlLevel", "0", S + "hdnOrganizationId", "");
+            Assert.Contains(">Kaya " + tag + "<", again);
+            Assert.Empty(Box(browser, "StudentSelector1", "Yılmaz " + tag));
+
+            Press(browser, N + "btnPreviousCourse_Student");
+            Click(browser, code, "Öğretmen Ekle");
+            Assert.DoesNotContain(">Kaya " + tag + "<", Press(browser, N + "InstructorSelector1$btnSearch", N + "InstructorSelector1$txtLastname", tag));
+            Assert.Contains("Öğretmen derse atandı", Press(browser, N + "btnAddInstructors", Box(browser, "InstructorSelector1", "Demir " + tag), "on"));
+            Assert.Contains("Öğretmen dersten alındı", Press(browser, N + "btnDeleteInstructors", Box(browser, "offeredCourseInstructorList", "Demir " + tag), "on"));
+            Assert.Empty(Box(browser, "offeredCourseInstructorList", "Demir " + tag));
+
+            Press(browser, N + "btnPreviousCourse_Instructor");
+            Click(browser, code, "Öğrenci Ekle");
+            Assert.Contains("Öğrenci dersten silindi", Press(browser, N + "btnDeleteStudents", Box(browser, "offeredCourseStudentList", "Yılmaz " + tag), "on"));
+            Assert.Empty(Box(browser, "offeredCourseStudentList", "Yılmaz " + tag));
+            Assert.Equal(0, Convert.ToInt32(Sql("SELECT COUNT(*) FROM OfferedCourseStudent WHERE PersonId = " + ayse)));
+        }
+
         [Fact]
         public void AClassIsOpenedWithItsCodeAndWebEditedAndDeleted()
         {

@@ -392,6 +392,15 @@ namespace BRADAVAN.RENTERO.Manager.DAL
 
         #endregion
 
+        /// <summary>
+        /// The query of the Ids of the class's members, students and instructors.
+        /// </summary>
+        internal static string MembersQuery(int offeredCourseId)
+        {
+            return string.Format("SELECT {0} FROM {1} WHERE {2} = {3} UNION SELECT {0} FROM {4} WHERE {2} = {3}", COLUMN_NAME__PERSONID,
+                                 MemberTable(EPerson.Student), COLUMN_NAME__OFFEREDCOURSEID, offeredCourseId, MemberTable(EPerson.Instructor));
+        }
+
         #region "Construct from SqlDataReader"
         private static DataSet GetDataSet(string strSql, string message)
         {

@@ -473,6 +473,10 @@ namespace BRADAVAN.RENTERO.Manager.DAL
             {
                 strSql += string.Format(" AND {0} = {1} ", COLUMN_NAME__ORGANIZATIONID, parameters.OrganizationId);
             }
+            if (parameters.excludeOfferedCourseId > 0)
+            {
+                strSql += string.Format(" AND {0} NOT IN ({1}) ", COLUMN_NAME__ID, OfferedCourseManager.MembersQuery(parameters.excludeOfferedCourseId));
+            }
             if (parameters.directorParameters.PersonId > 0)
             {
                 strSql += string.Format(" AND {0} IN (SELECT {1} FROM {2}) ", COLUMN_NAME__ID, COLUMN_NAME__PERSONID, EPerson.Director);

@@ -149,6 +149,7 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
 
                     if (result > 0)
                     {
+                        this.StudentSelector1.clearDataGridData();
                         lblOfferedCourseStudentWarning.Visible = true;
                         lblOfferedCourseStudentWarning.CssClass = "green";
                         lblOfferedCourseStudentWarning.Text = "Öğrenci derse eklendi";
@@ -192,6 +193,7 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
 
                     if (result > 0)
                     {
+                        this.InstructorSelector1.clearDataGridData();
                         lblOfferedCourseInstructorWarning.Visible = true;
                         lblOfferedCourseInstructorWarning.CssClass = "green";
                         lblOfferedCourseInstructorWarning.Text = "Öğretmen derse atandı";
