@@ -45,6 +45,12 @@ namespace BRADAVAN.RENTERO.Manager
             }
         }
 
+        /// <summary>All the classes of the course, open and closed.</summary>
+        public DataSet GetOfferedCourses()
+        {
+            return OfferedCourseManager.GetByCourse(Id);
+        }
+
         public static DataSet Search(SearchCourseParameters parameters)
         {
             return CourseManager.Search(parameters);

@@ -110,6 +110,26 @@ namespace BRADAVAN.RENTERO.Manager
             return OfferedCourseManager.GetMembers(Id, EPerson.Instructor);
         }
 
+        public int GetStudentCount()
+        {
+            return GetStudents().Tables[0].Rows.Count;
+        }
+
+        public int GetInstructorCount()
+        {
+            return GetInstructors().Tables[0].Rows.Count;
+        }
+
+        public List<Person> GetStudentList()
+        {
+            return OfferedCourseManager.GetMemberList(Id, EPerson.Student);
+        }
+
+        public List<Person> GetInstructorList()
+        {
+            return OfferedCourseManager.GetMemberList(Id, EPerson.Instructor);
+        }
+
         public bool CheckMember(int personId, EPerson role)
         {
             return OfferedCourseManager.CheckMember(personId, Id, role);

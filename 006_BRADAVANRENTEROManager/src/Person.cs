@@ -53,6 +53,12 @@ namespace BRADAVAN.RENTERO.Manager
             PersonManager.ResetPassword(this);
         }
 
+        /// <summary>The classes in the status that the person is in, as a student or an instructor.</summary>
+        public virtual List<OfferedCourse> GetOfferedCourses(EOfferedCourseStatus status)
+        {
+            return OfferedCourseManager.GetByMember(Id, status, EPerson.Student, EPerson.Instructor);
+        }
+
         public static List<EPerson> GetRoles(int personId)
         {
             return PersonManager.GetRoles(personId);

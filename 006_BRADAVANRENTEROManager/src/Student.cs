@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using BRADAVAN.RENTERO.Manager.DAL;
 
 namespace BRADAVAN.RENTERO.Manager
@@ -10,6 +11,11 @@ namespace BRADAVAN.RENTERO.Manager
         {
             base.Load();
             LevelId = PersonRoleManager.GetLevelId(Id);
+        }
+
+        public override List<OfferedCourse> GetOfferedCourses(EOfferedCourseStatus status)
+        {
+            return OfferedCourseManager.GetByMember(Id, status, EPerson.Student);
         }
 
         public bool Delete()

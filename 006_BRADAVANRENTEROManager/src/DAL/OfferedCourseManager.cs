@@ -361,6 +361,85 @@ namespace BRADAVAN.RENTERO.Manager.DAL
         }
 
         /// <summary>
+        /// The class whose web has the Guid, null when there is none.
+        /// </summary>
+        public static OfferedCourse GetBySPWebGuid(Guid webGuid)
+        {
+            string strSql = string.Format("SELECT {0} FROM {1} WHERE {2} = '{3}' ", COLUMN_NAME__ID, TABLE_NAME__OFFEREDCOURSE, COLUMN_NAME__SPWEBGUID, webGuid);
+            DataSet ds = GetDataSet(strSql, "OfferedCourse cannot be RETRIEVED.");
+            return DataManager.HasData(ds) ? GetById(Convert.ToInt32(ds.Tables[0].Rows[0][COLUMN_NAME__ID])) : null;
+        }
+
+        /// <summary>
+        /// All the classes of the course, open and closed.
+        /// </summary>
+        public static DataSet GetByCourse(int courseId)
+        {
+            string strSql = string.Format("SELECT * FROM {0} WHERE {1} = {2} ORDER BY {3} ", TABLE_NAME__OFFEREDCOURSE, COLUMN_NAME__COURSEID, courseId, COLUMN_NAME__STARTDATE);
+            return GetDataSet(strSql, "OfferedCourse cannot be SEARCHED. Thrown from OfferedCourseManager.");
+        }
+
+        /// <summary>
+        /// The classes in the status that the person is in, in any of the roles.
+        /// </summary>
+        public static DataSet GetDataSetByMember(int personId, EOfferedCourseStatus status, params EPerson[] roles)
+        {
+            return GetDataSet(MemberOfferedCoursesQuery(personId, status, roles), "OfferedCourses of the member cannot be RETRIEVED.");
+        }
+
+        public static List<OfferedCourse> GetByMember(int personId, EOfferedCourseStatus status, params EPerson[] roles)
+        {
+            List<OfferedCourse> retVal = new List<OfferedCourse>();
+            SqlDataReader dataReader = null;
+            bool OpenConnection = Global.renteroDbProvider.IsConnectionOpen;
+            SqlDataProvider dbProvider = Global.renteroDbProvider;
+
+            dbProvider.Open(false);
+            try
+            {
+                if (dbProvider.ExecuteReader(MemberOfferedCoursesQuery(personId, status, roles), out dataReader, new List<SqlParameter>()))
+                {
+                    while (dataReader.Read())
+                    {
+                        retVal.Add(ConstructOfferedCourseFromRecord(dataReader));
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                throw new Exception("OfferedCourses of the member cannot be RETRIEVED.");
+            }
+            finally
+            {
+                if (dataReader != null)
+                {
+                    dataReader.Close();
+                }
+                if (!OpenConnection)
+                {
+                    dbProvider.Close();
+                }
+            }
+            return retVal;
+        }
+
+        /// <summary>
+        /// The persons (Person objects) who are in the class in the role.
+        /// </summary>
+        public static List<Person> GetMemberList(int offeredCourseId, EPerson role)
+        {
+            List<Person> retVal = new List<Person>();
+            foreach (DataRow row in GetMembers(offeredCourseId, role).Tables[0].Rows)
+            {
+                Person person = new Person();
+                person.Id = Convert.ToInt32(row[COLUMN_NAME__ID]);
+                person.Load();
+                retVal.Add(person);
+            }
+            return retVal;
+        }
+
+        /// <summary>
         /// Whether the person is in the class in the role.
         /// </summary>
         public static bool CheckMember(int personId, int offeredCourseId, EPerson role)
@@ -399,6 +478,25 @@ namespace BRADAVAN.RENTERO.Manager.DAL
         {
             return string.Format("SELECT {0} FROM {1} WHERE {2} = {3} UNION SELECT {0} FROM {4} WHERE {2} = {3}", COLUMN_NAME__PERSONID,
                                  MemberTable(EPerson.Student), COLUMN_NAME__OFFEREDCOURSEID, offeredCourseId, MemberTable(EPerson.Instructor));
+        }
+
+        /// <summary>
+        /// Open classes (IsActive = 1) of the person in the roles; Current: also started and not yet ended.
+        /// </summary>
+        private static string MemberOfferedCoursesQuery(int personId, EOfferedCourseStatus status, EPerson[] roles)
+        {
+            List<string> memberQueries = new List<string>();
+            foreach (EPerson role in roles)
+            {
+                memberQueries.Add(string.Format("SELECT {0} FROM {1} WHERE {2} = {3}", COLUMN_NAME__OFFEREDCOURSEID, MemberTable(role), COLUMN_NAME__PERSONID, personId));
+            }
+            string strSql = string.Format("SELECT * FROM {0} WHERE {1} = 1 AND {2} IN ({3}) ", TABLE_NAME__OFFEREDCOURSE, COLUMN_NAME__ISACTIVE, COLUMN_NAME__ID, string.Join(" UNION ", memberQueries));
+            if (status == EOfferedCourseStatus.Current)
+            {
+                strSql += string.Format(" AND {0} <= GETDATE() AND ({1} IS NULL OR {1} >= GETDATE()) ", COLUMN_NAME__STARTDATE, COLUMN_NAME__ENDDATE);
+            }
+            strSql += string.Format(" ORDER BY {0} ", COLUMN_NAME__STARTDATE);
+            return strSql;
         }
 
         #region "Construct from SqlDataReader"
