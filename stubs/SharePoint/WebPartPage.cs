@@ -7,7 +7,7 @@ using System.Web.UI.HtmlControls;
 
 namespace Microsoft.SharePoint.WebPartPages
 {
-    public class WebPartPage : Page
+    public class WebPartPage : Page, System.Web.SessionState.IRequiresSessionState
     {
         protected override void FrameworkInitialize()
         {

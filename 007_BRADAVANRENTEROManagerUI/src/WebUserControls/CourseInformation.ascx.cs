@@ -9,7 +9,6 @@ using BRADAVAN.RENTERO.Manager;
 using Microsoft.SharePoint;
 using BRADAVAN.RENTERO.Manager.DAL;
 using BRADAVAN.RENTERO.Manager.Exceptions;
-using BRADAVAN.RENTERO.Manager.UI.Resources;
 using System.Collections.Generic;
 
 namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls

@@ -113,7 +113,7 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
                 SPWeb currentWeb = SPContext.Current.Web;
                 OfferedCourse currentOfferedCourse = SharepointHelper.GetOfferedCourse(currentWeb);
 
-                if (currentPerson != null)
+                if (currentPerson != null && IsInOfferedCourse)
                 {
                     IsInStudentMode = currentOfferedCourse.CheckMember(currentPerson.Id, EPerson.Student);
                 }

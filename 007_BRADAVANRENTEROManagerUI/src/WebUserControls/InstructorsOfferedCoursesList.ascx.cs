@@ -12,7 +12,7 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
     {
         public int InstructorId
         {
-            get { return Convert.ToInt32(hiddenInstructorId.Value); }
+            get { return hiddenInstructorId.Value == string.Empty ? CurrentPersonId() : Convert.ToInt32(hiddenInstructorId.Value); }
             set { hiddenInstructorId.Value = value.ToString(); }
         }
 
@@ -54,6 +54,13 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
         private void Initialize()
         {
             this.InstructorsOfferedCourses = new List<OfferedCourse>();
+        }
+
+        //without an InstructorId: the signed-in person
+        private int CurrentPersonId()
+        {
+            Person person = BRADAVAN.RENTERO.Manager.DAL.SharepointHelper.GetCurrentPerson();
+            return person == null ? 0 : person.Id;
         }
 
         public string GetWebUrl(Guid guid)

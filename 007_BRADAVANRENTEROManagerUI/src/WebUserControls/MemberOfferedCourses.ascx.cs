@@ -6,8 +6,6 @@ using System.Web.UI.WebControls;
 using BRADAVAN.RENTERO.Manager.DAL;
 using Microsoft.SharePoint;
 using BRADAVAN.RENTERO.Manager.Exceptions;
-using BRADAVAN.RENTERO.Manager.UI.Resources;
-using BRADAVAN.RENTERO.Manager.UI.Interfaces;
 using System.Data;
 
 
@@ -25,7 +23,6 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
             List<OfferedCourse> offeredCourses = personMem.GetOfferedCourses(EOfferedCourseStatus.Current);
             if (offeredCourses.Count > 0)
             {
-                FillOfferedCourses(offeredCourses);
                 lblMemberOfferedCourses.Visible = true;
                 lblMemberOfferedCourses.Text = "Kayıtlı olduğunuz dersler ile ilgili işlem yapabilmek için bir ders seçiniz..";
             }
@@ -91,8 +88,8 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
             List<OfferedCourse> tempOfferedCourses = new List<OfferedCourse>();
             foreach (OfferedCourse offeredCourse in offeredCourses)
             {
-                offeredCourse.CourseId = SharepointHelper.GetCourseId(SharepointHelper.CurrentWeb);
-                tempOfferedCourses.Add(offeredCourse);
+                if (offeredCourse.CourseId == SharepointHelper.GetCourseId(SharepointHelper.CurrentWeb))
+                    tempOfferedCourses.Add(offeredCourse);
             }
             offeredCourses = tempOfferedCourses;
             return offeredCourses;
