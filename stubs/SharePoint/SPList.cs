@@ -50,8 +50,9 @@ namespace Microsoft.SharePoint
             BaseTemplate = templateType;
             Items = new SPListItemCollection(this);
             Fields = new SPFieldCollection(this);
-            Fields.Add("Title", SPFieldType.Text, false);
+            Fields.Add("Title", SPFieldType.Text, templateType == SPListTemplateType.Announcements);
             if (templateType == SPListTemplateType.Announcements) { Fields.Add("Body", SPFieldType.Note, false); Fields.Add("Expires", SPFieldType.DateTime, false); }
+            if (templateType == SPListTemplateType.Events) { Fields.Add("Description", SPFieldType.Note, false); Fields.Add("EventDate", SPFieldType.DateTime, true); Fields.Add("EndDate", SPFieldType.DateTime, true); }
             RootFolder = new SPFolder(web, (templateType == SPListTemplateType.DocumentLibrary ? "" : "Lists/") + title);
         }
 

@@ -13,10 +13,10 @@ namespace Microsoft.SharePoint
     {
         internal static readonly object Sync = new object();
         private static readonly Guid id = Guid.NewGuid();
-        private static readonly SPWeb rootWeb = NewRootWeb();
         internal static readonly SPUserCollection Users = new SPUserCollection();
         internal static readonly SPGroupCollection Groups = new SPGroupCollection();
         internal static readonly SPRoleDefinitionCollection RoleDefinitions = new SPRoleDefinitionCollection();
+        private static readonly SPWeb rootWeb = NewRootWeb();
         private static int lastPrincipalId;
 
         internal SPSite() { }
@@ -52,11 +52,18 @@ namespace Microsoft.SharePoint
             return web;
         }
 
-        // the root web as the RENTERO site holds it: with the list of its surveys, RENTEROAnket (title, survey list id)
+        // the root web as the RENTERO site holds it: with the list of its surveys, RENTEROAnket (title, survey list id);
+        // the directors own the site and the instructors contribute to its webs (as the announcement lists)
         private static SPWeb NewRootWeb()
         {
             SPWeb web = new SPWeb(null, "", "RENTERO");
             web.Lists[web.Lists.Add("RENTEROAnket", "", SPListTemplateType.GenericList)].Fields.Add("SurveyId", SPFieldType.Text, true);
+            foreach (SPRoleType role in new[] { SPRoleType.Administrator, SPRoleType.Contributor })
+            {
+                SPRoleAssignment assignment = new SPRoleAssignment(web.EnsureUser(role == SPRoleType.Administrator ? "Directors" : "Instructors"));
+                assignment.RoleDefinitionBindings.Add(RoleDefinitions.GetByType(role));
+                web.RoleAssignments.Add(assignment);
+            }
             return web;
         }
 

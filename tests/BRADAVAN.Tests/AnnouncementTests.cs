@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data.SqlClient;
 using System.Net;
 using System.Text.RegularExpressions;
 using Xunit;
@@ -42,6 +43,51 @@ namespace BRADAVAN.Tests
             throw new Exception(row + " is not listed");
         }
 
+        static object Sql(string statement)
+        {
+            using (var connection = new SqlConnection(SqlServerFixture.Rentero.Replace("127.0.0.1,24330", "127.0.0.1," + SiteFixture.SqlPort)))
+            {
+                connection.Open();
+                return new SqlCommand(statement, connection).ExecuteScalar();
+            }
+        }
+
+        /// <summary>Two classes of a new course, the student ayilmaz in the first; answers their codes (their webs).</summary>
+        static string[] Classes()
+        {
+            string unit = "Kimya Bölümü " + Guid.NewGuid().ToString("N").Substring(0, 6), person = " FROM Person WHERE UserName = 'ayilmaz' AND Deleted = 0 ORDER BY Name, LastName";
+            Sql("INSERT INTO Organization (Name) VALUES ('" + unit + "')");
+            Sql("INSERT INTO Course (Name, OrganizationId) SELECT 'Kimya', Id FROM Organization WHERE Name = '" + unit + "'");
+            string courseId = Sql("SELECT Course.Id FROM Course JOIN Organization ON Organization.Id = OrganizationId WHERE Organization.Name = '" + unit + "'").ToString();
+            if (Sql("SELECT TOP 1 Id" + person) == null) Sql("INSERT INTO Person (Name, LastName, UserName) VALUES ('Ayşe', 'Yılmaz', 'ayilmaz')");
+            string student = Sql("SELECT TOP 1 Id" + person).ToString();
+            if (Sql("SELECT TOP 1 PersonId FROM Student WHERE PersonId = " + student) == null) Sql("INSERT INTO Student (PersonId, LevelId) VALUES (" + student + ", 0)");
+            const string O = "OfferedCourseManagement1$";
+            var browser = new Browser();
+            browser.Get("TestOfferedCourse.aspx");
+            browser.Post(new Dictionary<string, string>(), O + "OrganizationTree1$OrganizationDetailTree", "sel|" + Regex.Match(WebUtility.HtmlDecode(browser.Page), @"'sel\|([0-9_]+)'\)"">" + unit + "<").Groups[1].Value);
+            Match select = Regex.Match(WebUtility.HtmlDecode(browser.Page), @"__doPostBack\('([^']+)','([^']*)'\)[^>]*>Seç<");
+            browser.Post(new Dictionary<string, string>(), select.Groups[1].Value, select.Groups[2].Value);
+            var codes = new string[2];
+            for (int i = 0; i < 2; i++)
+            {
+                browser.Post(new Dictionary<string, string> { { O + "btnNew", "x" } });
+                browser.Post(new Dictionary<string, string> { { O + "btnSave", "x" }, { O + "txtDescription", "Güz" }, { O + "txtStartDate", DateTime.Today.ToString("yyyy-MM-dd") } });
+                string id = Sql("SELECT MAX(Id) FROM OfferedCourse WHERE CourseId = " + courseId).ToString();
+                codes[i] = courseId + DateTime.Today.ToString("yyyyMM") + id;
+            }
+            Sql("INSERT INTO OfferedCourseStudent (OfferedCourseId, PersonId) SELECT Id, " + student + " FROM OfferedCourse WHERE OfferedName = '" + codes[0] + "'");
+            return codes;
+        }
+
+        /// <summary>Adds an announcement to the web through the viewer's "Yeni duyuru ekle" link (the list's new-item form).</summary>
+        static void Announce(Browser browser, string web, string title)
+        {
+            string viewer = browser.Get(Host + "AnnouncementViewer.ascx&web=/" + web);
+            browser.Get(Regex.Match(viewer, "href=\"([^\"]*)\">Yeni duyuru ekle<").Groups[1].Value);
+            browser.Post(new Dictionary<string, string> { { "Title", title }, { "Body", title + " ayrıntıları" }, { "Expires", NextWeek } });
+        }
+
         [Fact]
         public void AdministrativeAnnouncementsArePublishedEditedAndDeleted()
         {
@@ -76,6 +122,23 @@ namespace BRADAVAN.Tests
             Click(director, "Sınav takvimi", "lnkEditAnnouncement");
             Save(director, "Sınav takvimi", "x", Yesterday, "checkBoxStudent");
             Assert.DoesNotContain("Sınav takvimi", WebUtility.HtmlDecode(student.Get(Host + "AnnouncementViewer.ascx")));
+        }
+
+        [Fact]
+        public void TheBriefListShowsAStudentTheAnnouncementsForStudentsOfTheWebAndOfTheirClassesOrTheNoAnnouncementText()
+        {
+            string[] webs = Classes();
+            var director = SignedIn("yonetici");
+            Publish(director, "Kayıt yenileme", NextWeek, "checkBoxStudent");
+            Publish(director, "Kurul toplantısı", NextWeek, "checkBoxInstructor");
+            Announce(director, webs[0], "Ödev teslimi");
+            Announce(director, webs[1], "Kütüphane saatleri");
+            string brief = WebUtility.HtmlDecode(SignedIn("ayilmaz").Get(Host + "AnnouncementListBrief.ascx&web=/" + webs[1]));
+            Assert.Contains("<td>Kayıt yenileme</td><td>İdari</td>", brief);
+            Assert.Contains("<td>Kütüphane saatleri</td><td>Web</td>", brief);
+            Assert.Contains("<td>Ödev teslimi</td><td>Derslerden</td>", brief);
+            Assert.DoesNotContain("Kurul toplantısı", brief);
+            Assert.Contains(" den itibaren duyuru bulunmamaktadır.", WebUtility.HtmlDecode(new Browser().Get(Host + "AnnouncementListBrief.ascx")));
         }
     }
 }

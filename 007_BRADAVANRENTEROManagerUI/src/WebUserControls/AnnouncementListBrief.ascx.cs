@@ -95,7 +95,10 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
         private void FillAnnouncements()
         {
             Announcements = Announcement.GetUnexpiredAnnouncementsForUsersByDate(FromDate);
-            WebAnnouncements = Announcement.GetUnexpiredAnnouncementsFromWebByDate(SPContext.Current.Web, FromDate);
+            if (SPContext.Current.Site.RootWeb.ID != SPContext.Current.Web.ID)
+            {
+                WebAnnouncements = Announcement.GetUnexpiredAnnouncementsFromWebByDate(SPContext.Current.Web, FromDate);
+            }
             FillOfferedCoursesAnnouncements();
         }
 
