@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Http;
+using System.Net.Http.Headers;
 using System.Text.RegularExpressions;
 using System.Threading;
 using Xunit;
@@ -72,6 +73,8 @@ namespace BRADAVAN.Tests
         private readonly HttpClient client;
         public string Page { get; private set; }
         public string Path { get; private set; }
+        /// <summary>The headers of the last posted form's answer (a download's Content-Disposition).</summary>
+        public HttpContentHeaders Headers { get; private set; }
 
         public Browser(string url = null)
         {
@@ -111,6 +114,7 @@ namespace BRADAVAN.Tests
             Path = target.PathAndQuery.TrimStart('/');
             var response = client.PostAsync(target, new FormUrlEncodedContent(values)).Result;
             Path = response.RequestMessage.RequestUri.PathAndQuery.TrimStart('/');
+            Headers = response.Content.Headers;
             return Page = response.Content.ReadAsStringAsync().Result;
         }
 

@@ -23,7 +23,6 @@
         <asp:Label ID="assignmentStatusInstructorListWarningLabel" runat="server" Visible="false" />
         <asp:GridView ID="assignmentStatusInstructorGridView" runat="server" AutoGenerateColumns="true" />
         <uc:DataExporter ID="DataExporterInstructor" runat="server" />
-        <asp:Button ID="btnExportAsExcel" runat="server" Text="Excel" OnClick="btnExportAsExcel_Click" />
         <asp:Button ID="previousStepAssignmentStatusInstructorGridViewButton" runat="server" Text="Geri" OnClick="previousStepAssignmentStatusInstructorGridViewButton_Click" />
     </asp:View>
     <asp:View ID="assignmentStatusStudentListView" runat="server">

@@ -1,5 +1,4 @@
 using System.Web.UI.WebControls;
-using BRADAVAN.RENTERO.Manager.Classes;
 using BRADAVAN.RENTERO.Manager.DAL;
 using BRADAVAN.RENTERO.Manager.UI.Classes;
 

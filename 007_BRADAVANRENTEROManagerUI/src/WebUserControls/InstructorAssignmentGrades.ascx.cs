@@ -16,6 +16,8 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
                 BindOfferedCourses();
                 this.mvInstructorAssignments.ActiveViewIndex = 0;
             }
+            else if (this.hdnOfferedCourseGuid.Value != string.Empty)
+                this.AssignmentGrades1.WebGuid = new Guid(this.hdnOfferedCourseGuid.Value);
         }
 
         private void SetConstants()
