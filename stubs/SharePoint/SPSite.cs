@@ -83,6 +83,8 @@ namespace Microsoft.SharePoint
             Webs = new SPWebCollection(this);
             Lists = new SPListCollection(this);
             Lists.Add("Duyurular", "", SPListTemplateType.Announcements); // as a team site (LCID 1055) starts
+            Lists.Add("Ders Belgeleri", "", SPListTemplateType.DocumentLibrary); // and the libraries of RENTERO's webs
+            Lists.Add("Medya Kutuphanesi", "", SPListTemplateType.DocumentLibrary);
             if (parent == null) BreakRoleInheritance(false);
         }
 

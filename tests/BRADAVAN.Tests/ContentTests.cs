@@ -1,0 +1,114 @@
+using System;
+using System.Collections.Generic;
+using System.Data.SqlClient;
+using System.Net;
+using System.Net.Http;
+using System.Reflection;
+using System.Text;
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace BRADAVAN.Tests
+{
+    [Collection("site")]
+    public class ContentTests
+    {
+        const string Host = "_layouts/Host.aspx?control=";
+
+        /// <summary>An open class of "Kimya I" (student ayilmaz, instructor mdemir); its code, the name of its web.</summary>
+        static readonly Lazy<string> Class = new Lazy<string>(CreateClass);
+
+        static object Sql(string statement)
+        {
+            using (var connection = new SqlConnection(SqlServerFixture.Rentero.Replace("127.0.0.1,24330", "127.0.0.1," + SiteFixture.SqlPort)))
+            {
+                connection.Open();
+                return new SqlCommand(statement, connection).ExecuteScalar();
+            }
+        }
+
+        static void Member(string user, string role, string offeredCourseId)
+        {
+            string where = " FROM Person WHERE UserName = '" + user + "' AND Deleted = 0";
+            if (Sql("SELECT TOP 1 Id" + where) == null) Sql("INSERT INTO Person (Name, LastName, UserName) VALUES ('" + user + "', '', '" + user + "')");
+            string id = Sql("SELECT TOP 1 Id" + where).ToString();
+            if (Convert.ToInt32(Sql("SELECT COUNT(*) FROM " + role + " WHERE PersonId = " + id)) == 0) Sql("INSERT INTO " + role + " (PersonId" + (role == "Student" ? ", LevelId) VALUES (" + id + ", 0)" : ") VALUES (" + id + ")"));
+            Sql("INSERT INTO OfferedCourse" + role + " (OfferedCourseId, PersonId) VALUES (" + offeredCourseId + ", " + id + ")");
+        }
+
+        static string CreateClass()
+        {
+            string unit = "Kimya Bölümü " + Guid.NewGuid().ToString("N").Substring(0, 6), O = "OfferedCourseManagement1$";
+            Sql("INSERT INTO Organization (Name) VALUES ('" + unit + "')");
+            Sql("INSERT INTO Course (Name, OrganizationId) SELECT 'Kimya I', Id FROM Organization WHERE Name = '" + unit + "'");
+            string courseId = Sql("SELECT Course.Id FROM Course JOIN Organization ON Organization.Id = OrganizationId WHERE Organization.Name = '" + unit + "'").ToString();
+            var browser = new Browser();
+            browser.Get("TestOfferedCourse.aspx");
+            browser.Post(new Dictionary<string, string>(), O + "OrganizationTree1$OrganizationDetailTree", "sel|" + Regex.Match(WebUtility.HtmlDecode(browser.Page), @"'sel\|([0-9_]+)'\)"">" + unit + "<").Groups[1].Value);
+            Match select = Regex.Match(WebUtility.HtmlDecode(browser.Page), @"__doPostBack\('([^']+)','([^']*)'\)[^>]*>Seç<");
+            browser.Post(new Dictionary<string, string>(), select.Groups[1].Value, select.Groups[2].Value);
+            browser.Post(new Dictionary<string, string> { { O + "btnNew", "x" } });
+            browser.Post(new Dictionary<string, string> { { O + "btnSave", "x" }, { O + "txtDescription", "Güz" }, { O + "txtStartDate", DateTime.Today.ToString("yyyy-MM-dd") } });
+            string id = Sql("SELECT MAX(Id) FROM OfferedCourse WHERE CourseId = " + courseId).ToString();
+            Member("ayilmaz", "Student", id);
+            Member("mdemir", "Instructor", id);
+            return courseId + DateTime.Today.ToString("yyyyMM") + id;
+        }
+
+        static Browser SignedIn(string user)
+        {
+            var browser = new Browser();
+            browser.Get(Host + "WebUserControls/LoginForm.ascx");
+            browser.Post(new Dictionary<string, string> { { "LoginForm$txtUsername", user }, { "LoginForm$txtPassword", "Rentero.2009" }, { "LoginForm$btnLogin", "Giriş" } });
+            return browser;
+        }
+
+        static string Open(Browser browser, string control)
+        {
+            return WebUtility.HtmlDecode(browser.Get(Host + control + ".ascx&web=/" + Class.Value));
+        }
+
+        /// <summary>Follows the page's upload link and posts the file there, as SharePoint's upload form does.</summary>
+        static void Upload(Browser browser, string page, string file)
+        {
+            string link = Regex.Match(page, "href=\"([^\"]*/_layouts/Upload.aspx[^\"]*)\"").Groups[1].Value;
+            var client = (HttpClient)typeof(Browser).GetField("client", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(browser);
+            Assert.Contains("type=\"file\"", client.GetStringAsync(link).Result);
+            var content = new ByteArrayContent(new byte[] { 1, 2, 3 });
+            // as a browser sends it: the name in UTF-8 (the part's headers go out as Latin-1)
+            content.Headers.TryAddWithoutValidation("Content-Disposition", "form-data; name=\"file\"; filename=\"" + Encoding.GetEncoding(28591).GetString(Encoding.UTF8.GetBytes(file)) + "\"");
+            var form = new MultipartFormDataContent { content };
+            client.PostAsync(link, form).Result.EnsureSuccessStatusCode();
+        }
+
+        [Fact]
+        public void TheClassContentsListTheItemsOfItsLibraryWithTheirUploadAndELearningLinks()
+        {
+            var instructor = SignedIn("mdemir");
+            string page = Open(instructor, "WebUserControls/OfferedCourseContents");
+            string web = SiteFixture.Url + Class.Value, list = Regex.Match(page, "Upload.aspx\\?List=([0-9a-f-]{36})&RootFolder=\"").Groups[1].Value;
+            Assert.Contains("<a href=\"" + web + "/_layouts/Upload.aspx?List=" + list + "&RootFolder=\">Yeni içerik yükle</a>", page);
+            Upload(instructor, page, "Ders 1.pdf");
+            Upload(instructor, page, "Çözümlü Sorular.docx");
+
+            page = Open(SignedIn("ayilmaz"), "WebUserControls/OfferedCourseContents");
+            string elearning = web + "/_layouts/SharePointLearningKit/Actions.aspx?ListId=" + list + "&ItemId=";
+            Assert.Contains("<a href=\"" + web + "/Ders Belgeleri/Ders 1.pdf\">Ders 1.pdf</a> <a href=\"" + elearning + "1\">E-öğrenme</a>", page);
+            Assert.Contains("<a href=\"" + web + "/Ders Belgeleri/Çözümlü Sorular.docx\">Çözümlü Sorular.docx</a> <a href=\"" + elearning + "2\">E-öğrenme</a>", page);
+        }
+
+        [Fact]
+        public void TheMediaPreviewListsTheWebsMediaLibraryAndOffersNewItemsToDirectorsAndInstructorsOnly()
+        {
+            var instructor = SignedIn("mdemir");
+            string page = Open(instructor, "PreviewMediaFile");
+            Assert.Contains(">Yeni medya dosyası</a>", page);
+            Upload(instructor, page, "Deney ı.mp4");
+            Assert.Contains(">Yeni medya dosyası</a>", Open(SignedIn("yonetici"), "PreviewMediaFile"));
+
+            page = Open(SignedIn("ayilmaz"), "PreviewMediaFile");
+            Assert.DoesNotContain("Yeni medya dosyası", page);
+            Assert.Contains("href=\"/" + Class.Value + "/Medya%20Kutuphanesi/Deney%20%c4%b1.mp4\">Deney ı.mp4</a>", page);
+        }
+    }
+}
