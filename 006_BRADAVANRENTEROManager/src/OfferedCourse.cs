@@ -134,6 +134,17 @@ namespace BRADAVAN.RENTERO.Manager
         {
             return OfferedCourseManager.CheckMember(personId, Id, role);
         }
+
+        public Microsoft.SharePoint.SPWeb GetSPWeb()
+        {
+            return SharepointHelper.GetOfferedCourseWeb(this);
+        }
+
+        /// <summary>The class's live classes not yet ended that start until the date, by start.</summary>
+        public List<LiveClassCalendarItem> GetLiveClassList(DateTime dueDate)
+        {
+            return SharepointHelper.GetNextLiveClasses(GetSPWeb(), dueDate);
+        }
     }
 
     public struct SearchOfferedCourseParameters

@@ -83,6 +83,8 @@ namespace Microsoft.SharePoint
             Webs = new SPWebCollection(this);
             Lists = new SPListCollection(this);
             Lists.Add("Duyurular", "", SPListTemplateType.Announcements); // as a team site (LCID 1055) starts
+            SPFieldCollection calendar = Lists[Lists.Add("Ders Takvimi", "", SPListTemplateType.Events)].Fields; // the class calendar, with its live classes
+            calendar.Add("CanliDersBaglantisi", SPFieldType.URL, false); calendar.Add("CanliDersMi", SPFieldType.Boolean, false); calendar.Add("IstekMi", SPFieldType.Boolean, false); calendar.Add("OlusturanId", SPFieldType.Integer, false);
             Lists.Add("Ders Belgeleri", "", SPListTemplateType.DocumentLibrary); // and the libraries of RENTERO's webs
             Lists.Add("Medya Kutuphanesi", "", SPListTemplateType.DocumentLibrary);
             if (parent == null) BreakRoleInheritance(false);

@@ -11,6 +11,14 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
 {
     public partial class LiveClassManagement : System.Web.UI.UserControl
     {
+        protected MultiView liveClassManagementMultiView;
+        protected GridView liveClassGridView;
+        protected Label liveClassListWarningLabel;
+        protected HiddenField liveClassListHiddenField;
+        protected TextBox baslikTextBox, baslangicTextBox, bitisTextBox, aciklamaTextBox, baglantiTextBox;
+        protected CheckBox duyuruCheckBox;
+        protected DropDownList baslangicSaatDdl, baslangicDakikaDdl, bitisSaatDdl, bitisDakikaDdl;
+
         protected void Page_Load(object sender, EventArgs e)
         {
             if (!IsPostBack)
@@ -139,14 +147,14 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
                 DateTime eventDate = Convert.ToDateTime(liveClassItem["EventDate"].ToString());
                 baslangicTextBox.Text = eventDate.ToShortDateString();
                 baslangicSaatDdl.SelectedValue = eventDate.Hour.ToString("00");
-                baslangicDakikaDdl.SelectedValue = eventDate.Minute.ToString("00");
+                baslangicDakikaDdl.SelectedValue = (eventDate.Minute / 5 * 5).ToString("00");
             }
             if (liveClassItem["EndDate"] != null)
             {
                 DateTime endDate = Convert.ToDateTime(liveClassItem["EndDate"].ToString());
                 bitisTextBox.Text = endDate.ToShortDateString();
                 bitisSaatDdl.SelectedValue = endDate.Hour.ToString("00");
-                bitisDakikaDdl.SelectedValue = endDate.Minute.ToString("00");
+                bitisDakikaDdl.SelectedValue = (endDate.Minute / 5 * 5).ToString("00");
             }
             liveClassListHiddenField.Value = itemId.ToString();
             liveClassManagementMultiView.ActiveViewIndex = 1;

@@ -295,14 +295,14 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
                 DateTime startDate = Convert.ToDateTime(calendarItem["EventDate"].ToString());
                 txtStart.Text = startDate.ToShortDateString();
                 ddlStartHour.SelectedValue = startDate.Hour.ToString("00");
-                ddlStartMinute.SelectedValue = startDate.Minute.ToString("00");
+                ddlStartMinute.SelectedValue = (startDate.Minute / 5 * 5).ToString("00");
             }
             if (calendarItem["EndDate"] != null)
             {
                 DateTime dueDate = Convert.ToDateTime(calendarItem["EndDate"].ToString());
                 txtDue.Text = dueDate.ToShortDateString();
                 ddlDueHour.SelectedValue = dueDate.Hour.ToString("00");
-                ddlDueMinute.SelectedValue = dueDate.Minute.ToString("00");
+                ddlDueMinute.SelectedValue = (dueDate.Minute / 5 * 5).ToString("00");
             }
             hdnLiveClassRequest.Value = listItemId.ToString();
         }

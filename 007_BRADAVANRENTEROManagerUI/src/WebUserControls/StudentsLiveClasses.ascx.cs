@@ -162,7 +162,7 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
 
 
                 string message = string.Empty;
-                message = string.Format("{0} {1}", DueDate.ToShortDateString(), " e kadar ödev bulunmamaktadır.");
+                message = string.Format("{0} {1}", DueDate.ToShortDateString(), " e kadar canlı ders bulunmamaktadır.");
 
                 lblLiveClassWarning.Text = message;
                 lblLiveClassWarning.CssClass = "yellow";
