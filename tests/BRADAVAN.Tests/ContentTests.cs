@@ -110,5 +110,39 @@ namespace BRADAVAN.Tests
             Assert.DoesNotContain("Yeni medya dosyası", page);
             Assert.Contains("href=\"/" + Class.Value + "/Medya%20Kutuphanesi/Deney%20%c4%b1.mp4\">Deney ı.mp4</a>", page);
         }
-    }
+    
+        static void AddLiveClass(Browser instructor, string title, DateTime start)
+        {
+            const string M = "LiveClassManagement$";
+            Open(instructor, "WebUserControls/LiveClassManagement");
+            instructor.Post(new Dictionary<string, string> { { M + "createNewLiveClassButton", "x" } });
+            instructor.Post(new Dictionary<string, string> { { M + "saveLiveClassButton", "x" }, { M + "baslikTextBox", title }, { M + "aciklamaTextBox", title }, { M + "baglantiTextBox", "http://canli.rentero.local/" },
+                { M + "baslangicTextBox", start.ToString("yyyy-MM-dd") }, { M + "baslangicSaatDdl", "11" }, { M + "baslangicDakikaDdl", "00" }, { M + "bitisTextBox", start.ToString("yyyy-MM-dd") }, { M + "bitisSaatDdl", "12" }, { M + "bitisDakikaDdl", "00" } });
+        }
+
+        [Fact]
+        public void ChoosingAPeriodInTheDashboardsDateFiltersNarrowsItsListToThatPeriod()
+        {
+            string tag = Guid.NewGuid().ToString("N").Substring(0, 6), D = "MemberActivitiesOverview$";
+            var instructor = SignedIn("mdemir");
+            AddLiveClass(instructor, "Yarın " + tag, DateTime.Today.AddDays(1));
+            AddLiveClass(instructor, "Haftaya " + tag, DateTime.Today.AddDays(7));
+            AddLiveClass(instructor, "Ay sonu " + tag, DateTime.Today.AddDays(20));
+            var director = SignedIn("yonetici");
+            director.Get(Regex.Match(Open(director, "WebUserControls/AnnouncementViewer"), "href=\"([^\"]*)\">Yeni duyuru ekle<").Groups[1].Value);
+            director.Post(new Dictionary<string, string> { { "Title", "Laboratuvar " + tag }, { "Body", "Önlük" }, { "Expires", DateTime.Today.AddDays(7).ToString("yyyy-MM-dd") } });
+
+            var student = SignedIn("ayilmaz");
+            string page = WebUtility.HtmlDecode(student.Get(Host + "WebUserControls/MemberActivitiesOverview.ascx"));
+            Assert.Contains("Ay sonu " + tag, page);
+            Func<string, string, string> choose = (filter, days) => WebUtility.HtmlDecode(student.Post(new Dictionary<string, string> { { D + filter + "$ddlDate", days } }, D + filter + "$ddlDate"));
+            page = choose("dateFilterLiveClass", "1");
+            Assert.Contains("Yarın " + tag, page);
+            Assert.DoesNotContain("Haftaya " + tag, page);
+            page = choose("dateFilterLiveClass", "7");
+            Assert.Contains("Haftaya " + tag, page);
+            Assert.DoesNotContain("Ay sonu " + tag, page);
+            Assert.Contains("<td>Laboratuvar " + tag + "</td><td>Derslerden</td>", choose("dateFilterAnnouncement", "7"));
+        }
+}
 }

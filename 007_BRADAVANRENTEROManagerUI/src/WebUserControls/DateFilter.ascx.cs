@@ -22,7 +22,7 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
         }
 
         /// <summary>
-        /// The end of the period chosen; DateTime.MinValue while no period is chosen.
+        /// The end of the period chosen (the end of its last day), or its start when IsPast; DateTime.MinValue while none is chosen.
         /// </summary>
         public DateTime SelectedDate
         {
@@ -34,7 +34,7 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
                 }
 
                 int days = int.Parse(ddlDate.SelectedValue);
-                return DateTime.Now.AddDays(IsPast ? -days : days);
+                return IsPast ? DateTime.Today.AddDays(-days) : DateTime.Today.AddDays(days + 1);
             }
         }
 

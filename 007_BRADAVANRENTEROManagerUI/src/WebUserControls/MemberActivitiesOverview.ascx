@@ -4,7 +4,7 @@
 <%@ Register Src="~/WebUserControls/AssignmentListBrief.ascx" TagPrefix="uc" TagName="AssignmentListBrief" %>
 <%@ Register Src="~/WebUserControls/StudentsLiveClasses.ascx" TagPrefix="uc" TagName="StudentsLiveClasses" %>
 <p>Duyurular</p>
-<uc:DateFilter ID="dateFilterAnnouncement" runat="server" />
+<uc:DateFilter ID="dateFilterAnnouncement" runat="server" IsPast="true" />
 <uc:AnnouncementListBrief ID="AnnouncementListBrief1" runat="server" />
 <p>Ödevler</p>
 <uc:DateFilter ID="dateFilterAssignments" runat="server" />
