@@ -133,12 +133,15 @@ namespace BRADAVAN.Tests
             Publish(director, "Kurul toplantısı", NextWeek, "checkBoxInstructor");
             Announce(director, webs[0], "Ödev teslimi");
             Announce(director, webs[1], "Kütüphane saatleri");
-            string brief = WebUtility.HtmlDecode(SignedIn("ayilmaz").Get(Host + "AnnouncementListBrief.ascx&web=/" + webs[1]));
+            var student = SignedIn("ayilmaz");
+            string brief = WebUtility.HtmlDecode(student.Get(Host + "AnnouncementListBrief.ascx&web=/" + webs[1] + "&FromDate=" + DateTime.Today.ToString("yyyy-MM-dd")));
             Assert.Contains("<td>Kayıt yenileme</td><td>İdari</td>", brief);
             Assert.Contains("<td>Kütüphane saatleri</td><td>Web</td>", brief);
             Assert.Contains("<td>Ödev teslimi</td><td>Derslerden</td>", brief);
             Assert.DoesNotContain("Kurul toplantısı", brief);
-            Assert.Contains(" den itibaren duyuru bulunmamaktadır.", WebUtility.HtmlDecode(new Browser().Get(Host + "AnnouncementListBrief.ascx")));
+            brief = WebUtility.HtmlDecode(student.Get(Host + "AnnouncementListBrief.ascx&web=/" + webs[1] + "&FromDate=" + DateTime.Today.AddDays(1).ToString("yyyy-MM-dd")));
+            Assert.Contains(" den itibaren duyuru bulunmamaktadır.", brief);
+            Assert.DoesNotContain("<td>", brief);
         }
     }
 }
