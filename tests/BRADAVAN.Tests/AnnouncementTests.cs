@@ -13,13 +13,6 @@ namespace BRADAVAN.Tests
         const string Host = "_layouts/Host.aspx?control=WebUserControls/", M = "AnnouncementManagement1$", I = M + "AnnouncementInfo1$";
         static readonly string NextWeek = DateTime.Today.AddDays(7).ToString("yyyy-MM-dd"), Yesterday = DateTime.Today.AddDays(-1).ToString("yyyy-MM-dd");
 
-        static Browser SignedIn(string user)
-        {
-            var browser = new Browser();
-            browser.Get(Host + "LoginForm.ascx");
-            browser.Post(new Dictionary<string, string> { { "LoginForm$txtUsername", user }, { "LoginForm$txtPassword", "Rentero.2009" }, { "LoginForm$btnLogin", "Giriş" } });
-            return browser;
-        }
 
         static string Save(Browser browser, string title, string body, string expiry, params string[] audience)
         {
@@ -91,7 +84,7 @@ namespace BRADAVAN.Tests
         [Fact]
         public void AdministrativeAnnouncementsArePublishedEditedAndDeleted()
         {
-            var browser = SignedIn("yonetici");
+            var browser = Browser.SignedIn("yonetici");
             Assert.Contains(">Bahar şenliği<", Publish(browser, "Bahar şenliği", NextWeek, "checkBoxStudent"));
             string form = Click(browser, "Bahar şenliği", "lnkEditAnnouncement");
             Assert.Contains("Bahar şenliği ayrıntıları", form);
@@ -111,14 +104,14 @@ namespace BRADAVAN.Tests
         [Fact]
         public void AStudentSeesTheAnnouncementsForStudentsUntilTheyExpire()
         {
-            var director = SignedIn("yonetici");
+            var director = Browser.SignedIn("yonetici");
             Publish(director, "Sınav takvimi", NextWeek, "checkBoxStudent");
             Publish(director, "Toplantı", NextWeek, "checkBoxInstructor");
-            var student = SignedIn("ayilmaz");
+            var student = Browser.SignedIn("ayilmaz");
             string viewer = WebUtility.HtmlDecode(student.Get(Host + "AnnouncementViewer.ascx"));
             Assert.Contains("<b>Sınav takvimi</b>", viewer);
             Assert.DoesNotContain("Toplantı", viewer);
-            Assert.Contains("<b>Toplantı</b>", WebUtility.HtmlDecode(SignedIn("mdemir").Get(Host + "AnnouncementViewer.ascx")));
+            Assert.Contains("<b>Toplantı</b>", WebUtility.HtmlDecode(Browser.SignedIn("mdemir").Get(Host + "AnnouncementViewer.ascx")));
             Click(director, "Sınav takvimi", "lnkEditAnnouncement");
             Save(director, "Sınav takvimi", "x", Yesterday, "checkBoxStudent");
             Assert.DoesNotContain("Sınav takvimi", WebUtility.HtmlDecode(student.Get(Host + "AnnouncementViewer.ascx")));
@@ -128,12 +121,12 @@ namespace BRADAVAN.Tests
         public void TheBriefListShowsAStudentTheAnnouncementsForStudentsOfTheWebAndOfTheirClassesOrTheNoAnnouncementText()
         {
             string[] webs = Classes();
-            var director = SignedIn("yonetici");
+            var director = Browser.SignedIn("yonetici");
             Publish(director, "Kayıt yenileme", NextWeek, "checkBoxStudent");
             Publish(director, "Kurul toplantısı", NextWeek, "checkBoxInstructor");
             Announce(director, webs[0], "Ödev teslimi");
             Announce(director, webs[1], "Kütüphane saatleri");
-            var student = SignedIn("ayilmaz");
+            var student = Browser.SignedIn("ayilmaz");
             string brief = WebUtility.HtmlDecode(student.Get(Host + "AnnouncementListBrief.ascx&web=/" + webs[1] + "&FromDate=" + DateTime.Today.ToString("yyyy-MM-dd")));
             Assert.Contains("<td>Kayıt yenileme</td><td>İdari</td>", brief);
             Assert.Contains("<td>Kütüphane saatleri</td><td>Web</td>", brief);

@@ -75,13 +75,6 @@ namespace BRADAVAN.Tests
             return c;
         }
 
-        static Browser SignedIn(string user)
-        {
-            var browser = new Browser();
-            browser.Get(Host + "LoginForm.ascx");
-            browser.Post(new Dictionary<string, string> { { "LoginForm$txtUsername", user }, { "LoginForm$txtPassword", "Rentero.2009" }, { "LoginForm$btnLogin", "Giriş" } });
-            return browser;
-        }
 
         static string Open(Browser browser, string control, string web = null)
         {
@@ -104,7 +97,7 @@ namespace BRADAVAN.Tests
         public void InstructorListsTheClassAssignmentsSeesEveryLearnersStatusAndSavesWeightsFrom0To100()
         {
             Class c = Setup.Value;
-            var browser = SignedIn("mdemir");
+            var browser = Browser.SignedIn("mdemir");
             Assert.Matches(">" + c.First + "</td>.*>" + c.Second + "</td>", Open(browser, "AssignmentManagement", c.Code).Replace("\n", ""));
             string status = Post(browser, A + "2$lnkSelectAssignment");
             Assert.Matches("<td>Ayşe Yılmaz</td>.*<td>85</td>", status);
@@ -124,7 +117,7 @@ namespace BRADAVAN.Tests
         public void StudentSeesTheirOwnStatusTheirUpcomingAssignmentsAndTheirGradeBook()
         {
             Class c = Setup.Value;
-            var browser = SignedIn("ayilmaz");
+            var browser = Browser.SignedIn("ayilmaz");
             Assert.Contains(c.Second, Open(browser, "AssignmentManagement", c.Code));
             string status = Post(browser, A + "2$lnkSelectAssignment");
             Assert.Matches("<td>Ayşe Yılmaz</td>.*<td>85</td>", status);
@@ -143,7 +136,7 @@ namespace BRADAVAN.Tests
         public void TheGradeGridShowsLearnersByAssignmentTitlesInTheClassWebAndForAClassPickedFromTheInstructorsList()
         {
             Class c = Setup.Value;
-            var browser = SignedIn("mdemir");
+            var browser = Browser.SignedIn("mdemir");
             string header = "<th scope=\"col\">Adı Soyadı</th><th scope=\"col\">" + c.First + "</th><th scope=\"col\">" + c.Second + "</th>";
             foreach (string grid in new[] { Open(browser, "OfferedCourseAssignmentGrades", c.Code), Pick(browser, c.Code) })
             {
@@ -151,7 +144,7 @@ namespace BRADAVAN.Tests
                 Assert.Contains("<td>Ayşe Yılmaz</td><td>85</td><td>70</td>", grid);
                 Assert.Contains("<td>Veli Can</td><td>60</td>", grid);
             }
-            string student = Open(SignedIn("ayilmaz"), "OfferedCourseAssignmentGrades", c.Code);
+            string student = Open(Browser.SignedIn("ayilmaz"), "OfferedCourseAssignmentGrades", c.Code);
             Assert.Contains(c.First, student);
             Assert.DoesNotContain("Veli Can", student);
         }
@@ -160,7 +153,7 @@ namespace BRADAVAN.Tests
         public void ExportDownloadsTheGridsRowsAsExcelCsvAndXml()
         {
             Class c = Setup.Value;
-            var browser = SignedIn("mdemir");
+            var browser = Browser.SignedIn("mdemir");
             const string E = "InstructorAssignmentGrades$AssignmentGrades1$DataExporter1$";
             foreach (var format in new[] { new[] { "Excel", "xls", "<td>Ayşe Yılmaz</td><td>85</td><td>70</td>" }, new[] { "CSV", "csv", ",Ayşe Yılmaz,85,70\r\n" }, new[] { "XML", "xml", "<Name>Ayşe Yılmaz</Name>" } })
             {

@@ -71,13 +71,6 @@ namespace BRADAVAN.Tests
             return classes;
         }
 
-        static Browser SignedIn(string user)
-        {
-            var browser = new Browser();
-            browser.Get(Host + "LoginForm.ascx");
-            browser.Post(new Dictionary<string, string> { { "LoginForm$txtUsername", user }, { "LoginForm$txtPassword", "Rentero.2009" }, { "LoginForm$btnLogin", "Giriş" } });
-            return browser;
-        }
 
         static string Open(Browser browser, string control, string web = null)
         {
@@ -106,12 +99,12 @@ namespace BRADAVAN.Tests
         public void TheMenusShowTheClassLinksInAClassWebInStudentModeForAStudentAndTheirPlainFormOutside()
         {
             string web = SiteFixture.Url + Setup.Value.Open;
-            var student = SignedIn("ayilmaz");
+            var student = Browser.SignedIn("ayilmaz");
             string menu = Open(student, "CourseMenu", Setup.Value.Open);
             Assert.Contains("href=\"" + web + "/Sayfalar/DersBilgisi.aspx\">Ders Bilgisi<", menu);
             Assert.Contains("href=\"" + web + "/Sayfalar/CanliDersUyari.aspx\">Canlı Ders<", menu);
             Assert.DoesNotContain("CanliDersYonetimi", menu);
-            Assert.Contains("href=\"" + web + "/Sayfalar/CanliDersYonetimi.aspx\">Canlı Ders Yönetimi<", Open(SignedIn("mdemir"), "CourseMenu", Setup.Value.Open));
+            Assert.Contains("href=\"" + web + "/Sayfalar/CanliDersYonetimi.aspx\">Canlı Ders Yönetimi<", Open(Browser.SignedIn("mdemir"), "CourseMenu", Setup.Value.Open));
             string plain = Open(student, "CourseMenu");
             Assert.Contains(">RENTERO Nedir?<", plain);
             Assert.DoesNotContain("Ders Bilgisi", plain);
@@ -130,11 +123,11 @@ namespace BRADAVAN.Tests
         {
             Classes classes = Setup.Value;
             string link = "href=\"" + SiteFixture.Url + classes.Open + "\">Fizik I";
-            var student = SignedIn("ayilmaz");
+            var student = Browser.SignedIn("ayilmaz");
             Assert.Contains(link + "-" + classes.Open + "<", Open(student, "MemberOfferedCourses"));
             Assert.Contains(link + " - " + classes.Open + "<", Open(student, "StudentOfferedCourses"));
             Assert.Matches("href=\"" + SiteFixture.Url + classes.Open + "\"[^>]*>Ders Sayfası<", WebUtility.HtmlDecode(student.Get(classes.Open)));
-            var instructor = SignedIn("mdemir");
+            var instructor = Browser.SignedIn("mdemir");
             foreach (string control in new[] { "InstructorOfferedCourses", "InstructorsOfferedCoursesList" })
             {
                 string list = Open(instructor, control);
@@ -142,7 +135,7 @@ namespace BRADAVAN.Tests
                 Assert.DoesNotContain(classes.Closed, list);
             }
             Assert.Contains("Öğrenci olarak bir sınıfa kayıtlı bulunmamaktasınız.", Open(instructor, "StudentOfferedCourses"));
-            Assert.Contains("Kayıtlı olduğunuz ders bulunmamaktadır", Open(SignedIn("yonetici"), "MemberOfferedCourses"));
+            Assert.Contains("Kayıtlı olduğunuz ders bulunmamaktadır", Open(Browser.SignedIn("yonetici"), "MemberOfferedCourses"));
         }
     }
 }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Net;
 using System.Net.Http;
-using System.Reflection;
 using System.Text;
 using System.Text.RegularExpressions;
 using Xunit;
@@ -55,13 +54,6 @@ namespace BRADAVAN.Tests
             return courseId + DateTime.Today.ToString("yyyyMM") + id;
         }
 
-        static Browser SignedIn(string user)
-        {
-            var browser = new Browser();
-            browser.Get(Host + "WebUserControls/LoginForm.ascx");
-            browser.Post(new Dictionary<string, string> { { "LoginForm$txtUsername", user }, { "LoginForm$txtPassword", "Rentero.2009" }, { "LoginForm$btnLogin", "Giriş" } });
-            return browser;
-        }
 
         static string Open(Browser browser, string control)
         {
@@ -72,7 +64,7 @@ namespace BRADAVAN.Tests
         static void Upload(Browser browser, string page, string file)
         {
             string link = Regex.Match(page, "href=\"([^\"]*/_layouts/Upload.aspx[^\"]*)\"").Groups[1].Value;
-            var client = (HttpClient)typeof(Browser).GetField("client", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(browser);
+            var client = browser.client;
             Assert.Contains("type=\"file\"", client.GetStringAsync(link).Result);
             var content = new ByteArrayContent(new byte[] { 1, 2, 3 });
             // as a browser sends it: the name in UTF-8 (the part's headers go out as Latin-1)
@@ -84,14 +76,14 @@ namespace BRADAVAN.Tests
         [Fact]
         public void TheClassContentsListTheItemsOfItsLibraryWithTheirUploadAndELearningLinks()
         {
-            var instructor = SignedIn("mdemir");
+            var instructor = Browser.SignedIn("mdemir");
             string page = Open(instructor, "WebUserControls/OfferedCourseContents");
             string web = SiteFixture.Url + Class.Value, list = Regex.Match(page, "Upload.aspx\\?List=([0-9a-f-]{36})&RootFolder=\"").Groups[1].Value;
             Assert.Contains("<a href=\"" + web + "/_layouts/Upload.aspx?List=" + list + "&RootFolder=\">Yeni içerik yükle</a>", page);
             Upload(instructor, page, "Ders 1.pdf");
             Upload(instructor, page, "Çözümlü Sorular.docx");
 
-            page = Open(SignedIn("ayilmaz"), "WebUserControls/OfferedCourseContents");
+            page = Open(Browser.SignedIn("ayilmaz"), "WebUserControls/OfferedCourseContents");
             string elearning = web + "/_layouts/SharePointLearningKit/Actions.aspx?ListId=" + list + "&ItemId=";
             Assert.Contains("<a href=\"" + web + "/Ders Belgeleri/Ders 1.pdf\">Ders 1.pdf</a> <a href=\"" + elearning + "1\">E-öğrenme</a>", page);
             Assert.Contains("<a href=\"" + web + "/Ders Belgeleri/Çözümlü Sorular.docx\">Çözümlü Sorular.docx</a> <a href=\"" + elearning + "2\">E-öğrenme</a>", page);
@@ -100,13 +92,13 @@ namespace BRADAVAN.Tests
         [Fact]
         public void TheMediaPreviewListsTheWebsMediaLibraryAndOffersNewItemsToDirectorsAndInstructorsOnly()
         {
-            var instructor = SignedIn("mdemir");
+            var instructor = Browser.SignedIn("mdemir");
             string page = Open(instructor, "PreviewMediaFile");
             Assert.Contains(">Yeni medya dosyası</a>", page);
             Upload(instructor, page, "Deney ı.mp4");
-            Assert.Contains(">Yeni medya dosyası</a>", Open(SignedIn("yonetici"), "PreviewMediaFile"));
+            Assert.Contains(">Yeni medya dosyası</a>", Open(Browser.SignedIn("yonetici"), "PreviewMediaFile"));
 
-            page = Open(SignedIn("ayilmaz"), "PreviewMediaFile");
+            page = Open(Browser.SignedIn("ayilmaz"), "PreviewMediaFile");
             Assert.DoesNotContain("Yeni medya dosyası", page);
             Assert.Contains("href=\"/" + Class.Value + "/Medya%20Kutuphanesi/Deney%20%c4%b1.mp4\">Deney ı.mp4</a>", page);
         }
@@ -124,15 +116,15 @@ namespace BRADAVAN.Tests
         public void ChoosingAPeriodInTheDashboardsDateFiltersNarrowsItsListToThatPeriod()
         {
             string tag = Guid.NewGuid().ToString("N").Substring(0, 6), D = "MemberActivitiesOverview$";
-            var instructor = SignedIn("mdemir");
+            var instructor = Browser.SignedIn("mdemir");
             AddLiveClass(instructor, "Yarın " + tag, DateTime.Today.AddDays(1));
             AddLiveClass(instructor, "Haftaya " + tag, DateTime.Today.AddDays(7));
             AddLiveClass(instructor, "Ay sonu " + tag, DateTime.Today.AddDays(20));
-            var director = SignedIn("yonetici");
+            var director = Browser.SignedIn("yonetici");
             director.Get(Regex.Match(Open(director, "WebUserControls/AnnouncementViewer"), "href=\"([^\"]*)\">Yeni duyuru ekle<").Groups[1].Value);
             director.Post(new Dictionary<string, string> { { "Title", "Laboratuvar " + tag }, { "Body", "Önlük" }, { "Expires", DateTime.Today.AddDays(7).ToString("yyyy-MM-dd") } });
 
-            var student = SignedIn("ayilmaz");
+            var student = Browser.SignedIn("ayilmaz");
             string page = WebUtility.HtmlDecode(student.Get(Host + "WebUserControls/MemberActivitiesOverview.ascx"));
             Assert.Contains("Ay sonu " + tag, page);
             Func<string, string, string> choose = (filter, days) => WebUtility.HtmlDecode(student.Post(new Dictionary<string, string> { { D + filter + "$ddlDate", days } }, D + filter + "$ddlDate"));

@@ -45,13 +45,6 @@ namespace BRADAVAN.Tests
             throw new Exception(row + " is not listed with " + link);
         }
 
-        static Browser SignedIn(string user)
-        {
-            var browser = new Browser();
-            browser.Get(Host + "LoginForm.ascx");
-            browser.Post(new Dictionary<string, string> { { "LoginForm$txtUsername", user }, { "LoginForm$txtPassword", "Rentero.2009" }, { "LoginForm$btnLogin", "Giriş" } });
-            return browser;
-        }
 
         static string Open(Browser browser, string control, string web = null, DateTime? dueDate = null)
         {
@@ -114,7 +107,7 @@ namespace BRADAVAN.Tests
         [Fact]
         public void AnInstructorListsCreatesEditsAndDeletesTheLiveClassesOfAClassWeb()
         {
-            var instructor = SignedIn("mdemir");
+            var instructor = Browser.SignedIn("mdemir");
             string web = Webs.Value[0], title = "Mercekler " + Guid.NewGuid().ToString("N").Substring(0, 6);
             string list = AddLiveClass(instructor, web, title, DateTime.Today.AddDays(3).AddHours(10).AddMinutes(30));
             Assert.Contains("Kayıt başarılı", list);
@@ -138,11 +131,11 @@ namespace BRADAVAN.Tests
         public void AStudentSeesTheLiveClassesOfTheNext180DaysAndMakesEditsAndDeletesTheirOwnRequests()
         {
             string web = Webs.Value[0], tag = Guid.NewGuid().ToString("N").Substring(0, 6);
-            var instructor = SignedIn("mdemir");
+            var instructor = Browser.SignedIn("mdemir");
             AddLiveClass(instructor, web, "Yakın " + tag, DateTime.Today.AddDays(2).AddHours(9));
             AddLiveClass(instructor, web, "Uzak " + tag, DateTime.Today.AddDays(200).AddHours(9));
 
-            var student = SignedIn("ayilmaz");
+            var student = Browser.SignedIn("ayilmaz");
             string page = Open(student, "LiveClassWarning", web);
             Assert.Contains("Yakın " + tag + " (", page);
             Assert.Contains("href=\"http://canli.rentero.local/Yakın " + tag + "\"", page);
@@ -172,10 +165,10 @@ namespace BRADAVAN.Tests
         public void UpcomingLiveClassesAcrossOnesClassesUntilADateAreSortedByStartOrTheNoLiveClassTextIsShown()
         {
             string tag = Guid.NewGuid().ToString("N").Substring(0, 6);
-            var instructor = SignedIn("mdemir");
+            var instructor = Browser.SignedIn("mdemir");
             AddLiveClass(instructor, Webs.Value[0], "Haftaya " + tag, DateTime.Today.AddDays(7).AddHours(11));
             AddLiveClass(instructor, Webs.Value[1], "Yarın " + tag, DateTime.Today.AddDays(1).AddHours(11));
-            var student = SignedIn("ayilmaz");
+            var student = Browser.SignedIn("ayilmaz");
             var sorted = new Regex("Yarın " + tag + " \\(.*Haftaya " + tag + " \\(", RegexOptions.Singleline);
             Assert.Matches(sorted, Open(student, "StudentsLiveClasses"));
             Assert.Matches(sorted, Open(instructor, "InstructorLiveClassListBrief"));

@@ -44,10 +44,7 @@ namespace BRADAVAN.Tests
 
         static Browser SignedIn(string user, string password = "Rentero.2009")
         {
-            var browser = new Browser(PeopleSite.Url);
-            browser.Get(Host + "LoginForm.ascx");
-            browser.Post(new Dictionary<string, string> { { "LoginForm$txtUsername", user }, { "LoginForm$txtPassword", password }, { "LoginForm$btnLogin", "Giriş" } });
-            return browser;
+            return Browser.SignedIn(user, password, PeopleSite.Url);
         }
 
         /// <summary>Posts the user form of TestSearchUser.aspx with the given fields (names after the form's prefix).</summary>

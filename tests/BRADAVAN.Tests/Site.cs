@@ -70,11 +70,20 @@ namespace BRADAVAN.Tests
     /// <summary>A user's browser: keeps cookies, and posts a page's form back with its current values.</summary>
     public class Browser
     {
-        private readonly HttpClient client;
+        internal readonly HttpClient client;
         public string Page { get; private set; }
         public string Path { get; private set; }
         /// <summary>The headers of the last posted form's answer (a download's Content-Disposition).</summary>
         public HttpContentHeaders Headers { get; private set; }
+
+        /// <summary>A browser signed in through LoginForm on the host page.</summary>
+        public static Browser SignedIn(string user, string password = "Rentero.2009", string url = null)
+        {
+            var browser = new Browser(url);
+            browser.Get("_layouts/Host.aspx?control=WebUserControls/LoginForm.ascx");
+            browser.Post(new Dictionary<string, string> { { "LoginForm$txtUsername", user }, { "LoginForm$txtPassword", password }, { "LoginForm$btnLogin", "Giriş" } });
+            return browser;
+        }
 
         public Browser(string url = null)
         {

@@ -11,13 +11,6 @@ namespace BRADAVAN.Tests
     {
         const string Host = "_layouts/Host.aspx?control=WebUserControls/", M = "SurveyManagement$";
 
-        static Browser SignedIn(string user)
-        {
-            var browser = new Browser();
-            browser.Get(Host + "LoginForm.ascx");
-            browser.Post(new Dictionary<string, string> { { "LoginForm$txtUsername", user }, { "LoginForm$txtPassword", "Rentero.2009" }, { "LoginForm$btnLogin", "Giriş" } });
-            return browser;
-        }
 
         static string Post(Browser browser, string button, params string[] fields)
         {
@@ -43,7 +36,7 @@ namespace BRADAVAN.Tests
         /// <summary>Creates a survey as the director and opens it for editing.</summary>
         static Browser NewSurvey(string title, params string[] audience)
         {
-            var browser = SignedIn("yonetici");
+            var browser = Browser.SignedIn("yonetici");
             browser.Get(Host + "SurveyManagement.ascx");
             Assert.DoesNotContain("btnAddSurveyQuestion", Post(browser, "btnCreateNewSurvey"));
             var fields = new List<string> { "txtSurveyTitle", title, "txtSurveyDescription", title + " açıklaması" };
@@ -95,7 +88,7 @@ namespace BRADAVAN.Tests
             Post(browser, "btnAddSurveyQuestion");
             Post(browser, "btnSaveSurveyQuestion", "txtSurveyQuestionTitle", "Dersi beğendiniz mi?", "txtSurveyQuestionOptions", "Evet\r\nHayır", "chkSurveyQuestionRequired", "on");
 
-            var student = SignedIn("ayilmaz");
+            var student = Browser.SignedIn("ayilmaz");
             string surveys = WebUtility.HtmlDecode(student.Get(Host + "SurveyListBrief.ascx"));
             string link = Regex.Match(surveys, "href=\"([^\"]*)\">Ders memnuniyeti<").Groups[1].Value;
             Assert.StartsWith("/Lists/Ders memnuniyeti/NewForm.aspx?Source=", link);
@@ -104,7 +97,7 @@ namespace BRADAVAN.Tests
             student.Post(new Dictionary<string, string> { { "Dersi beğendiniz mi?", "Evet" } });
             Assert.DoesNotContain("Ders memnuniyeti", student.Page);
 
-            string instructor = WebUtility.HtmlDecode(SignedIn("mdemir").Get(Host + "SurveyListBrief.ascx"));
+            string instructor = WebUtility.HtmlDecode(Browser.SignedIn("mdemir").Get(Host + "SurveyListBrief.ascx"));
             Assert.Contains("Şu anda cevaplamanız istenen anket bulunmamaktadır.", instructor);
             Assert.DoesNotContain("Ders memnuniyeti", instructor);
         }
