@@ -67,7 +67,7 @@ namespace BRADAVAN.RENTERO.Manager.DAL
             foreach (SPListItem item in web.Lists[ANNOUNCEMENT_LIST].Items)
             {
                 Announcement announcement = ConstructAnnouncement(item);
-                if (announcement.ExpiryDate >= DateTime.Now && announcement.Created >= from
+                if (announcement.ExpiryDate >= DateTime.Today && announcement.Created >= from
                     && (!item.HasUniqueRoleAssignments || item.DoesUserHavePermissions(SPBasePermissions.ViewListItems)))
                     announcements.Add(announcement);
             }
