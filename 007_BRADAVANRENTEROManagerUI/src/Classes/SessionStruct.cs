@@ -6,8 +6,8 @@ namespace BRADAVAN.RENTERO.Manager.UI.Classes
     {
         private Person m_CurrentUser;
 
-        private PersonRole m_Role;
-        public PersonRole Role
+        private PersonRoleGroup m_Role;
+        public PersonRoleGroup Role
         {
             get { return m_Role; }
             set { m_Role = value; }
@@ -19,7 +19,7 @@ namespace BRADAVAN.RENTERO.Manager.UI.Classes
             set { m_CurrentUser = value; }
         }
 
-        public SessionStruct(Person user, PersonRole role)
+        public SessionStruct(Person user, PersonRoleGroup role)
         {
             m_CurrentUser = user;
             m_Role = role;
