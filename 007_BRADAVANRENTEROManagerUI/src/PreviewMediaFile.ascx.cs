@@ -85,7 +85,7 @@ namespace BRADAVAN.RENTERO.Manager.UI
             {
                 if (string.IsNullOrEmpty(m_url))
                 {
-                    m_url = SharepointHelper.CurrentWeb.ServerRelativeUrl + "/";
+                    m_url = SharepointHelper.CurrentWeb.ServerRelativeUrl.TrimEnd('/') + "/";
                 }
 
                 return encodeTurkishCharacters(m_url);

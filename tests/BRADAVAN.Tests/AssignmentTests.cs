@@ -128,6 +128,8 @@ namespace BRADAVAN.Tests
             Assert.DoesNotContain(c.Second, upcoming);
             Assert.Contains(SiteFixture.Url + c.Code + "/Sayfalar/Odevler.aspx\">Ödevlerim<", Open(browser, "ShowMyAssignments", c.Code));
 
+            Assert.Contains(c.Second, Open(browser, "MemberActivitiesOverview")); // no period chosen yet: as far ahead as the live classes
+
             string book = Open(browser, "StudentGradeBook").Replace("\n", "");
             Assert.Matches("Kimya I » " + c.Code + "</span>.*" + c.First + "</td><td>[^<]*</td><td>85</td><td>100</td><td>İyi</td>.*" + c.Second + "</td><td>[^<]*</td><td>70</td>", book);
         }

@@ -101,6 +101,10 @@ namespace BRADAVAN.Tests
             page = Open(Browser.SignedIn("ayilmaz"), "PreviewMediaFile");
             Assert.DoesNotContain("Yeni medya dosyası", page);
             Assert.Contains("href=\"/" + Class.Value + "/Medya%20Kutuphanesi/Deney%20%c4%b1.mp4\">Deney ı.mp4</a>", page);
+
+            var director = Browser.SignedIn("yonetici");
+            Upload(director, WebUtility.HtmlDecode(director.Get(Host + "PreviewMediaFile.ascx")), "Kampus.jpg");
+            Assert.Contains("href=\"/Medya%20Kutuphanesi/Kampus.jpg\">Kampus.jpg</a>", director.Get(Host + "PreviewMediaFile.ascx"));
         }
     
         static void AddLiveClass(Browser instructor, string title, DateTime start)

@@ -4,6 +4,7 @@ using System.Configuration;
 using System.Data.SqlClient;
 using System.Net;
 using System.Text.RegularExpressions;
+using System.Threading.Tasks;
 using Xunit;
 
 namespace BRADAVAN.Tests
@@ -167,10 +168,24 @@ namespace BRADAVAN.Tests
         }
 
         [Fact]
-        public void AnExceptionCaughtByTheControlIsRecorded()
+        public void ClientsLoadingDataPagesAtOnceAllGetThem()
+        {
+            Sql("INSERT INTO Level (Name, Priority) VALUES ('" + Unique("Eşzamanlı") + "', 100)");
+            Sql("INSERT INTO GradeSchema (Name, PassingGrade) VALUES ('" + Unique("Eşzamanlı") + "', 50)");
+            var loads = new Task<string>[16];
+            for (int i = 0; i < loads.Length; i++)
+            {
+                string page = i % 2 == 0 ? "SearchLevel.aspx" : "GradeSchemaTest.aspx";
+                loads[i] = Task.Run(() => new Browser().Get(page));
+            }
+            for (int i = 0; i < loads.Length; i++) Assert.Contains(i % 2 == 0 ? "levelGridView" : "gradeSchemaGridView", loads[i].Result);
+        }
+
+        [Fact]
+        public void AnExceptionCaughtByTheControlLandsOnTheErrorPageAndIsRecorded()
         {
             string name = Unique("Hatalı");
-            NewSchema(name, "elli");
+            Assert.Contains("Bir hata oluştu.", Text(NewSchema(name, "elli")));
             Assert.Equal(1, Convert.ToInt32(Sql("SELECT COUNT(*) FROM Exception WHERE [Type] = 'System.FormatException' AND ParentUserControl = '~/WebUserControls/GradeSchemaTest.ascx' AND ParentCodeBlock = 'saveGradeSchemaButton_Click'")));
             Assert.Equal(0, Convert.ToInt32(Sql("SELECT COUNT(*) FROM GradeSchema WHERE Name = '" + name + "'")));
         }

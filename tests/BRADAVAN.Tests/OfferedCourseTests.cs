@@ -156,5 +156,19 @@ namespace BRADAVAN.Tests
             Assert.DoesNotContain(code, Text(browser));
             Assert.Equal(0, Convert.ToInt32(Sql("SELECT COUNT(*) FROM OfferedCourse WHERE CourseId = " + courseId)));
         }
+
+        [Fact]
+        public void AClassSavedUnchangedKeepsItsMultiLineDescription()
+        {
+            string courseId, unit = Course(out courseId);
+            var browser = new Browser();
+            string code = OpenClass(browser, unit, courseId);
+            for (int i = 0; i < 2; i++)
+            {
+                Click(browser, code, "Düzenle");
+                Press(browser, O + "btnSave");
+            }
+            Assert.Equal("Güz dönemi", Sql("SELECT Description FROM OfferedCourse WHERE OfferedName = '" + code + "'"));
+        }
     }
 }

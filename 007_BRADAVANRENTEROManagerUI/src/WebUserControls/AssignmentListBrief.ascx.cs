@@ -77,6 +77,12 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
         {
             Person person = null;
 
+            //Set due date if not set, as the live class lists do
+            if (DueDate == DateTime.MinValue)
+            {
+                DueDate = DateTime.Now.AddDays(180);
+            }
+
             if (PersonId > 0)
             {
                 person = new Person();

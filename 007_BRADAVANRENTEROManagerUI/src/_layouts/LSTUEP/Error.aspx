@@ -4,6 +4,7 @@
 <head><title>RENTERO</title></head>
 <body>
     <form id="form1" runat="server">
+    <p>Bir hata oluştu. İşleminiz tamamlanamadı.</p>
     </form>
 </body>
 </html>
