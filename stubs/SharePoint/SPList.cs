@@ -30,7 +30,10 @@ namespace Microsoft.SharePoint
             {
                 if (Items.Any(l => string.Equals(l.Title, title, StringComparison.OrdinalIgnoreCase)))
                     throw new InvalidOperationException("A list named " + title + " already exists in " + web.ServerRelativeUrl);
-                SPList list = new SPList(web, title, description, templateType);
+                // its URL is its own: a number is added to the title's when another list of the web has it (a renamed one)
+                string url = (templateType == SPListTemplateType.DocumentLibrary ? "" : "Lists/") + title, unique = url;
+                for (int n = 1; Items.Any(l => string.Equals(l.RootFolder.Url, unique, StringComparison.OrdinalIgnoreCase)); n++) unique = url + n;
+                SPList list = new SPList(web, title, description, templateType, unique);
                 Items.Add(list);
                 return list.ID;
             }
@@ -41,7 +44,7 @@ namespace Microsoft.SharePoint
 
     public class SPList : SPSecurableObject
     {
-        internal SPList(SPWeb web, string title, string description, SPListTemplateType templateType)
+        internal SPList(SPWeb web, string title, string description, SPListTemplateType templateType, string url)
         {
             ID = Guid.NewGuid();
             ParentWeb = web;
@@ -53,7 +56,7 @@ namespace Microsoft.SharePoint
             Fields.Add("Title", SPFieldType.Text, templateType == SPListTemplateType.Announcements);
             if (templateType == SPListTemplateType.Announcements) { Fields.Add("Body", SPFieldType.Note, false); Fields.Add("Expires", SPFieldType.DateTime, false); }
             if (templateType == SPListTemplateType.Events) { Fields.Add("Description", SPFieldType.Note, false); Fields.Add("EventDate", SPFieldType.DateTime, true); Fields.Add("EndDate", SPFieldType.DateTime, true); }
-            RootFolder = new SPFolder(web, (templateType == SPListTemplateType.DocumentLibrary ? "" : "Lists/") + title);
+            RootFolder = new SPFolder(web, url);
         }
 
         public Guid ID { get; private set; }
@@ -134,6 +137,8 @@ namespace Microsoft.SharePoint
     public class SPListItem : SPSecurableObject
     {
         internal readonly Dictionary<string, object> Values = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
+        /// <summary>The content of a document library's file.</summary>
+        internal byte[] FileContent;
 
         internal SPListItem(SPList list)
         {

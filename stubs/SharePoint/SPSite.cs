@@ -53,14 +53,14 @@ namespace Microsoft.SharePoint
         }
 
         // the root web as the RENTERO site holds it: with the list of its surveys, RENTEROAnket (title, survey list id);
-        // the directors own the site and the instructors contribute to its webs (as the announcement lists)
+        // the directors own the site, the instructors contribute to its webs (as the announcement lists), the students read them
         private static SPWeb NewRootWeb()
         {
             SPWeb web = new SPWeb(null, "", "RENTERO");
             web.Lists[web.Lists.Add("RENTEROAnket", "", SPListTemplateType.GenericList)].Fields.Add("SurveyId", SPFieldType.Text, true);
-            foreach (SPRoleType role in new[] { SPRoleType.Administrator, SPRoleType.Contributor })
+            foreach (SPRoleType role in new[] { SPRoleType.Administrator, SPRoleType.Contributor, SPRoleType.Reader })
             {
-                SPRoleAssignment assignment = new SPRoleAssignment(web.EnsureUser(role == SPRoleType.Administrator ? "Directors" : "Instructors"));
+                SPRoleAssignment assignment = new SPRoleAssignment(web.EnsureUser(role == SPRoleType.Administrator ? "Directors" : role == SPRoleType.Contributor ? "Instructors" : "Students"));
                 assignment.RoleDefinitionBindings.Add(RoleDefinitions.GetByType(role));
                 web.RoleAssignments.Add(assignment);
             }

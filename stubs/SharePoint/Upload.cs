@@ -1,6 +1,7 @@
 // Stands in for SharePoint's upload page of a document library ({web URL}/_layouts/Upload.aspx?List={list id},
 // registered in web.config): a form with a file field; the file posted by a user who may add items becomes an item of the
-// library of that web (FileLeafRef its name, FileRef its server-relative URL), then the browser goes to "Source" or the web.
+// library of that web (FileLeafRef its name, FileRef its server-relative URL, its bytes kept with it), then the browser
+// goes to "Source" or the web.
 using System;
 using System.IO;
 using System.Web;
@@ -24,6 +25,7 @@ namespace Microsoft.SharePoint.WebPartPages
                 SPListItem item = list.Items.Add();
                 item["FileLeafRef"] = name;
                 item["FileRef"] = list.RootFolder.ServerRelativeUrl + "/" + name;
+                item.FileContent = new BinaryReader(file.InputStream).ReadBytes(file.ContentLength);
                 item.Update();
                 context.Response.Redirect(context.Request.QueryString["Source"] ?? web.ServerRelativeUrl);
                 return;

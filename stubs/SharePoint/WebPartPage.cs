@@ -1,7 +1,8 @@
 // Stands in for the SharePoint page that holds web parts (the host's part): registered in web.config for
 // _layouts/Host.aspx, it loads the user control named by its "control" query-string value (a path under the web
 // root, e.g. WebUserControls/WelcomeScreen.ascx) into its form, the control's file name being its ID; other
-// query-string values set the control's public properties of those names (e.g. &DueDate=2009-12-31).
+// query-string values set the control's public properties of those names (e.g. &DueDate=2009-12-31). Without a control
+// it is an empty page.
 using System.IO;
 using System.Web.UI;
 using System.Web.UI.HtmlControls;
@@ -17,7 +18,7 @@ namespace Microsoft.SharePoint.WebPartPages
             HtmlHead head = new HtmlHead();
             head.Controls.Add(new HtmlTitle { Text = "RENTERO" });
             HtmlForm form = new HtmlForm { ID = "form1" };
-            Control control = LoadControl(path);
+            Control control = path == "~/" ? new Control() : LoadControl(path); // an empty page when it names no control
             control.ID = Path.GetFileNameWithoutExtension(path);
             foreach (string key in Request.QueryString.AllKeys)
             {

@@ -119,6 +119,30 @@ namespace BRADAVAN.Tests
         }
 
         [Fact]
+        public void TheMenusPagesOfAClassWebHoldTheirControlsForThatWebAndTheOthersAreEmptyPages()
+        {
+            string web = Setup.Value.Open;
+            var instructor = Browser.SignedIn("mdemir");
+            Assert.Contains("Öğrenci sayısı: 1", WebUtility.HtmlDecode(instructor.Get(web + "/Sayfalar/DersBilgisi.aspx")));
+            Assert.Contains("LiveClassManagement$createNewLiveClassButton", instructor.Get(web + "/Sayfalar/CanliDersYonetimi.aspx"));
+            Assert.Matches("<form[^>]*>\\s*<div class=\"aspNetHidden\">", instructor.Get(web + "/Sayfalar/RenteroNedir.aspx"));
+            Assert.Equal(HttpStatusCode.NotFound, instructor.client.GetAsync(web + "/Sayfalar/Yok.aspx").Result.StatusCode);
+        }
+
+        [Fact]
+        public void AStudentMakesTheirPersonalSiteFromTheMenuAndTheMenuLinksToItThen()
+        {
+            Classes classes = Setup.Value;
+            var student = Browser.SignedIn("ayilmaz");
+            string site = Regex.Match(student.Get(Host + "StudentHorizontalMenu.ascx"), "href=\"([^\"]*)\"[^>]*>Kişisel Sayfam<").Groups[1].Value;
+            string create = Regex.Match(WebUtility.HtmlDecode(student.Get(site.TrimStart('/'))), "href=\"([^\"]*)\">Kişisel sayfanı oluştur<").Groups[1].Value;
+            Assert.Equal(SiteFixture.Url + "_layouts/MySite.aspx", create);
+            var response = student.client.GetAsync(create).Result;
+            Assert.Equal(SiteFixture.Url + "personal/ayilmaz", response.EnsureSuccessStatusCode().RequestMessage.RequestUri.ToString());
+            Assert.Matches("href=\"" + SiteFixture.Url + "personal/ayilmaz\"[^>]*>Kişisel Sayfam<", student.Get(Host + "StudentHorizontalMenu.ascx"));
+        }
+
+        [Fact]
         public void StudentsAndInstructorsSeeTheirClassesLinkedToTheirWebsOrTheNoClassText()
         {
             Classes classes = Setup.Value;

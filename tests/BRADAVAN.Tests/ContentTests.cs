@@ -87,6 +87,10 @@ namespace BRADAVAN.Tests
             string elearning = web + "/_layouts/SharePointLearningKit/Actions.aspx?ListId=" + list + "&ItemId=";
             Assert.Contains("<a href=\"" + web + "/Ders Belgeleri/Ders 1.pdf\">Ders 1.pdf</a> <a href=\"" + elearning + "1\">E-öğrenme</a>", page);
             Assert.Contains("<a href=\"" + web + "/Ders Belgeleri/Çözümlü Sorular.docx\">Çözümlü Sorular.docx</a> <a href=\"" + elearning + "2\">E-öğrenme</a>", page);
+            var file = Browser.SignedIn("ayilmaz").client.GetAsync(web + "/Ders Belgeleri/Ders 1.pdf").Result;
+            Assert.Equal("application/pdf", file.Content.Headers.ContentType.MediaType);
+            Assert.Equal(new byte[] { 1, 2, 3 }, file.Content.ReadAsByteArrayAsync().Result);
+            Assert.Equal(HttpStatusCode.Forbidden, new Browser().client.GetAsync(web + "/Ders Belgeleri/Ders 1.pdf").Result.StatusCode);
         }
 
         [Fact]

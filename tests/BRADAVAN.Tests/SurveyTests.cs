@@ -82,6 +82,20 @@ namespace BRADAVAN.Tests
         }
 
         [Fact]
+        public void ASurveyMadeUnderARenamedOnesTitleIsAnsweredThroughItsOwnLink()
+        {
+            Post(NewSurvey("Kantin anketi", "chkStudent"), "saveSurveyButton", "txtSurveyTitle", "Eski kantin anketi");
+            var browser = NewSurvey("Kantin anketi", "chkStudent");
+            Post(browser, "btnAddSurveyQuestion");
+            Post(browser, "btnSaveSurveyQuestion", "txtSurveyQuestionTitle", "Kantin temiz mi?", "txtSurveyQuestionOptions", "Evet\r\nHayır", "chkSurveyQuestionRequired", "on");
+
+            var student = Browser.SignedIn("ayilmaz");
+            string link = Regex.Match(WebUtility.HtmlDecode(student.Get(Host + "SurveyListBrief.ascx")), "href=\"([^\"]*)\">Kantin anketi<").Groups[1].Value;
+            Assert.StartsWith("/Lists/Kantin anketi1/NewForm.aspx?Source=", link);
+            Assert.Contains("Kantin temiz mi? *", WebUtility.HtmlDecode(student.Get(link)));
+        }
+
+        [Fact]
         public void OnlyTheAudienceIsAskedToAnswerASurveyUntilTheyHaveAnswered()
         {
             var browser = NewSurvey("Ders memnuniyeti", "chkStudent");
@@ -96,6 +110,10 @@ namespace BRADAVAN.Tests
             Assert.Contains("Dersi beğendiniz mi? *", WebUtility.HtmlDecode(student.Get(link)));
             student.Post(new Dictionary<string, string> { { "Dersi beğendiniz mi?", "Evet" } });
             Assert.DoesNotContain("Ders memnuniyeti", student.Page);
+
+            string results = Regex.Match(WebUtility.HtmlDecode(Browser.SignedIn("yonetici").Get(Host + "SurveyManagement.ascx")), ">Ders memnuniyeti<.*?href=\"([^\"]*)\">Sonuçlar<").Groups[1].Value;
+            Assert.Equal(HttpStatusCode.Forbidden, new Browser().client.GetAsync(results).Result.StatusCode);
+            Assert.Matches("<td>ayilmaz</td><td>[^<]+</td><td></td><td>Evet</td>", Browser.SignedIn("yonetici").Get(results));
 
             string instructor = WebUtility.HtmlDecode(Browser.SignedIn("mdemir").Get(Host + "SurveyListBrief.ascx"));
             Assert.Contains("Şu anda cevaplamanız istenen anket bulunmamaktadır.", instructor);

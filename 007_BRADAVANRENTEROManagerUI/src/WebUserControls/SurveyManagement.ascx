@@ -6,6 +6,7 @@
             <Columns>
                 <asp:BoundField DataField="TITLE" HeaderText="Anket Adı" />
                 <asp:BoundField DataField="DESCRIPTION" HeaderText="Açıklama" />
+                <asp:HyperLinkField DataNavigateUrlFields="URL" Text="Sonuçlar" />
                 <asp:TemplateField>
                     <ItemTemplate>
                         <asp:LinkButton ID="lnkEditSurvey" runat="server" CommandName="editSurvey" CommandArgument='<%# Eval("ID") %>' Text="Düzenle" />
