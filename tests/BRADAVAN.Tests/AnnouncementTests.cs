@@ -11,7 +11,7 @@ namespace BRADAVAN.Tests
     public class AnnouncementTests
     {
         const string Host = "_layouts/Host.aspx?control=WebUserControls/", M = "AnnouncementManagement1$", I = M + "AnnouncementInfo1$";
-        static readonly string NextWeek = DateTime.Today.AddDays(7).ToString("yyyy-MM-dd"), Yesterday = DateTime.Today.AddDays(-1).ToString("yyyy-MM-dd");
+        static readonly string NextWeek = DateTime.Today.AddDays(7).ToString("dd.MM.yyyy"), Yesterday = DateTime.Today.AddDays(-1).ToString("dd.MM.yyyy");
 
 
         static string Save(Browser browser, string title, string body, string expiry, params string[] audience)
@@ -65,7 +65,7 @@ namespace BRADAVAN.Tests
             for (int i = 0; i < 2; i++)
             {
                 browser.Post(new Dictionary<string, string> { { O + "btnNew", "x" } });
-                browser.Post(new Dictionary<string, string> { { O + "btnSave", "x" }, { O + "txtDescription", "Güz" }, { O + "txtStartDate", DateTime.Today.ToString("yyyy-MM-dd") } });
+                browser.Post(new Dictionary<string, string> { { O + "btnSave", "x" }, { O + "txtDescription", "Güz" }, { O + "txtStartDate", DateTime.Today.ToString("dd.MM.yyyy") } });
                 string id = Sql("SELECT MAX(Id) FROM OfferedCourse WHERE CourseId = " + courseId).ToString();
                 codes[i] = courseId + DateTime.Today.ToString("yyyyMM") + id;
             }

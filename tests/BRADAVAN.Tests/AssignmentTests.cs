@@ -55,7 +55,7 @@ namespace BRADAVAN.Tests
             Match select = Regex.Match(page, @"__doPostBack\('([^']+)','([^']*)'\)[^>]*>Seç<");
             Post(browser, select.Groups[1].Value, "__EVENTARGUMENT", select.Groups[2].Value);
             Post(browser, "", O + "btnNew", "x");
-            Post(browser, "", O + "btnSave", "x", O + "txtDescription", "Güz", O + "txtStartDate", DateTime.Today.ToString("yyyy-MM-dd"));
+            Post(browser, "", O + "btnSave", "x", O + "txtDescription", "Güz", O + "txtStartDate", DateTime.Today.ToString("dd.MM.yyyy"));
             var c = new Class { Code = courseId + DateTime.Today.ToString("yyyyMM") + Sql("", "SELECT MAX(Id) FROM OfferedCourse WHERE CourseId = " + courseId), First = "Asitler " + tag, Second = "Periyodik Tablo " + tag };
             string sid = new ADManager().getSecurityIDOfUser("ayilmaz"), student = Member("ayilmaz", "Ayşe", "Yılmaz", "Student");
             Sql("", "UPDATE Person SET SecurityId = '" + sid + "' WHERE Id = " + student);

@@ -58,7 +58,7 @@ namespace BRADAVAN.Tests
             for (int i = 0; i < 2; i++)
             {
                 Post(browser, "", "", O + "btnNew", "x");
-                Post(browser, "", "", O + "btnSave", "x", O + "txtDescription", "Güz", O + "txtStartDate", DateTime.Today.ToString("yyyy-MM-dd"));
+                Post(browser, "", "", O + "btnSave", "x", O + "txtDescription", "Güz", O + "txtStartDate", DateTime.Today.ToString("dd.MM.yyyy"));
                 codes.Add(courseId + DateTime.Today.ToString("yyyyMM") + Sql("SELECT MAX(Id) FROM OfferedCourse WHERE CourseId = " + courseId));
             }
             var classes = new Classes { Open = codes[0], Closed = codes[1] };

@@ -47,7 +47,7 @@ namespace BRADAVAN.Tests
             Match select = Regex.Match(WebUtility.HtmlDecode(browser.Page), @"__doPostBack\('([^']+)','([^']*)'\)[^>]*>Seç<");
             browser.Post(new Dictionary<string, string>(), select.Groups[1].Value, select.Groups[2].Value);
             browser.Post(new Dictionary<string, string> { { O + "btnNew", "x" } });
-            browser.Post(new Dictionary<string, string> { { O + "btnSave", "x" }, { O + "txtDescription", "Güz" }, { O + "txtStartDate", DateTime.Today.ToString("yyyy-MM-dd") } });
+            browser.Post(new Dictionary<string, string> { { O + "btnSave", "x" }, { O + "txtDescription", "Güz" }, { O + "txtStartDate", DateTime.Today.ToString("dd.MM.yyyy") } });
             string id = Sql("SELECT MAX(Id) FROM OfferedCourse WHERE CourseId = " + courseId).ToString();
             Member("ayilmaz", "Student", id);
             Member("mdemir", "Instructor", id);
@@ -117,7 +117,7 @@ namespace BRADAVAN.Tests
             Open(instructor, "WebUserControls/LiveClassManagement");
             instructor.Post(new Dictionary<string, string> { { M + "createNewLiveClassButton", "x" } });
             instructor.Post(new Dictionary<string, string> { { M + "saveLiveClassButton", "x" }, { M + "baslikTextBox", title }, { M + "aciklamaTextBox", title }, { M + "baglantiTextBox", "http://canli.rentero.local/" },
-                { M + "baslangicTextBox", start.ToString("yyyy-MM-dd") }, { M + "baslangicSaatDdl", "11" }, { M + "baslangicDakikaDdl", "00" }, { M + "bitisTextBox", start.ToString("yyyy-MM-dd") }, { M + "bitisSaatDdl", "12" }, { M + "bitisDakikaDdl", "00" } });
+                { M + "baslangicTextBox", start.ToString("dd.MM.yyyy") }, { M + "baslangicSaatDdl", "11" }, { M + "baslangicDakikaDdl", "00" }, { M + "bitisTextBox", start.ToString("dd.MM.yyyy") }, { M + "bitisSaatDdl", "12" }, { M + "bitisDakikaDdl", "00" } });
         }
 
         [Fact]
@@ -130,7 +130,7 @@ namespace BRADAVAN.Tests
             AddLiveClass(instructor, "Ay sonu " + tag, DateTime.Today.AddDays(20));
             var director = Browser.SignedIn("yonetici");
             director.Get(Regex.Match(Open(director, "WebUserControls/AnnouncementViewer"), "href=\"([^\"]*)\">Yeni duyuru ekle<").Groups[1].Value);
-            director.Post(new Dictionary<string, string> { { "Title", "Laboratuvar " + tag }, { "Body", "Önlük" }, { "Expires", DateTime.Today.AddDays(7).ToString("yyyy-MM-dd") } });
+            director.Post(new Dictionary<string, string> { { "Title", "Laboratuvar " + tag }, { "Body", "Önlük" }, { "Expires", DateTime.Today.AddDays(7).ToString("dd.MM.yyyy") } });
 
             var student = Browser.SignedIn("ayilmaz");
             string page = WebUtility.HtmlDecode(student.Get(Host + "WebUserControls/MemberActivitiesOverview.ascx"));

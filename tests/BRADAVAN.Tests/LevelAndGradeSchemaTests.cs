@@ -88,7 +88,7 @@ namespace BRADAVAN.Tests
             browser.Get("SearchLevel.aspx");
             Post(browser, L + "createNewLevelButton");
             Assert.Contains("Yetersiz bilgi girdiniz.", Post(browser, L + "saveLevelButton", L + "levelNameTextBox", "", L + "levelPriorityTextBox", "1"));
-            Assert.Contains("Öncelik alanına bir tamsayı değeri giriniz.", Post(browser, L + "saveLevelButton", L + "levelNameTextBox", name, L + "levelPriorityTextBox", "1.5"));
+            Assert.Contains("Öncelik alanına bir tamsayı değeri giriniz.", Post(browser, L + "saveLevelButton", L + "levelNameTextBox", name, L + "levelPriorityTextBox", "1,5"));
             Assert.Equal(0, Convert.ToInt32(Sql("SELECT COUNT(*) FROM Level WHERE Name = '" + name + "'")));
         }
 
@@ -115,8 +115,9 @@ namespace BRADAVAN.Tests
             Assert.Contains(">" + name + "</td><td>50<", Text(browser));
 
             Click(browser, name, "Düzenle");
-            Assert.Contains("Not sistemi kaydedildi", Post(browser, G + "saveGradeSchemaButton", G + "txtPassingGrade", "60"));
-            Assert.Contains(">" + name + "</td><td>60<", Text(browser));
+            Assert.Contains("Not sistemi kaydedildi", Post(browser, G + "saveGradeSchemaButton", G + "txtPassingGrade", "72,5"));
+            Assert.Contains(">" + name + "</td><td>72,5<", Text(browser));
+            Assert.Equal(72.5, Convert.ToDouble(Sql("SELECT PassingGrade FROM GradeSchema WHERE Name = '" + name + "'")));
 
             Click(browser, name, "Sil");
             Assert.Contains("Kayıt Silindi.", Text(browser));

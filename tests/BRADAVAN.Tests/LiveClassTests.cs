@@ -77,7 +77,7 @@ namespace BRADAVAN.Tests
             for (int i = 0; i < 2; i++)
             {
                 Press(browser, O + "btnNew");
-                Press(browser, O + "btnSave", O + "txtDescription", "Güz", O + "txtStartDate", DateTime.Today.ToString("yyyy-MM-dd"));
+                Press(browser, O + "btnSave", O + "txtDescription", "Güz", O + "txtStartDate", DateTime.Today.ToString("dd.MM.yyyy"));
                 string id = Sql("SELECT MAX(Id) FROM OfferedCourse WHERE CourseId = " + courseId).ToString();
                 codes[i] = courseId + DateTime.Today.ToString("yyyyMM") + id;
                 Sql("INSERT INTO OfferedCourseStudent (OfferedCourseId, PersonId) VALUES (" + id + ", " + student + ")");
@@ -91,10 +91,10 @@ namespace BRADAVAN.Tests
         {
             DateTime end = start.AddHours(2);
             if (link == null)
-                return Press(browser, W + "btnSaveLiveClass", W + "txtTitle", title, W + "txtStart", start.ToString("yyyy-MM-dd"), W + "ddlStartHour", start.ToString("HH"), W + "ddlStartMinute", start.ToString("mm"),
-                    W + "txtDue", end.ToString("yyyy-MM-dd"), W + "ddlDueHour", end.ToString("HH"), W + "ddlDueMinute", end.ToString("mm"), W + "txtDescription", description);
-            return Press(browser, M + "saveLiveClassButton", M + "baslikTextBox", title, M + "baslangicTextBox", start.ToString("yyyy-MM-dd"), M + "baslangicSaatDdl", start.ToString("HH"), M + "baslangicDakikaDdl", start.ToString("mm"),
-                M + "bitisTextBox", end.ToString("yyyy-MM-dd"), M + "bitisSaatDdl", end.ToString("HH"), M + "bitisDakikaDdl", end.ToString("mm"), M + "aciklamaTextBox", description, M + "baglantiTextBox", link);
+                return Press(browser, W + "btnSaveLiveClass", W + "txtTitle", title, W + "txtStart", start.ToString("dd.MM.yyyy"), W + "ddlStartHour", start.ToString("HH"), W + "ddlStartMinute", start.ToString("mm"),
+                    W + "txtDue", end.ToString("dd.MM.yyyy"), W + "ddlDueHour", end.ToString("HH"), W + "ddlDueMinute", end.ToString("mm"), W + "txtDescription", description);
+            return Press(browser, M + "saveLiveClassButton", M + "baslikTextBox", title, M + "baslangicTextBox", start.ToString("dd.MM.yyyy"), M + "baslangicSaatDdl", start.ToString("HH"), M + "baslangicDakikaDdl", start.ToString("mm"),
+                M + "bitisTextBox", end.ToString("dd.MM.yyyy"), M + "bitisSaatDdl", end.ToString("HH"), M + "bitisDakikaDdl", end.ToString("mm"), M + "aciklamaTextBox", description, M + "baglantiTextBox", link);
         }
 
         static string AddLiveClass(Browser instructor, string web, string title, DateTime start)
@@ -177,7 +177,7 @@ namespace BRADAVAN.Tests
             Assert.DoesNotContain("Haftaya " + tag, soon);
 
             DateTime past = DateTime.Today.AddDays(-1);
-            string none = past.ToShortDateString() + "  e kadar canlı ders bulunmamaktadır.";
+            string none = past.ToString("dd.MM.yyyy") + "  e kadar canlı ders bulunmamaktadır.";
             Assert.Contains(none, Open(student, "StudentsLiveClasses", null, past));
             Assert.Contains(none, Open(instructor, "InstructorLiveClassListBrief", null, past));
         }

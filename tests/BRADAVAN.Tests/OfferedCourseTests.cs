@@ -70,7 +70,7 @@ namespace BRADAVAN.Tests
             browser.Get("TestOfferedCourse.aspx");
             PickCourse(browser, O, unit);
             Press(browser, O + "btnNew");
-            Assert.Contains("Kayıt başarılı", Press(browser, O + "btnSave", O + "txtDescription", "Güz dönemi", O + "txtStartDate", DateTime.Today.ToString("yyyy-MM-dd")));
+            Assert.Contains("Kayıt başarılı", Press(browser, O + "btnSave", O + "txtDescription", "Güz dönemi", O + "txtStartDate", DateTime.Today.ToString("dd.MM.yyyy")));
             return courseId + DateTime.Today.ToString("yyyyMM") + Sql("SELECT MAX(Id) FROM OfferedCourse WHERE CourseId = " + courseId);
         }
 
@@ -148,9 +148,11 @@ namespace BRADAVAN.Tests
             Assert.Equal(1, Convert.ToInt32(Sql("SELECT COUNT(*) FROM OfferedCourse WHERE OfferedName = '" + code + "' AND WebUrl = '/" + code + "' AND EndDate IS NULL AND SPWebGuid IS NOT NULL")));
 
             Assert.Contains("value=\"" + code + "\"", Click(browser, code, "Düzenle"));
-            Press(browser, O + "btnSave", O + "txtDescription", "Bahar dönemi", O + "txtEndDate", DateTime.Today.AddMonths(6).ToString("yyyy-MM-dd"), O + "Active", "rbNotActive");
-            Assert.Matches("href=\"" + SiteFixture.Url + code + "\">" + code + "</a></td><td>[^<]+</td><td>[^<]+</td><td>Kapalı</td>", Text(browser));
+            Press(browser, O + "btnSave", O + "txtDescription", "Bahar dönemi", O + "txtStartDate", "01.02.2027", O + "txtEndDate", "30.06.2027", O + "Active", "rbNotActive");
+            Assert.Matches("href=\"" + SiteFixture.Url + code + "\">" + code + "</a></td><td>1.02.2027</td><td>30.06.2027</td><td>Kapalı</td>", Text(browser));
             Assert.Equal(1, Convert.ToInt32(Sql("SELECT COUNT(*) FROM OfferedCourse WHERE OfferedName = '" + code + "' AND Description = 'Bahar dönemi' AND IsActive = 0 AND SPWebGuid IS NOT NULL")));
+            Assert.Equal(new DateTime(2027, 2, 1), Sql("SELECT StartDate FROM OfferedCourse WHERE OfferedName = '" + code + "'"));
+            Assert.Equal(new DateTime(2027, 6, 30), Sql("SELECT EndDate FROM OfferedCourse WHERE OfferedName = '" + code + "'"));
 
             Assert.Contains("Kayıt Silindi.", Click(browser, code, "Sil"));
             Assert.DoesNotContain(code, Text(browser));

@@ -112,7 +112,7 @@ namespace BRADAVAN.RENTERO.Manager.DAL
             {
                 string author = web.CurrentUser.ID + ";#";
                 foreach (SPListItem answer in web.Lists[survey.guid].Items)
-                    hasVoted |= Convert.ToString(answer["Author"]).StartsWith(author);
+                    hasVoted |= Convert.ToString(answer["Author"]).StartsWith(author, StringComparison.Ordinal);
             });
             return hasVoted;
         }
