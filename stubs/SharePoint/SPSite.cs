@@ -87,6 +87,8 @@ namespace Microsoft.SharePoint
             calendar.Add("CanliDersBaglantisi", SPFieldType.URL, false); calendar.Add("CanliDersMi", SPFieldType.Boolean, false); calendar.Add("IstekMi", SPFieldType.Boolean, false); calendar.Add("OlusturanId", SPFieldType.Integer, false);
             Lists.Add("Ders Belgeleri", "", SPListTemplateType.DocumentLibrary); // and the libraries of RENTERO's webs
             Lists.Add("Medya Kutuphanesi", "", SPListTemplateType.DocumentLibrary);
+            Lists.Add("Ders Wikisi", "", SPListTemplateType.DocumentLibrary); // the class wiki and forum of the menus
+            Lists.Add("Ders Forumu", "", SPListTemplateType.GenericList);
             if (parent == null) BreakRoleInheritance(false);
         }
 
