@@ -58,10 +58,10 @@ namespace Microsoft.SharePoint
         {
             SPWeb web = new SPWeb(null, "", "RENTERO");
             web.Lists[web.Lists.Add("RENTEROAnket", "", SPListTemplateType.GenericList)].Fields.Add("SurveyId", SPFieldType.Text, true);
-            foreach (SPRoleType role in new[] { SPRoleType.Administrator, SPRoleType.Contributor, SPRoleType.Reader })
+            foreach (Tuple<string, SPRoleType> grant in new[] { Tuple.Create("Directors", SPRoleType.Administrator), Tuple.Create("Instructors", SPRoleType.Contributor), Tuple.Create("Students", SPRoleType.Reader) })
             {
-                SPRoleAssignment assignment = new SPRoleAssignment(web.EnsureUser(role == SPRoleType.Administrator ? "Directors" : role == SPRoleType.Contributor ? "Instructors" : "Students"));
-                assignment.RoleDefinitionBindings.Add(RoleDefinitions.GetByType(role));
+                SPRoleAssignment assignment = new SPRoleAssignment(web.EnsureUser(grant.Item1));
+                assignment.RoleDefinitionBindings.Add(RoleDefinitions.GetByType(grant.Item2));
                 web.RoleAssignments.Add(assignment);
             }
             return web;

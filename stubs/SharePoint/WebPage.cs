@@ -45,12 +45,14 @@ namespace Microsoft.SharePoint.WebPartPages
                     + "&web=" + HttpUtility.UrlEncode(web.ServerRelativeUrl) + (query.Length > 0 ? "&" + query : ""));
                 return;
             }
-            SPList list = web.Lists.FirstOrDefault(l => path.Equals(l.RootFolder.ServerRelativeUrl, StringComparison.OrdinalIgnoreCase)
-                || path.Equals(l.RootFolder.ServerRelativeUrl + "/AllItems.aspx", StringComparison.OrdinalIgnoreCase));
-            SPListItem file = list != null ? null : web.Lists.Where(l => l.BaseTemplate == SPListTemplateType.DocumentLibrary).SelectMany(l => l.Items)
-                .FirstOrDefault(i => path.Equals(i["FileRef"] as string, StringComparison.OrdinalIgnoreCase));
-            if (list == null && file == null) return;
-            if (!(list ?? file.ParentList).DoesUserHavePermissions(SPBasePermissions.ViewListItems)) throw new HttpException(403, "Erişim reddedildi.");
+            SPList list = web.Lists.FirstOrDefault(l => (path + "/").StartsWith(l.RootFolder.ServerRelativeUrl + "/", StringComparison.OrdinalIgnoreCase));
+            if (list == null) return;
+            string rest = path.Substring(list.RootFolder.ServerRelativeUrl.Length).TrimStart('/');
+            bool allItems = rest.Length == 0 || rest.Equals("AllItems.aspx", StringComparison.OrdinalIgnoreCase);
+            SPListItem file = allItems || list.BaseTemplate != SPListTemplateType.DocumentLibrary ? null
+                : list.Items.FirstOrDefault(i => path.Equals(i["FileRef"] as string, StringComparison.OrdinalIgnoreCase));
+            if (!allItems && file == null) return; // the list's other pages (NewForm.aspx) are handlers of their own
+            if (!list.DoesUserHavePermissions(SPBasePermissions.ViewListItems)) throw new HttpException(403, "Erişim reddedildi.");
             if (file != null)
             {
                 context.Response.ContentType = MimeMapping.GetMimeMapping(path);
