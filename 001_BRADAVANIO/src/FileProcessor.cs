@@ -9,15 +9,17 @@ namespace BRADAVAN.IO
          StreamWriter writer;
          if (!File.Exists(filePath))
          {
-            writer = File.CreateText(filePath);
-            writer.WriteLine(data);
-            writer.Close();
+            using (writer = File.CreateText(filePath))
+            {
+               writer.WriteLine(data);
+            }
          }
          else
          {
-            writer = File.AppendText(filePath);
-            writer.WriteLine(data);
-            writer.Close();
+            using (writer = File.AppendText(filePath))
+            {
+               writer.WriteLine(data);
+            }
          }
       }
 
@@ -27,11 +29,11 @@ namespace BRADAVAN.IO
 
          if (File.Exists(filePath))
          {
-            FileStream fileStream = new FileStream(filePath, FileMode.Open, FileAccess.Read);
-            BinaryReader binReader = new BinaryReader(fileStream);
-            fileData = binReader.ReadBytes((int)fileStream.Length);
-            binReader.Close();
-            fileStream.Close();
+            using (FileStream fileStream = new FileStream(filePath, FileMode.Open, FileAccess.Read))
+            using (BinaryReader binReader = new BinaryReader(fileStream))
+            {
+               fileData = binReader.ReadBytes((int)fileStream.Length);
+            }
          }
 
          return fileData;

@@ -657,6 +657,7 @@ namespace BRADAVAN.AD.Manager
             {
                 string logMsg = string.Empty;
                 logMsg += string.Format("{0} \"{1}\" {2}", ex.Message, groupName, "isimli grup AD'de bulunmamaktadır.");
+                EventLog.WriteEntry(eventSource, logMsg, EventLogEntryType.Error, 14);
 
                 exists = false;                
             }

@@ -172,6 +172,8 @@ namespace BRADAVAN.Data
 
         public override bool Close()
         {
+            //commit what the transaction holds before the connection is closed
+            if (IsConnectionOpen && InTransaction) m_Transaction.Commit();
             Dispose();
             return true;
         }
@@ -188,10 +190,10 @@ namespace BRADAVAN.Data
             //see if connection is opene, or not
             if (!IsConnectionOpen) return;
 
-            //see if transaction exists
+            //see if transaction exists: what was not committed is rolled back
             if (InTransaction)
             {
-                m_Transaction.Commit();
+                m_Transaction.Rollback();
                 m_Transaction.Dispose();
                 m_Transaction = null;
             }
@@ -324,7 +326,7 @@ namespace BRADAVAN.Data
             }
             catch (Exception ex)
             {
-                retVal = -1;
+                throw;
             }
             return retVal;
         }
@@ -366,7 +368,7 @@ namespace BRADAVAN.Data
             }
             catch (Exception ex)
             {
-                retVal = -1;
+                throw;
             }
             return retVal;
         }

@@ -4,6 +4,9 @@ namespace BRADAVAN.Text
     {
         public static bool IsNumeric(string value)
         {
+            if (value.Length == 0)
+                return false;
+
             foreach (char character in value)
             {
                 if (!(character > 47 && character < 58))

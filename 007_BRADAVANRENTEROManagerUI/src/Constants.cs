@@ -336,7 +336,7 @@ namespace BRADAVAN.RENTERO.Manager.UI
         internal const string MENU_LINK__LIVE_CLASS_WARNING = "/Sayfalar/CanliDersUyari.aspx";
         internal const string MENU_LINK__OFFERED_COURSE_INFORMATION = "/Sayfalar/DersBilgisi.aspx";
         internal const string MENU_LINK__OFFERED_COURSE_ASSIGNMENTS = "/Sayfalar/OdevDurumlari.aspx";
-        internal const string MENU_LINK__LIVE_COURSE_REQUEST = "/Sayfalar/CanliDersIstek.aspx.aspx";
+        internal const string MENU_LINK__LIVE_COURSE_REQUEST = "/Sayfalar/CanliDersIstek.aspx";
         internal const string MENU_LINK__LIVE_CLASS_WARNING_PAGE = "CanliDersUyari.aspx";
         internal const string MENU_LINK__DEFAULT_PAGE = "default.aspx";
         #endregion MenuLinks

@@ -49,7 +49,8 @@ namespace BRADAVAN.RENTERO.Manager.UI
         protected void gwOrganizations_RowCommand(object sender, GridViewCommandEventArgs e)
         {
             Organization organization = new Organization();
-            organization.Id = Int32.Parse(e.CommandArgument.ToString());
+            organization.Id = Convert.ToInt32(gwOrganizations.DataKeys[Int32.Parse(e.CommandArgument.ToString())]["Id"]);
+            organization.Name = gwOrganizations.DataKeys[Int32.Parse(e.CommandArgument.ToString())]["Name"].ToString();
             OrganizationEventArgs args = new OrganizationEventArgs();
             args.Organization = organization;
 
@@ -62,7 +63,7 @@ namespace BRADAVAN.RENTERO.Manager.UI
             {
                 OrganizationSelected(this, e);
                 m_organizationId = e.Organization.Id.ToString();
-                m_organizationName = e.Organization.Id.ToString();
+                m_organizationName = e.Organization.Name;
             }
         }
 

@@ -24,6 +24,7 @@ namespace Microsoft.SharePoint
         public string InternalName { get; private set; }
         public SPFieldType Type { get; private set; }
         public bool Required { get; set; }
+        public bool Hidden { get; set; }
         public SPList ParentList { get; private set; }
 
         public void Update() { }
@@ -50,6 +51,11 @@ namespace Microsoft.SharePoint
         public SPField this[Guid id] { get { return Items.FirstOrDefault(f => f.Id == id) ?? throw new ArgumentException("No field with the id " + id); } }
 
         public bool ContainsField(string name) { return Find(name) != null; }
+
+        public SPField GetFieldByInternalName(string internalName)
+        {
+            return Items.FirstOrDefault(f => f.InternalName == internalName) ?? throw new ArgumentException("No field " + internalName + " in " + list.Title);
+        }
 
         /// <summary>Adds a field and returns its internal name; choice fields come as SPFieldChoice.</summary>
         public string Add(string displayName, SPFieldType type, bool required)

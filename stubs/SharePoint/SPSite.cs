@@ -35,6 +35,9 @@ namespace Microsoft.SharePoint
 
         public SPWeb RootWeb { get { return rootWeb; } }
 
+        /// <summary>The absolute URL of a server-relative URL: the site collection is at the root of the server.</summary>
+        public string MakeFullUrl(string serverRelativeUrl) { return Url + serverRelativeUrl; }
+
         public SPWeb OpenWeb() { return rootWeb; }
 
         public SPWeb OpenWeb(Guid webId)

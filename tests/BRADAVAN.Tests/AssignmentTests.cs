@@ -13,7 +13,7 @@ namespace BRADAVAN.Tests
     {
         const string Host = "_layouts/Host.aspx?control=WebUserControls/", A = "AssignmentManagement$assignmentGridView$ctl0";
 
-        /// <summary>A class web of "Kimya I" (student ayilmaz, instructor mdemir) with two assignments in SLK's tables: Ayşe graded 85 and 70, Veli 60 on the first.</summary>
+        /// <summary>A class web of "Kimya I" (student ayilmaz, instructor mdemir) with two assignments in SLK's tables: Ayşe graded 85 and 70, Veli 60 and Ece &amp; Ali 72,5 on the first.</summary>
         class Class { public string Code, First, Second; }
         static readonly Lazy<Class> Setup = new Lazy<Class>(Create);
 
@@ -64,13 +64,14 @@ namespace BRADAVAN.Tests
 
             object web = Sql("", "SELECT SPWebGuid FROM OfferedCourse WHERE OfferedName = '" + c.Code + "'"), ayse = Sql("SLK", "INSERT INTO UserItem ([Key], Name) VALUES (@K, 'Ayşe Yılmaz'); SELECT @@IDENTITY", "@K", sid);
             object veli = Sql("SLK", "INSERT INTO UserItem ([Key], Name) VALUES ('S-1-5-21-1-" + tag + "', 'Veli Can'); SELECT @@IDENTITY");
+            object ece = Sql("SLK", "INSERT INTO UserItem ([Key], Name) VALUES ('S-1-5-21-2-" + tag + "', 'Ece & Ali Kaya'); SELECT @@IDENTITY");
             foreach (var a in new[] { Tuple.Create(c.First, 3, 85, veli), Tuple.Create(c.Second, 20, 70, (object)null) })
             {
                 object id = Sql("SLK", "INSERT INTO AssignmentItem (SPWebGuid, Title, Description, DateCreated, StartDate, DueDate, PointsPossible, AutoReturn, ShowAnswersToLearners, CreatedBy) " +
                     "VALUES (@W, @T, 'Ödev', @N, @N, @D, 100, 0, 1, " + veli + "); SELECT @@IDENTITY", "@W", web, "@T", a.Item1, "@N", DateTime.Now.AddDays(-1), "@D", DateTime.Now.AddDays(a.Item2));
                 object learner = Sql("SLK", "INSERT INTO LearnerAssignmentItem (AssignmentId, LearnerId, IsFinal, NonELearningStatus, FinalPoints, InstructorComments) VALUES (" + id + ", " + ayse + ", 1, 2, " + a.Item3 + ", 'İyi'); SELECT @@IDENTITY");
                 Sql("SLK", "INSERT INTO AttemptItem (LearnerAssignmentId, CompletionStatus, AttemptStatus, SuccessStatus, TotalPoints) VALUES (" + learner + ", 1, 2, 1, " + a.Item3 + ")");
-                if (a.Item4 != null) Sql("SLK", "INSERT INTO LearnerAssignmentItem (AssignmentId, LearnerId, IsFinal, NonELearningStatus, FinalPoints, InstructorComments) VALUES (" + id + ", " + veli + ", 1, 2, 60, '')");
+                if (a.Item4 != null) Sql("SLK", "INSERT INTO LearnerAssignmentItem (AssignmentId, LearnerId, IsFinal, NonELearningStatus, FinalPoints, InstructorComments) VALUES (" + id + ", " + veli + ", 1, 2, 60, ''), (" + id + ", " + ece + ", 1, 2, 72.5, '')");
             }
             return c;
         }
@@ -157,13 +158,15 @@ namespace BRADAVAN.Tests
             Class c = Setup.Value;
             var browser = Browser.SignedIn("mdemir");
             const string E = "InstructorAssignmentGrades$AssignmentGrades1$DataExporter1$";
-            foreach (var format in new[] { new[] { "Excel", "xls", "<td>Ayşe Yılmaz</td><td>85</td><td>70</td>" }, new[] { "CSV", "csv", ",Ayşe Yılmaz,85,70\r\n" }, new[] { "XML", "xml", "<Name>Ayşe Yılmaz</Name>" } })
+            foreach (var format in new[] { new[] { "Excel", "xls", "<td>Ayşe Yılmaz</td><td>85</td><td>70</td>", "<td>Ece &amp; Ali Kaya</td><td>72,5</td>" },
+                new[] { "CSV", "csv", ",Ayşe Yılmaz,85,70\r\n", ",Ece & Ali Kaya,\"72,5\",\r\n" }, new[] { "XML", "xml", "<Name>Ayşe Yılmaz</Name>", "<Name>Ece &amp; Ali Kaya</Name>" } })
             {
                 Pick(browser, c.Code);
                 string file = Post(browser, "", E + "ddlExportFormats", format[0], E + "btnExport", "x");
                 Assert.EndsWith("." + format[1], browser.Headers.ContentDisposition.FileName);
                 Assert.Contains(format[2], file);
                 Assert.Contains("Veli Can", file);
+                Assert.Contains(format[3], browser.Page); // markup encoded in the table, separators quoted in the CSV
             }
         }
     }

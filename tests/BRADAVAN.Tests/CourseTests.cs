@@ -96,6 +96,13 @@ namespace BRADAVAN.Tests
             Assert.Contains("Kayıt Silindi.", Click(browser, "Analiz I", "Sil"));
             Assert.DoesNotContain(">Analiz I<", Text(browser));
             Assert.Contains("Kayıt Silindi.", Click(schemas, schema, "Sil"));
+
+            Press(browser, C + "btnNew");
+            SaveCourse(browser, "Cebir", schemaId, levelId);
+            Click(browser, "Cebir", "Düzenle");
+            Sql("DELETE FROM Course WHERE Name = 'Cebir' AND OrganizationId = " + unitId); // removed meanwhile
+            Assert.Contains("Kayıt başarısız", Press(browser, C + "btnSave", C + "txtCourseName", "Cebir II"));
+            Assert.Contains("value=\"Cebir II\"", Text(browser));
         }
 
         [Fact]

@@ -110,6 +110,8 @@ namespace BRADAVAN.Tests
         public void GradeSchemasAreCreatedEditedAndDeleted()
         {
             string name = Unique("Harf");
+            foreach (string grade in new[] { "", "elli" })
+                Assert.Contains("Yetersiz bilgi girdiniz.", Text(NewSchema(name, grade)));
             var browser = NewSchema(name, "50");
             Assert.Contains("Not sistemi kaydedildi", Text(browser));
             Assert.Contains(">" + name + "</td><td>50<", Text(browser));
@@ -186,8 +188,13 @@ namespace BRADAVAN.Tests
         public void AnExceptionCaughtByTheControlLandsOnTheErrorPageAndIsRecorded()
         {
             string name = Unique("Hatalı");
-            Assert.Contains("Bir hata oluştu.", Text(NewSchema(name, "elli")));
-            Assert.Equal(1, Convert.ToInt32(Sql("SELECT COUNT(*) FROM Exception WHERE [Type] = 'System.FormatException' AND ParentUserControl = '~/WebUserControls/GradeSchemaTest.ascx' AND ParentCodeBlock = 'saveGradeSchemaButton_Click'")));
+            var browser = new Browser();
+            browser.Get("GradeSchemaTest.aspx");
+            Post(browser, G + "createNewGradeSchemaButton");
+            Sql("ALTER TABLE GradeSchema RENAME TO GradeSchemaYedek"); // the database refuses the schema
+            try { Assert.Contains("Bir hata oluştu.", Post(browser, G + "saveGradeSchemaButton", G + "gradeSchemaNameTextBox", name, G + "txtPassingGrade", "50")); }
+            finally { Sql("ALTER TABLE GradeSchemaYedek RENAME TO GradeSchema"); }
+            Assert.Equal(1, Convert.ToInt32(Sql("SELECT COUNT(*) FROM Exception WHERE [Type] = 'System.Exception' AND ParentUserControl = '~/WebUserControls/GradeSchemaTest.ascx' AND ParentCodeBlock = 'saveGradeSchemaButton_Click' AND [Message] LIKE '%Grade Schema cannot be SAVED.%'")));
             Assert.Equal(0, Convert.ToInt32(Sql("SELECT COUNT(*) FROM GradeSchema WHERE Name = '" + name + "'")));
         }
     }

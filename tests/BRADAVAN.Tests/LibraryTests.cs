@@ -24,7 +24,7 @@ namespace BRADAVAN.Tests
         {
             Assert.True(TextProcessor.IsNumeric("2009"));
             Assert.False(TextProcessor.IsNumeric("20a9"));
-            Assert.True(TextProcessor.IsNumeric(""));
+            Assert.False(TextProcessor.IsNumeric(""));
             Assert.Equal("al", TextProcessor.RemoveTRSpecificCharacters("Çalış"));
             Assert.Equal("Calis Ogrenci", TextProcessor.ReplaceTRCharactersWithEN("Çalış Öğrenci"));
         }

@@ -171,6 +171,10 @@ namespace BRADAVAN.Tests
                 Press(browser, O + "btnSave");
             }
             Assert.Equal("Güz dönemi", Sql("SELECT Description FROM OfferedCourse WHERE OfferedName = '" + code + "'"));
+
+            Click(browser, code, "Düzenle");
+            Sql("DELETE FROM OfferedCourse WHERE OfferedName = '" + code + "'"); // removed meanwhile
+            Assert.Contains("Kayıt başarısız", Press(browser, O + "btnSave"));
         }
     }
 }

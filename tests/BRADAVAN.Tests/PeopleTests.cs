@@ -131,6 +131,7 @@ namespace BRADAVAN.Tests
         {
             string tag = Tag(), name = "Zeynep" + tag;
             int id = Person("z" + tag, name, Unit(tag), "Student");
+            Person("y" + tag, "Yeni" + tag, Unit(tag), "Student");
             var browser = SignedIn("yonetici");
             browser.Get("TestSearchUser.aspx");
             Assert.DoesNotContain(name, Post(browser, "txtName", tag, "chklist$0", "Director", "btnFindUser", "Ara"));
@@ -139,11 +140,18 @@ namespace BRADAVAN.Tests
             Assert.Contains("Öğrenci", Row(browser, name));
             Assert.Contains("value=\"z" + tag + "@rentero.local\"", Pick(browser, name));
             Assert.Contains("Kayıt başarılı", Post(browser, "txtPhone", "555", "chklist$1", "Instructor", "btnSave", "Kaydet"));
+            Assert.NotNull(Row(browser, name)); // the list is refreshed
             Assert.Equal("555 1 1", Sql("SELECT PhoneNo + ' ' + CAST((SELECT COUNT(*) FROM Instructor WHERE PersonId = Id) AS nvarchar) + ' ' + CAST((SELECT COUNT(*) FROM Student WHERE PersonId = Id) AS nvarchar) FROM Person WHERE Id = " + id));
             Post(browser, "txtName", tag, "btnFindUser", "Ara");
             Assert.Contains(U + "btnDelete", Pick(browser, name));
             Assert.Contains("Kayıt Silindi.", Post(browser, "btnDelete", "Sil"));
             Assert.Equal(1, Convert.ToInt32(Sql("SELECT Deleted + (SELECT COUNT(*) FROM Student WHERE PersonId = Id) + (SELECT COUNT(*) FROM Instructor WHERE PersonId = Id) FROM Person WHERE Id = " + id)));
+            Post(browser, "btnClear", "Yeni");
+            Post(browser, "txtName", tag, "btnFindUser", "Ara");
+            Pick(browser, "Yeni" + tag);
+            Sql("DELETE FROM Person WHERE Name = 'Yeni" + tag + "'"); // removed meanwhile
+            Assert.Contains("Kullanıcı kaydı başarısız", Post(browser, "txtPhone", "556", "btnSave", "Kaydet"));
+            Post(browser, "btnClear", "Yeni");
             Post(browser, "txtUsername", "yonetici", "btnFindUser", "Ara");
             Assert.DoesNotContain(U + "btnDelete", Pick(browser, "yonetici"));
         }

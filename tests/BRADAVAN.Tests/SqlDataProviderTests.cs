@@ -93,7 +93,7 @@ namespace BRADAVAN.Tests
         }
 
         [Fact]
-        public void RollbackLeavesNoRowCommitKeepsIt()
+        public void RollbackOrDisposeLeavesNoRowCommitOrCloseKeepsIt()
         {
             var db = new SqlDataProvider(SqlServerFixture.Rentero);
             db.Open(true);
@@ -104,16 +104,22 @@ namespace BRADAVAN.Tests
             InsertLevel(db, "Kalan", 5);
             Assert.True(db.Commit());
             db.Close();
-            Assert.Equal(0, CountLevels("Geri alınan"));
-            Assert.Equal(1, CountLevels("Kalan"));
+            db.Open(true);
+            InsertLevel(db, "Bırakılan", 5);
+            db.Dispose();
+            db.Open(true);
+            InsertLevel(db, "Kapatılan", 5);
+            db.Close();
+            Assert.Equal(0, CountLevels("Geri alınan") + CountLevels("Bırakılan"));
+            Assert.Equal(2, CountLevels("Kalan") + CountLevels("Kapatılan"));
         }
 
         [Fact]
-        public void SqlErrorGivesMinusOne()
+        public void SqlErrorIsThrownButScalarErrorGivesMinusOne()
         {
             var db = new SqlDataProvider(SqlServerFixture.Rentero);
             db.Open(false);
-            Assert.Equal(-1, db.Execute("INSERT INTO Yok (Name) VALUES ('x')", CommandType.Text));
+            Assert.Throws<SqlException>(() => db.Execute("INSERT INTO Yok (Name) VALUES ('x')", CommandType.Text));
             Assert.Equal(-1, db.ExecuteScalar("SELECT Name FROM Level WHERE", CommandType.Text, null));
             db.Close();
         }

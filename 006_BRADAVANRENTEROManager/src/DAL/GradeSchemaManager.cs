@@ -142,13 +142,22 @@ namespace BRADAVAN.RENTERO.Manager.DAL
                 bool areGradeSchemaPointsInvolvedInGradeValues = false;
                 //Open database connection
                 Global.renteroDbProvider.Open(true);
-                if (isGradeSchemaHaveGradeSchemaPoints(gradeSchema.Id))
+                try
                 {
-                    areGradeSchemaPointsInvolvedInGradeValues = GradeSchemaPointManager.DeleteGradeSchemaPointsWithGradeSchemaId(gradeSchema.Id);
+                    if (isGradeSchemaHaveGradeSchemaPoints(gradeSchema.Id))
+                    {
+                        areGradeSchemaPointsInvolvedInGradeValues = GradeSchemaPointManager.DeleteGradeSchemaPointsWithGradeSchemaId(gradeSchema.Id);
+                    }
+                    else
+                    {
+                        areGradeSchemaPointsInvolvedInGradeValues = true;
+                    }
                 }
-                else
+                catch (Exception)
                 {
-                    areGradeSchemaPointsInvolvedInGradeValues = true;
+                    if (!(isConnectionOpen)) Global.renteroDbProvider.Rollback();
+                    if (!(isConnectionOpen)) Global.renteroDbProvider.Close();
+                    throw;
                 }
                 if (areGradeSchemaPointsInvolvedInGradeValues)
                 {
@@ -175,6 +184,11 @@ namespace BRADAVAN.RENTERO.Manager.DAL
                     {
                         if (!(isConnectionOpen)) Global.renteroDbProvider.Close();
                     }
+                }
+                else if (!(isConnectionOpen))
+                {
+                    Global.renteroDbProvider.Rollback();
+                    Global.renteroDbProvider.Close();
                 }
             }
             return retVal;

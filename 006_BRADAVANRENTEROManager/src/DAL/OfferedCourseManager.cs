@@ -248,6 +248,7 @@ namespace BRADAVAN.RENTERO.Manager.DAL
         public static int DeleteMembers(int offeredCourseId, List<int> personIds, EPerson role)
         {
             int retVal = 0;
+            if (personIds.Count == 0) return retVal;
             bool OpenConnection = Global.renteroDbProvider.IsConnectionOpen;
             SqlDataProvider dbProvider = Global.renteroDbProvider;
 

@@ -23,7 +23,7 @@ namespace BRADAVAN.RENTERO.Manager.DAL
             List<CourseContentItem> contents = new List<CourseContentItem>();
             foreach (SPListItem item in web.Lists[OFFERED_COURSE_CONTENT_LIBRARY].Items)
             {
-                contents.Add(new CourseContentItem() { Id = item.ID, Title = (string)item["FileLeafRef"], Url = web.Site.Url + item["FileRef"] });
+                contents.Add(new CourseContentItem() { Id = item.ID, Title = (string)item["FileLeafRef"], Url = web.Site.MakeFullUrl((string)item["FileRef"]) });
             }
             return contents;
         }

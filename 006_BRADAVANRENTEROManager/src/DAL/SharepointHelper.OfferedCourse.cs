@@ -21,8 +21,10 @@ namespace BRADAVAN.RENTERO.Manager.DAL
                 SPSecurity.RunWithElevatedPrivileges(delegate()
                 {
                     int index = webUrl.LastIndexOf('/');
-                    SPWeb parentWeb = SPContext.Current.Site.OpenWeb(webUrl.Substring(0, index));
-                    webGuid = parentWeb.Webs.Add(webUrl.Substring(index + 1), title, description, WEB_LCID, null, false, false).ID;
+                    using (SPSite site = new SPSite(SPContext.Current.Site.ID))
+                    using (SPWeb parentWeb = site.OpenWeb(webUrl.Substring(0, index)))
+                    using (SPWeb web = parentWeb.Webs.Add(webUrl.Substring(index + 1), title, description, WEB_LCID, null, false, false))
+                        webGuid = web.ID;
                 });
             }
             catch (Exception)
@@ -33,7 +35,8 @@ namespace BRADAVAN.RENTERO.Manager.DAL
 
         public static string GetWebURLFromGuid(Guid webId)
         {
-            return SPContext.Current.Site.OpenWeb(webId).Url;
+            using (SPWeb web = SPContext.Current.Site.OpenWeb(webId))
+                return web.Url;
         }
     }
 }

@@ -74,7 +74,7 @@ namespace BRADAVAN.RENTERO.Manager.DAL
             RunInRootWeb(true, delegate(SPWeb web)
             {
                 SPList list = web.Lists[surveyId];
-                SaveQuestion((SPFieldChoice)list.Fields[list.Fields.Add(question.title, SPFieldType.Choice, question.required)], question);
+                SaveQuestion((SPFieldChoice)list.Fields.GetFieldByInternalName(list.Fields.Add(question.title, SPFieldType.Choice, question.required)), question);
             });
         }
 
@@ -147,7 +147,7 @@ namespace BRADAVAN.RENTERO.Manager.DAL
             SPSurvey survey = new SPSurvey() { title = list.Title, description = list.Description, guid = list.ID, relativeUrl = list.RootFolder.ServerRelativeUrl, principals = new Principals() };
             foreach (SPField field in list.Fields)
             {
-                if (field is SPFieldChoice)
+                if (field is SPFieldChoice && !field.Hidden)
                     survey.questions.Add(new SPQuestion() { id = field.Id, title = field.Title, required = field.Required, choices = ((SPFieldChoice)field).Choices });
             }
             foreach (SPRoleAssignment assignment in list.RoleAssignments)

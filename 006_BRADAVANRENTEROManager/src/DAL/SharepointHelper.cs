@@ -43,7 +43,8 @@ namespace BRADAVAN.RENTERO.Manager.DAL
             {
                 try
                 {
-                    return CurrentWeb.Site.OpenWeb(PERSONAL_SITES + person.UserName).Url;
+                    using (SPWeb web = CurrentWeb.Site.OpenWeb(PERSONAL_SITES + person.UserName))
+                        return web.Url;
                 }
                 catch (FileNotFoundException)
                 {

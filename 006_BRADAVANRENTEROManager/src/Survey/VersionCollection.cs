@@ -27,7 +27,7 @@ namespace BRADAVAN.RENTERO.Manager.Survey
         {
             get
             {
-                return SurveyVersionManager.GetByIndex(index);
+                return SurveyVersionManager.GetByIndex(m_Survey, index);
             }
         }
 

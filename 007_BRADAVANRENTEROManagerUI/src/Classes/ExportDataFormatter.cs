@@ -16,7 +16,7 @@ namespace BRADAVAN.RENTERO.Manager.UI.Classes
 
                 for (int i = 0; i < colCount; i++)
                 {
-                    returnString += dt.Columns[i].ToString();
+                    returnString += CsvValue(dt.Columns[i].ToString());
                     if (i < colCount - 1)
                     {
                         returnString += ",";
@@ -28,7 +28,7 @@ namespace BRADAVAN.RENTERO.Manager.UI.Classes
                 {
                     for (int i = 0; i < colCount; i++)
                     {
-                        returnString += dataRow[i].ToString();
+                        returnString += CsvValue(dataRow[i].ToString());
                         if (i < colCount - 1)
                         {
                             returnString += ",";
@@ -57,7 +57,7 @@ namespace BRADAVAN.RENTERO.Manager.UI.Classes
                 foreach (DataColumn dcol in dt.Columns)
                 {
                     returnString += "<td>";
-                    returnString += dcol.ColumnName;
+                    returnString += HttpUtility.HtmlEncode(dcol.ColumnName);
                     returnString += "</td>";
                     i++;
                 }
@@ -69,7 +69,7 @@ namespace BRADAVAN.RENTERO.Manager.UI.Classes
                     foreach (DataColumn dcol in dt.Columns)
                     {
                         returnString += "<td>";
-                        returnString += drow[i].ToString();
+                        returnString += HttpUtility.HtmlEncode(drow[i].ToString());
                         returnString += "</td>";
                         i++;
                     }
@@ -83,6 +83,18 @@ namespace BRADAVAN.RENTERO.Manager.UI.Classes
                 throw new Exception(ex.Message);
             }
             return returnString;
+        }
+
+        /// <summary>
+        /// A value holding a separator, quote or line break goes in quotes, its quotes doubled.
+        /// </summary>
+        private static string CsvValue(string value)
+        {
+            if (value.IndexOfAny(new char[] { ',', '"', '\r', '\n' }) < 0)
+            {
+                return value;
+            }
+            return "\"" + value.Replace("\"", "\"\"") + "\"";
         }
     }
 }

@@ -20,6 +20,7 @@ namespace BRADAVAN.RENTERO.Manager.UI.Samples
         protected void Button1_Click(object sender, EventArgs e)
         {
             ListItem t = this.ListBox1.SelectedItem;
+            if (t == null) return;
 
             this.Page.ClientScript.RegisterStartupScript(typeof(GosterilecekPopup), "closeThickBox", "self.parent.setValues('" + HttpUtility.JavaScriptStringEncode(t.Text) + "', '" + HttpUtility.JavaScriptStringEncode(t.Value) + "');", true);
         }

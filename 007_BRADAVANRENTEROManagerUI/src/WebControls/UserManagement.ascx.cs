@@ -65,7 +65,12 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebControls
             hdnPersonId.Value = ((Person)obj).Id.ToString();
             txtAddress.Text = ((Person)obj).Address;
             txtEmail.Text = ((Person)obj).Email;
-            
+            txtName.Text = ((Person)obj).Name;
+            txtLastname.Text = ((Person)obj).LastName;
+            txtUsername.Text = ((Person)obj).UserName;
+            txtPhone.Text = ((Person)obj).PhoneNo;
+            FillOrganizationName(((Person)obj).OrganizationId);
+            FillRoleRelatedFields(((Person)obj).Id);
         }
 
         private void FillRoleRelatedFields(int personId)
@@ -235,6 +240,10 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebControls
             if (hdnPersonId.Value == string.Empty)
             {
                 Save();
+            }
+            else
+            {
+                ShowHideResultMessage(false, true);
             }
         }
         

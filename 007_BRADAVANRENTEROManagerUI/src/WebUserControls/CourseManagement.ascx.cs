@@ -195,6 +195,13 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
 				RefreshCourseList();
 				ShowHideResultMessage(true, true);
 			}
+			else
+			{
+				lblFormWarning.Text = "Kayıt başarısız";
+				lblFormWarning.CssClass = "red";
+				lblFormWarning.Visible = true;
+				return;
+			}
 
 			courseMultiView.ActiveViewIndex = 0;
 		}

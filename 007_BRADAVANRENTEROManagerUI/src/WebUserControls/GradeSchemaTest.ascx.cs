@@ -190,6 +190,9 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
 				gradeSchemaListWarningLabel.CssClass = "green";
 				gradeSchemaListWarningLabel.Visible = true;
 				gradeSchemaWarningLabel.Visible = false;
+				restartGradeSchemaForms();
+				BindGradeSchemaData();
+				gradeSchemaMultiView.ActiveViewIndex = 0;
 			}
 			else
 			{
@@ -197,9 +200,6 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
 				gradeSchemaWarningLabel.CssClass = "red";
 				gradeSchemaWarningLabel.Visible = true;
 			}
-			restartGradeSchemaForms();
-			BindGradeSchemaData();
-			gradeSchemaMultiView.ActiveViewIndex = 0;
 		}
 		private void EditGradeSchema()
 		{
@@ -463,6 +463,8 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
 		{
 			bool result = true;
 			result &= FormValidator.ValidateTextBox(gradeSchemaNameTextBox);
+			float passingGrade;
+			result &= FormValidator.ValidateTextBox(txtPassingGrade) && float.TryParse(txtPassingGrade.Text, out passingGrade);
 
 			return result;
 		}

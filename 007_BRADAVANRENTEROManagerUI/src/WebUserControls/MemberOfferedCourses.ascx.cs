@@ -21,6 +21,11 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
             { return; }
 
             List<OfferedCourse> offeredCourses = personMem.GetOfferedCourses(EOfferedCourseStatus.Current);
+            if (FromCoursePage)
+            {
+                offeredCourses = CoursePageOfferedCourses(offeredCourses);
+            }
+
             if (offeredCourses.Count > 0)
             {
                 lblMemberOfferedCourses.Visible = true;
@@ -30,11 +35,6 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
             {
                 lblMemberOfferedCourses.Visible = true;
                 lblMemberOfferedCourses.Text = "Kayıtlı olduğunuz ders bulunmamaktadır";
-            }
-
-            if (FromCoursePage)
-            {
-                offeredCourses = CoursePageOfferedCourses(offeredCourses);
             }
 
             FillOfferedCourses(offeredCourses);

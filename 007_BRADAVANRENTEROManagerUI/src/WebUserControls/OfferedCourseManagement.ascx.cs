@@ -523,11 +523,16 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
                 offeredCourse.SPWebGuid = spWebGuid;
                 isSuccess = offeredCourse.Update();
                 
-                lblOfferedCourseWarning.Text = "Kayıt başarılı";
-                lblOfferedCourseWarning.CssClass = "green";
+                lblOfferedCourseWarning.Text = isSuccess ? "Kayıt başarılı" : "Kayıt başarısız";
+                lblOfferedCourseWarning.CssClass = isSuccess ? "green" : "red";
 
                 #endregion
 
+            }
+            else
+            {
+                lblOfferedCourseWarning.Text = "Kayıt başarısız";
+                lblOfferedCourseWarning.CssClass = "red";
             }
 
             pnlOfferedCourseInfo.Visible = false;
@@ -547,8 +552,8 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
 
             isSuccess = offeredCourse.Update();
             
-            lblOfferedCourseWarning.Text = "Kayıt başarılı";
-            lblOfferedCourseWarning.CssClass = "green";
+            lblOfferedCourseWarning.Text = isSuccess ? "Kayıt başarılı" : "Kayıt başarısız";
+            lblOfferedCourseWarning.CssClass = isSuccess ? "green" : "red";
 
             pnlOfferedCourseInfo.Visible = false;
 

@@ -33,8 +33,7 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
 
         protected void Page_Load(object sender, EventArgs e)
         {
-            OfferedCourse offeredCourse = SharepointHelper.GetOfferedCourse(
-                    SharepointHelper.CurrentWeb);
+            OfferedCourse offeredCourse = PresenceOfferedCourse;
 
             studentList = offeredCourse.GetStudentList();
 

@@ -101,9 +101,9 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
 
             if (result == false)
             {
-                levelFormWarningLabel.Text = "İşleminiz Yapılamadı.";
-                levelFormWarningLabel.CssClass = "red";
-                levelFormWarningLabel.Visible = true;
+                levelListWarningLabel.Text = "İşleminiz Yapılamadı.";
+                levelListWarningLabel.CssClass = "red";
+                levelListWarningLabel.Visible = true;
             }
             else
             {

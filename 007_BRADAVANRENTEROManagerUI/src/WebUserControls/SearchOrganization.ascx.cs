@@ -42,7 +42,7 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
         protected void gwOrganizations_RowCommand(object sender, GridViewCommandEventArgs e)
         {
             Organization organization = new Organization();
-            organization.Id = Int32.Parse(e.CommandArgument.ToString());
+            organization.Id = Convert.ToInt32(gwOrganizations.DataKeys[Int32.Parse(e.CommandArgument.ToString())]["Id"]);
             OrganizationEventArgs args = new OrganizationEventArgs();
             args.Organization = organization;
 

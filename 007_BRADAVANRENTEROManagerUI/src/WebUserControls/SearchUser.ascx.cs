@@ -27,6 +27,7 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
 
         void UserManagement1_PersonSaved(object sender, BRADAVAN.RENTERO.Manager.UI.Events.PersonEventArgs e)
         {
+            gwPersons.DataSource = Person.Search(new SearchPersonParameters());
             gwPersons.DataBind();
         }
 

@@ -9,13 +9,16 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
 
         protected void Page_Load(object sender, EventArgs e)
         {
-            Microsoft.SharePoint.SPList surveyList = Microsoft.SharePoint.SPContext.Current.Web.Site.OpenWeb().Lists["RENTEROAnket"];
-            surveys = new List<string>();
-
-            foreach (Microsoft.SharePoint.SPListItem item in surveyList.Items)
+            using (Microsoft.SharePoint.SPWeb web = Microsoft.SharePoint.SPContext.Current.Web.Site.OpenWeb())
             {
-                if (item.DoesUserHavePermissions(Microsoft.SharePoint.SPBasePermissions.ViewListItems))
-                    surveys.Add(item.Title);
+                Microsoft.SharePoint.SPList surveyList = web.Lists["RENTEROAnket"];
+                surveys = new List<string>();
+
+                foreach (Microsoft.SharePoint.SPListItem item in surveyList.Items)
+                {
+                    if (item.DoesUserHavePermissions(Microsoft.SharePoint.SPBasePermissions.ViewListItems))
+                        surveys.Add(item.Title);
+                }
             }
         }
     }

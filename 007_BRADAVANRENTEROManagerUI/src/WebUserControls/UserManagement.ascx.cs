@@ -493,7 +493,7 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
 
             bool success = personGroup.Update();
 
-            return 1;
+            return success ? 1 : 0;
         }
 
         private int CheckDublicateEmail(string email, bool isNewUser)
