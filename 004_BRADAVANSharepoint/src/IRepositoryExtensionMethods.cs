@@ -21,6 +21,7 @@ namespace BRADAVAN.Sharepoint
         public static void Remove(this IRepository repository, string itemName, string ownerName)
         {
             SPListItem rItem = FindSPListItem(repository, itemName, ownerName);
+            if (rItem != null) rItem.Delete();
         }
 
         public static bool Contains(this IRepository repository, IRepositoryItem item)
@@ -29,26 +30,24 @@ namespace BRADAVAN.Sharepoint
 
             repItem = Find(repository, item.Name, item.OwnerName);
 
-            return item != null ? true : false;
+            return repItem != null ? true : false;
         }
         public static IRepositoryItem Find(this IRepository repository, string itemName, string ownerName)
         {
             SPListItem spListItem = FindSPListItem(repository, itemName, ownerName);
-            return repository.CreateItem(spListItem);
+            return spListItem != null ? repository.CreateItem(spListItem) : null;
         }
         public static List<IRepositoryItem> GetItemsByOwnerName(this IRepository repository, string ownerName)
         {
             SPList splist = repository.GetList();
             SPQuery query = new SPQuery();
             string queryString =string.Format(@"
-                                                    <Query>
                                                      <Where>
                                                         <Eq>
                                                         <FieldRef Name='{0}'/>
                                                         <Value Type='Text'>{1}</Value>
                                                      </Eq>
-                                                    </Where>
-                                                    </Query>"
+                                                    </Where>"
                                                    , repository.OwnerNameColumnName, SecurityElement.Escape(ownerName));
             query.Query = queryString;
 
@@ -133,7 +132,6 @@ namespace BRADAVAN.Sharepoint
             SPList splist = repository.GetList();
             SPQuery query = new SPQuery();
             string queryString = string.Format(@"
-                                                    <Query>
                                                      <Where>
                                                         <And>
                                                         <Eq>
@@ -145,14 +143,13 @@ namespace BRADAVAN.Sharepoint
                                                         <Value Type='Text'>{3}</Value>
                                                      </Eq>
                                                   </And>
-                                               </Where>
-                                            </Query>"
+                                               </Where>"
                                                  , repository.OwnerNameColumnName, SecurityElement.Escape(ownerName), repository.ItemNameColumnName, SecurityElement.Escape(itemName));
             query.Query = queryString;
 
             SPListItemCollection itemCollection = splist.GetItems(query);
             
-            return itemCollection[0];
+            return itemCollection.Count > 0 ? itemCollection[0] : null;
         }
     }
 }

@@ -178,7 +178,7 @@ namespace BRADAVAN.Sharepoint.ServiceManagement
                 }
             }
             catch
-            { }
+            { throw; }
             finally
             {
                 stream.Close();
@@ -201,7 +201,7 @@ namespace BRADAVAN.Sharepoint.ServiceManagement
                 content = stream.ToArray();
             }
             catch
-            { }
+            { throw; }
             finally
             {
                 stream.Close();

@@ -36,20 +36,15 @@ namespace BRADAVAN.Sharepoint.SiteServices
         public SPField GetField(string displayName, string relativeWebUrl)
         {
             SPField field = null;
-            using (SPWeb web = Manager.GetWeb(relativeWebUrl))
+            SPWeb web = Manager.GetWeb(relativeWebUrl);
+            try
             {
-                try
-                {
-                    field = web.Fields[displayName];
-                }
-                catch (System.Exception e)
-                {
-                    throw new FieldNotFoundException(1, e);
-                }
-                finally
-                {
-                    web.Dispose();
-                }
+                field = web.Fields[displayName];
+            }
+            catch (System.Exception e)
+            {
+                web.Dispose();
+                throw new FieldNotFoundException(1, e);
             }
             return field;
         }
@@ -63,20 +58,15 @@ namespace BRADAVAN.Sharepoint.SiteServices
         public SPField GetField(Guid fieldId, string relativeWebUrl)
         {
             SPField field = null;
-            using (SPWeb web = Manager.GetWeb(relativeWebUrl))
+            SPWeb web = Manager.GetWeb(relativeWebUrl);
+            try
             {
-                try
-                {
-                    field = web.Fields[fieldId];
-                }
-                catch (System.Exception e)
-                {
-                    throw new FieldNotFoundException(2, e);
-                }
-                finally
-                {
-                    web.Dispose();
-                }
+                field = web.Fields[fieldId];
+            }
+            catch (System.Exception e)
+            {
+                web.Dispose();
+                throw new FieldNotFoundException(2, e);
             }
             return field;
         }
@@ -93,21 +83,16 @@ namespace BRADAVAN.Sharepoint.SiteServices
         {
             SPField field = null;
             
-            using (SPWeb web = Manager.GetWeb(relativeWebUrl))
+            SPWeb web = Manager.GetWeb(relativeWebUrl);
+            try
             {
-                try
-                {
-                    web.Fields.Add(displayName, fieldType, isRequired);
-                    field = web.Fields[displayName];
-                }
-                catch (System.Exception e)
-                {
-                    throw new FieldCantCreatedException(1, e);
-                }
-                finally
-                {
-                    web.Dispose();
-                }
+                web.Fields.Add(displayName, fieldType, isRequired);
+                field = web.Fields[displayName];
+            }
+            catch (System.Exception e)
+            {
+                web.Dispose();
+                throw new FieldCantCreatedException(1, e);
             }
             
             return field;

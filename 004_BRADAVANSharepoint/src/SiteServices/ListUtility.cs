@@ -62,12 +62,12 @@ namespace BRADAVAN.Sharepoint.SiteServices
         public SPDocumentLibrary GetDocumentLibrary(string documentLibraryName, string relativeWebUrl)
         {
             SPDocumentLibrary returnLibrary = null;
-            using (SPWeb web = Manager.GetWeb(relativeWebUrl)) {
-                try {
-                    returnLibrary = (SPDocumentLibrary)web.Lists[documentLibraryName];
-                } catch (Exception ex) {
-                    throw new ListNotFoundException(5, ex);
-                }
+            SPWeb web = Manager.GetWeb(relativeWebUrl);
+            try {
+                returnLibrary = (SPDocumentLibrary)web.Lists[documentLibraryName];
+            } catch (Exception ex) {
+                web.Dispose();
+                throw new ListNotFoundException(5, ex);
             }
             return returnLibrary;
         }
@@ -75,12 +75,12 @@ namespace BRADAVAN.Sharepoint.SiteServices
         public SPDocumentLibrary GetDocumentLibrary(string documentLibraryName)
         {
             SPDocumentLibrary returnLibrary = null;
-            using (SPWeb web = Manager.GetWeb()) {
-                try {
-                    returnLibrary =  (SPDocumentLibrary)web.Lists[documentLibraryName];
-                } catch (Exception ex) {
-                    throw new ListNotFoundException(6, ex);
-                }
+            SPWeb web = Manager.GetWeb();
+            try {
+                returnLibrary =  (SPDocumentLibrary)web.Lists[documentLibraryName];
+            } catch (Exception ex) {
+                web.Dispose();
+                throw new ListNotFoundException(6, ex);
             }
             return returnLibrary;
         }
@@ -88,12 +88,12 @@ namespace BRADAVAN.Sharepoint.SiteServices
         public SPDocumentLibrary GetDocumentLibrary(Guid documentLibraryId, string relativeWebUrl)
         {
             SPDocumentLibrary returnLibrary = null;
-            using (SPWeb web = Manager.GetWeb(relativeWebUrl)) {
-                try {
-                    returnLibrary = (SPDocumentLibrary)web.Lists[documentLibraryId];
-                } catch (Exception ex) {
-                    throw new ListNotFoundException(7, ex);
-                }
+            SPWeb web = Manager.GetWeb(relativeWebUrl);
+            try {
+                returnLibrary = (SPDocumentLibrary)web.Lists[documentLibraryId];
+            } catch (Exception ex) {
+                web.Dispose();
+                throw new ListNotFoundException(7, ex);
             }
             return returnLibrary;
         }
@@ -101,12 +101,12 @@ namespace BRADAVAN.Sharepoint.SiteServices
         public SPDocumentLibrary GetDocumentLibrary(Guid documentLibraryId)
         {
             SPDocumentLibrary returnLibrary = null;
-            using (SPWeb web = Manager.GetWeb()) {
-                try {
-                    returnLibrary = (SPDocumentLibrary)web.Lists[documentLibraryId];
-                } catch (Exception ex) {
-                    throw new ListNotFoundException(8, ex);
-                }
+            SPWeb web = Manager.GetWeb();
+            try {
+                returnLibrary = (SPDocumentLibrary)web.Lists[documentLibraryId];
+            } catch (Exception ex) {
+                web.Dispose();
+                throw new ListNotFoundException(8, ex);
             }
             return returnLibrary;
         }
@@ -114,12 +114,12 @@ namespace BRADAVAN.Sharepoint.SiteServices
         public SPList GetList(string listName, string relativeWebUrl)
         {
             SPList returnList = null;
-            using (SPWeb web = Manager.GetWeb(relativeWebUrl)) {
-                try {
-                    returnList = web.Lists[listName];
-                } catch (Exception ex) {
-                    throw new ListNotFoundException(1, ex);
-                }
+            SPWeb web = Manager.GetWeb(relativeWebUrl);
+            try {
+                returnList = web.Lists[listName];
+            } catch (Exception ex) {
+                web.Dispose();
+                throw new ListNotFoundException(1, ex);
             }
             return returnList;
         }
@@ -127,12 +127,12 @@ namespace BRADAVAN.Sharepoint.SiteServices
         public SPList GetList(string listName)
         {
             SPList returnList = null;
-            using (SPWeb web = Manager.GetWeb()) {
-                try {
-                    returnList = web.Lists[listName];
-                } catch (Exception ex) {
-                    throw new ListNotFoundException(2, ex);
-                }
+            SPWeb web = Manager.GetWeb();
+            try {
+                returnList = web.Lists[listName];
+            } catch (Exception ex) {
+                web.Dispose();
+                throw new ListNotFoundException(2, ex);
             }
             return returnList;
         }
@@ -140,12 +140,12 @@ namespace BRADAVAN.Sharepoint.SiteServices
         public SPList GetList(Guid listId, string relativeWebUrl)
         {
             SPList returnList = null;
-            using (SPWeb web = Manager.GetWeb(relativeWebUrl)) {
-                try {
-                    returnList = web.Lists[listId];
-                } catch (Exception ex) {
-                    throw new ListNotFoundException(3, ex);
-                }
+            SPWeb web = Manager.GetWeb(relativeWebUrl);
+            try {
+                returnList = web.Lists[listId];
+            } catch (Exception ex) {
+                web.Dispose();
+                throw new ListNotFoundException(3, ex);
             }
             return returnList;
         }
@@ -153,12 +153,12 @@ namespace BRADAVAN.Sharepoint.SiteServices
         public SPList GetList(Guid listId)
         {
             SPList returnList = null;
-            using (SPWeb web = Manager.GetWeb()) {
-                try {
-                    returnList = web.Lists[listId];
-                } catch (Exception ex) {
-                    throw new ListNotFoundException(4, ex);
-                }
+            SPWeb web = Manager.GetWeb();
+            try {
+                returnList = web.Lists[listId];
+            } catch (Exception ex) {
+                web.Dispose();
+                throw new ListNotFoundException(4, ex);
             }
             return returnList;
         }
@@ -166,13 +166,13 @@ namespace BRADAVAN.Sharepoint.SiteServices
         public SPDocumentLibrary CreateDocumentLibrary(string documentLibraryName, string description, string relativeWebUrl)
         {
             SPDocumentLibrary createdLibrary = null;
-            using (SPWeb web = Manager.GetWeb(relativeWebUrl)) {
-                try {
-                    Guid newDocumentLibraryId = web.Lists.Add(documentLibraryName, description, SPListTemplateType.DocumentLibrary);
-                    createdLibrary = (SPDocumentLibrary)web.Lists[newDocumentLibraryId];
-                } catch (Exception ex) {
-                    throw new ListCantCreatedException(3, ex);
-                }
+            SPWeb web = Manager.GetWeb(relativeWebUrl);
+            try {
+                Guid newDocumentLibraryId = web.Lists.Add(documentLibraryName, description, SPListTemplateType.DocumentLibrary);
+                createdLibrary = (SPDocumentLibrary)web.Lists[newDocumentLibraryId];
+            } catch (Exception ex) {
+                web.Dispose();
+                throw new ListCantCreatedException(3, ex);
             }
             return createdLibrary;
         }
@@ -180,13 +180,13 @@ namespace BRADAVAN.Sharepoint.SiteServices
         public SPDocumentLibrary CreateDocumentLibrary(string documentLibraryName, string description)
         {
             SPDocumentLibrary createdLibrary = null;
-            using (SPWeb web = Manager.GetWeb()) {
-                try {
-                    Guid newDocumentLibraryId = web.Lists.Add(documentLibraryName, description, SPListTemplateType.DocumentLibrary);
-                    createdLibrary = (SPDocumentLibrary)web.Lists[newDocumentLibraryId];
-                } catch (Exception ex) {
-                    throw new ListCantCreatedException(4, ex);
-                }
+            SPWeb web = Manager.GetWeb();
+            try {
+                Guid newDocumentLibraryId = web.Lists.Add(documentLibraryName, description, SPListTemplateType.DocumentLibrary);
+                createdLibrary = (SPDocumentLibrary)web.Lists[newDocumentLibraryId];
+            } catch (Exception ex) {
+                web.Dispose();
+                throw new ListCantCreatedException(4, ex);
             }
             return createdLibrary;
         }
@@ -239,14 +239,14 @@ namespace BRADAVAN.Sharepoint.SiteServices
         public SPList CreateList(string listName, string description, string relativeWebUrl)
         {
             SPList list = null;
-            using (SPWeb web = Manager.GetWeb(relativeWebUrl)) {
-                try {
-                    Guid newListId =  web.Lists.Add(listName, description, SPListTemplateType.GenericList);
-                    list = web.Lists[newListId];
+            SPWeb web = Manager.GetWeb(relativeWebUrl);
+            try {
+                Guid newListId =  web.Lists.Add(listName, description, SPListTemplateType.GenericList);
+                list = web.Lists[newListId];
 
-                } catch (Exception ex) {
-                    throw new ListCantCreatedException(1, ex);
-                }
+            } catch (Exception ex) {
+                web.Dispose();
+                throw new ListCantCreatedException(1, ex);
             }
             return list;
 
@@ -255,14 +255,14 @@ namespace BRADAVAN.Sharepoint.SiteServices
         public SPList CreateList(string listName, string description)
         {
             SPList list = null;
-            using (SPWeb web = Manager.GetWeb()) {
-                try {
-                    Guid newListId = web.Lists.Add(listName, description, SPListTemplateType.GenericList);
-                    list = web.Lists[newListId];
+            SPWeb web = Manager.GetWeb();
+            try {
+                Guid newListId = web.Lists.Add(listName, description, SPListTemplateType.GenericList);
+                list = web.Lists[newListId];
 
-                } catch (Exception ex) {
-                    throw new ListCantCreatedException(2, ex);
-                }
+            } catch (Exception ex) {
+                web.Dispose();
+                throw new ListCantCreatedException(2, ex);
             }
             return list;
         }

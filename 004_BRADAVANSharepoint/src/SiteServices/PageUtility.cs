@@ -152,13 +152,13 @@ namespace BRADAVAN.Sharepoint.SiteServices
         public SPFile GetPage(string relativePageUrl)
         {
             SPFile returnFile = null;
-            using (SPWeb web = Manager.GetWeb()) {
-                try {
-                    PublishingWeb publishingWeb = PublishingWeb.GetPublishingWeb(web);
-                    returnFile = publishingWeb.GetPublishingPages()[relativePageUrl].ListItem.File;
-                } catch (Exception ex) {
-                    throw new PageNotFoundException(1, ex);
-                }
+            SPWeb web = Manager.GetWeb();
+            try {
+                PublishingWeb publishingWeb = PublishingWeb.GetPublishingWeb(web);
+                returnFile = publishingWeb.GetPublishingPages()[relativePageUrl].ListItem.File;
+            } catch (Exception ex) {
+                web.Dispose();
+                throw new PageNotFoundException(1, ex);
             }
             return returnFile;
         }
@@ -166,13 +166,13 @@ namespace BRADAVAN.Sharepoint.SiteServices
         public SPFile GetPage(string relativePageUrl, string relativeWebUrl)
         {
             SPFile returnFile = null;
-            using (SPWeb web = Manager.GetWeb(relativeWebUrl)) {
-                try {
-                    PublishingWeb publishingWeb = PublishingWeb.GetPublishingWeb(web);
-                    returnFile = publishingWeb.GetPublishingPages()[relativePageUrl].ListItem.File;
-                } catch (Exception ex) {
-                    throw new PageNotFoundException(1, ex);
-                }
+            SPWeb web = Manager.GetWeb(relativeWebUrl);
+            try {
+                PublishingWeb publishingWeb = PublishingWeb.GetPublishingWeb(web);
+                returnFile = publishingWeb.GetPublishingPages()[relativePageUrl].ListItem.File;
+            } catch (Exception ex) {
+                web.Dispose();
+                throw new PageNotFoundException(1, ex);
             }
             return returnFile;
         }

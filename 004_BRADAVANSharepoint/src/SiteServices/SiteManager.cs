@@ -42,7 +42,10 @@ namespace BRADAVAN.Sharepoint.SiteServices
 
         public static string GetCurrentWebApplicationUrl()
         {
-            return SPContext.Current.Site.WebApplication.Sites[0].Url;
+            using (SPSite site = SPContext.Current.Site.WebApplication.Sites[0])
+            {
+                return site.Url;
+            }
         }
 
         public static string GetCurrentWebUrl()

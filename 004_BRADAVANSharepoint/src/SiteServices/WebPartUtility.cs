@@ -286,6 +286,10 @@ namespace BRADAVAN.Sharepoint.SiteServices
                     }
                     catch (Exception ex)
                     {
+                        if (synchronizeType.Equals(ESynchronizeType.Asynchronized))
+                        {
+                            Manager.SetForceCheckout("Sayfalar", true);
+                        }
                         throw new WebPartNotAddedException(1, ex);
                     }
                     finally
@@ -325,6 +329,10 @@ namespace BRADAVAN.Sharepoint.SiteServices
                     }
                     catch (Exception ex)
                     {
+                        if (synchronizeType.Equals(ESynchronizeType.Asynchronized))
+                        {
+                            Manager.SetForceCheckout("Sayfalar", true);
+                        }
                         throw new WebPartNotAddedException(2, ex);
                     }
                     finally
@@ -633,7 +641,7 @@ namespace BRADAVAN.Sharepoint.SiteServices
 
                 else
                 {
-                    webPartCatalog = web.ParentWeb.GetCatalog(SPListTemplateType.WebPartCatalog);    
+                    webPartCatalog = web.Site.RootWeb.GetCatalog(SPListTemplateType.WebPartCatalog);
                 }
 
                 SPListItemCollection items = webPartCatalog.GetItems(query);
@@ -688,6 +696,10 @@ namespace BRADAVAN.Sharepoint.SiteServices
                 else if (propertyType == typeof(bool))
                 {
                     convertedValue = Convert.ToBoolean(propertyValue);
+                }
+                else
+                {
+                    throw new NotSupportedException(propertyType.FullName);
                 }
             }
             catch (Exception ex)

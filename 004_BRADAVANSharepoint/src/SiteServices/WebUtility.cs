@@ -38,20 +38,15 @@ namespace BRADAVAN.Sharepoint.SiteServices
         public SPWeb GetWeb(string relativeWebUrl)
         {
             SPWeb web = null;
-            using (SPSite site = Manager.GetSite())
+            SPSite site = Manager.GetSite();
+            try
             {
-                try
-                {
-                    web = site.OpenWeb(relativeWebUrl, true);
-                }
-                catch (System.Exception e)
-                {
-                    throw new WebNotFoundException(1, e);
-                }
-                finally
-                {
-                    site.Dispose();
-                }
+                web = site.OpenWeb(relativeWebUrl, true);
+            }
+            catch (System.Exception e)
+            {
+                site.Dispose();
+                throw new WebNotFoundException(1, e);
             }
             return web;
         }
@@ -62,20 +57,15 @@ namespace BRADAVAN.Sharepoint.SiteServices
         public SPWeb GetWeb()
         {
             SPWeb web = null;
-            using (SPSite site = Manager.GetSite())
+            SPSite site = Manager.GetSite();
+            try
             {
-                try
-                {
-                    web = site.OpenWeb();
-                }
-                catch (System.Exception e)
-                {
-                    throw new WebNotFoundException(2, e);
-                }
-                finally
-                {
-                    site.Dispose();
-                }
+                web = site.OpenWeb();
+            }
+            catch (System.Exception e)
+            {
+                site.Dispose();
+                throw new WebNotFoundException(2, e);
             }
             return web;
         }
@@ -94,10 +84,6 @@ namespace BRADAVAN.Sharepoint.SiteServices
             }catch(System.Exception e){
                 throw new WebNotFoundException(3, e);
             }
-            finally
-            {
-                site.Dispose();
-            }
             return web;
         }
 
@@ -114,10 +100,6 @@ namespace BRADAVAN.Sharepoint.SiteServices
             }catch(System.Exception e){
                 throw new WebNotFoundException(4, e);
             }
-            finally
-            {
-                site.Dispose();
-            }
             return web;
         }
         public SPWeb GetWeb(SPSite site, Guid webId)
@@ -128,9 +110,6 @@ namespace BRADAVAN.Sharepoint.SiteServices
                 web = site.OpenWeb(webId);
             }catch(System.Exception e){
                 throw new WebNotFoundException(5, e);
-            }finally
-            {
-                site.Dispose();
             }
 
             return web;
@@ -138,20 +117,15 @@ namespace BRADAVAN.Sharepoint.SiteServices
         public SPWeb GetWeb(Guid webId)
         {
             SPWeb web = null;
-            using (SPSite site = Manager.GetSite())
+            SPSite site = Manager.GetSite();
+            try
             {
-                try
-                {
-                    web = site.OpenWeb(webId);
-                }
-                catch (System.Exception e)
-                {
-                    throw new WebNotFoundException(6, e);
-                }
-                finally
-                {
-                    site.Dispose();
-                }
+                web = site.OpenWeb(webId);
+            }
+            catch (System.Exception e)
+            {
+                site.Dispose();
+                throw new WebNotFoundException(6, e);
             }
             return web;
         }
@@ -321,7 +295,7 @@ namespace BRADAVAN.Sharepoint.SiteServices
             {
                 try
                 {
-                    SPWeb web = GetWeb(webId);
+                    SPWeb web = GetWeb(site, webId);
                     web.Delete();
                 }catch(System.Exception e){
                     throw new WebCantDeletedException(1, e);
