@@ -110,8 +110,10 @@ namespace BRADAVAN.Tests
             db.Open(true);
             InsertLevel(db, "Kapatılan", 5);
             db.Close();
-            Assert.Equal(0, CountLevels("Geri alınan") + CountLevels("Bırakılan"));
-            Assert.Equal(2, CountLevels("Kalan") + CountLevels("Kapatılan"));
+            Assert.Equal(0, CountLevels("Geri alınan"));
+            Assert.Equal(1, CountLevels("Kalan"));
+            Assert.Equal(0, CountLevels("Bırakılan"));
+            Assert.Equal(1, CountLevels("Kapatılan"));
         }
 
         [Fact]
