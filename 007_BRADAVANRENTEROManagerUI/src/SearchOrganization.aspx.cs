@@ -49,8 +49,9 @@ namespace BRADAVAN.RENTERO.Manager.UI
         protected void gwOrganizations_RowCommand(object sender, GridViewCommandEventArgs e)
         {
             Organization organization = new Organization();
-            organization.Id = Convert.ToInt32(gwOrganizations.DataKeys[Int32.Parse(e.CommandArgument.ToString())]["Id"]);
-            organization.Name = gwOrganizations.DataKeys[Int32.Parse(e.CommandArgument.ToString())]["Name"].ToString();
+            DataKey rowKey = gwOrganizations.DataKeys[Int32.Parse(e.CommandArgument.ToString())];
+            organization.Id = Convert.ToInt32(rowKey["Id"]);
+            organization.Name = rowKey["Name"].ToString();
             OrganizationEventArgs args = new OrganizationEventArgs();
             args.Organization = organization;
 
