@@ -6,17 +6,16 @@ namespace BRADAVAN.IO
    {
       public static void WriteDataToFile(string data, string filePath)
       {
-         StreamWriter writer;
          if (!File.Exists(filePath))
          {
-            using (writer = File.CreateText(filePath))
+            using (StreamWriter writer = File.CreateText(filePath))
             {
                writer.WriteLine(data);
             }
          }
          else
          {
-            using (writer = File.AppendText(filePath))
+            using (StreamWriter writer = File.AppendText(filePath))
             {
                writer.WriteLine(data);
             }
