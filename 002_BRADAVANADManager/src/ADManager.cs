@@ -44,7 +44,7 @@ namespace BRADAVAN.AD.Manager
             {
                 try
                 {
-                    return bool.Parse(ConfigurationManager.AppSettings["OCSEnabled"]);
+                    return bool.Parse(ConfigurationManager.AppSettings[Constants.CONFIGURATION__OCS_ENABLED]);
                 }
                 catch (Exception)
                 {
@@ -64,16 +64,16 @@ namespace BRADAVAN.AD.Manager
             connectionString = getConnectionString();
 
             //ADusername
-            ADusername = ConfigurationManager.AppSettings["ADUsername"];
+            ADusername = ConfigurationManager.AppSettings[Constants.CONFIGURATION__AD_USER_NAME];
 
             //ADpassword
-            ADpassword = ConfigurationManager.AppSettings["ADPassword"];
+            ADpassword = ConfigurationManager.AppSettings[Constants.CONFIGURATION__AD_PASSWORD];
 
             //directory entry
             directoryEntry = new DirectoryEntry(connectionString, ADusername, ADpassword);
 
-            eventSource = "BRADAVAN.ADManager";
-            eventType = "Application";
+            eventSource = Constants.EVENT_LOG__APPLICATION_NAME;
+            eventType = Constants.EVENT_LOG__EVENT_TYPE;
             if (!EventLog.SourceExists(eventSource))
             {
                 EventLog.CreateEventSource(eventSource, eventType);
@@ -84,22 +84,18 @@ namespace BRADAVAN.AD.Manager
         //create an user with name, lastname, username and password
         public void createUser(ADPerson adPerson)
         {
-            string userDisplayName = string.Empty;
             string userSipAddress = string.Empty;
             string CNnewUser = string.Empty;
             try
             {
-                //get user display name
-                userDisplayName = getUserDisplayName(adPerson.Name, adPerson.LastName);
-
                 CNnewUser = string.Format("{0}={1}",
-                    "CN", adPerson.UserName);
+                    Constants.ACTIVE_DIRECTORY__COMMON_NAME, adPerson.UserName);
 
                 userSipAddress = getUserSipAddress(adPerson.UserName);
 
-                DirectoryEntry newUser = directoryEntry.Children.Add(CNnewUser, "user");
+                DirectoryEntry newUser = directoryEntry.Children.Add(CNnewUser, Constants.USER_PROPERTIES__USER_CN_NAME);
 
-                newUser.Properties["UserPrincipalName"].Value = adPerson.UserName + "@" + ADdomainName;
+                newUser.Properties[Constants.USER_PROPERTIES__USER_LOGIN_NAME].Value = adPerson.UserName + "@" + ADdomainName;
 
                 newUser = setUserProperties(newUser, adPerson);
 
@@ -113,15 +109,15 @@ namespace BRADAVAN.AD.Manager
 
                     newUser.CommitChanges();
                 }
-                newUser.Properties["userAccountControl"].Value = ActiveDs.ADS_USER_FLAG.ADS_UF_NORMAL_ACCOUNT | ActiveDs.ADS_USER_FLAG.ADS_UF_DONT_EXPIRE_PASSWD;
+                newUser.Properties[Constants.USER_PROPERTIES__USER_ACCOUNT_PROPERTIES].Value = ActiveDs.ADS_USER_FLAG.ADS_UF_NORMAL_ACCOUNT | ActiveDs.ADS_USER_FLAG.ADS_UF_DONT_EXPIRE_PASSWD;
 
-                newUser.Invoke("SetPassword", new object[] { adPerson.Password });
+                newUser.Invoke(Constants.DIRECTORY_ENTRY_COMMANDS__PASSWORD, new object[] { adPerson.Password });
                 newUser.CommitChanges();
                 return;
             }
             catch (Exception ex)
             {
-                EventLog.WriteEntry(eventSource, ex.Message, EventLogEntryType.Error, 1);
+                EventLog.WriteEntry(eventSource, ex.Message, EventLogEntryType.Error, Constants.EVENT_LOG__CANT_CREATE_USER);
                 throw;
             }
         }
@@ -137,7 +133,7 @@ namespace BRADAVAN.AD.Manager
 
                 userEntry = getUserDirectoryEntry(userName);
 
-                userEntry.Invoke("SetPassword", new object[] { newPassword });
+                userEntry.Invoke(Constants.DIRECTORY_ENTRY_COMMANDS__PASSWORD, new object[] { newPassword });
 
                 //update password
                 userEntry.CommitChanges();
@@ -145,7 +141,7 @@ namespace BRADAVAN.AD.Manager
             }
             catch (Exception ex)
             {
-                EventLog.WriteEntry(eventSource, ex.Message, EventLogEntryType.Error, 21);
+                EventLog.WriteEntry(eventSource, ex.Message, EventLogEntryType.Error, Constants.EVENT_LOG__CANT_CHANGE_USER_PASSWORD);
                 throw;
             }
         }
@@ -164,7 +160,7 @@ namespace BRADAVAN.AD.Manager
 
                 if (result == null)
                 {
-                    EventLog.WriteEntry(eventSource, userName + " isimli kullanıcı AD'de bulunmamaktadır.", EventLogEntryType.Error, 2);
+                    EventLog.WriteEntry(eventSource, userName + Constants.EVENT_LOG__USER_WITH_USERNAME_DOES_NOT_EXIST, EventLogEntryType.Error, Constants.EVENT_LOG__CANT_GET_USER);
                     return person;
                 }
 
@@ -172,7 +168,7 @@ namespace BRADAVAN.AD.Manager
             }
             catch (Exception ex)
             {
-                EventLog.WriteEntry(eventSource, ex.Message, EventLogEntryType.Error, 22);
+                EventLog.WriteEntry(eventSource, ex.Message, EventLogEntryType.Error, Constants.EVENT_LOG__USER_DOES_NOT_EXIST_ERROR);
                 throw;
             }
             return person;
@@ -192,14 +188,14 @@ namespace BRADAVAN.AD.Manager
 
                 if (result == null)
                 {
-                    EventLog.WriteEntry(eventSource, securityId + " security Id'li kullanıcı AD'de bulunmamaktadır.", EventLogEntryType.Error, 2);
+                    EventLog.WriteEntry(eventSource, securityId + Constants.EVENT_LOG__USER_WITH_SID_DOES_NOT_EXIST, EventLogEntryType.Error, Constants.EVENT_LOG__CANT_GET_USER);
                     return person;
                 }
                 person = ConstructADPersonFromDirectoryEntry(result);
             }
             catch (Exception ex)
             {
-                EventLog.WriteEntry(eventSource, ex.Message, EventLogEntryType.Error, 25);
+                EventLog.WriteEntry(eventSource, ex.Message, EventLogEntryType.Error, Constants.EVENT_LOG__USER_WITH_SID_DOES_NOT_EXIST_ERROR);
                 throw;
             }
             return person;
@@ -210,7 +206,6 @@ namespace BRADAVAN.AD.Manager
         public string getSecurityIDOfUser(string loginName)
         {
             string result = null;
-            byte[] objectSid = new byte[0];
             try
             {
                 SearchResult searchResult = getSearchResultUser(loginName);
@@ -218,7 +213,7 @@ namespace BRADAVAN.AD.Manager
             }
             catch (Exception ex)
             {
-                EventLog.WriteEntry(eventSource, ex.Message, EventLogEntryType.Error, 24);
+                EventLog.WriteEntry(eventSource, ex.Message, EventLogEntryType.Error, Constants.EVENT_LOG__CANT_GET_USER_SECURITY_ID);
                 throw;
             }
             return result;
@@ -252,7 +247,7 @@ namespace BRADAVAN.AD.Manager
             }
             catch (Exception ex)
             {
-                EventLog.WriteEntry(eventSource, ex.Message, EventLogEntryType.Error, 3);
+                EventLog.WriteEntry(eventSource, ex.Message, EventLogEntryType.Error, Constants.EVENT_LOG__CANT_DELETE_USER);
                 throw;
             }
         }
@@ -261,8 +256,6 @@ namespace BRADAVAN.AD.Manager
         //check if an user belongs to a group
         public bool isUserMemberOfGroup(string userName, string groupName)
         {
-            string CNGroupName = string.Empty;
-            string tmpGroupName = string.Empty;
             try
             {
                 //get a collection of the groups that contain the user
@@ -272,14 +265,14 @@ namespace BRADAVAN.AD.Manager
                 for (int i = 0; i < userGroups.Count; i++)
                 {
                     var currentGroup = userGroups[i].ToString();
-                    var splitCard = currentGroup.Split(',');
+                    var groupPathParts = currentGroup.Split(',');
 
-                    if (splitCard.Count() > 0)
+                    if (groupPathParts.Count() > 0)
                     {
-                        var cardname = splitCard[0];
-                        var groupNameSplit = string.Format("{0}=",
-                                        "CN");
-                        var result = cardname.Replace(groupNameSplit, string.Empty);
+                        var commonNamePart = groupPathParts[0];
+                        var commonNamePrefix = string.Format("{0}=",
+                                        Constants.ACTIVE_DIRECTORY__COMMON_NAME);
+                        var result = commonNamePart.Replace(commonNamePrefix, string.Empty);
 
                         if (result == groupName)
                             return true;
@@ -289,7 +282,7 @@ namespace BRADAVAN.AD.Manager
             }
             catch (Exception ex)
             {
-                EventLog.WriteEntry(eventSource, ex.Message, EventLogEntryType.Error, 23);
+                EventLog.WriteEntry(eventSource, ex.Message, EventLogEntryType.Error, Constants.EVENT_LOG__CANT_CHECK_USER_EXISTANCE_IN_GROUP);
                 throw;
             }
         }
@@ -312,21 +305,21 @@ namespace BRADAVAN.AD.Manager
 
                 //set CNGroupName
                 CNGroupName = string.Format("{0}={1}",
-                    "CN", groupName);
+                    Constants.ACTIVE_DIRECTORY__COMMON_NAME, groupName);
 
-                group = directoryEntry.Children.Find(CNGroupName, "group");
+                group = directoryEntry.Children.Find(CNGroupName, Constants.GROUP_PROPERTIES__GROUP_CN_NAME);
 
                 //add if the group exists
                 if (group != null)
                 {
-                    group.Invoke("Add", new object[] { userEntry.Path.ToString() });
+                    group.Invoke(Constants.DIRECTORY_ENTRY_COMMANDS__ADD, new object[] { userEntry.Path });
                 }
 
                 return;
             }
             catch (Exception ex)
             {
-                EventLog.WriteEntry(eventSource, ex.Message, EventLogEntryType.Error, 4);
+                EventLog.WriteEntry(eventSource, ex.Message, EventLogEntryType.Error, Constants.EVENT_LOG__CANT_ADD_USER_TO_GROUP);
                 throw;
             }
         }
@@ -353,22 +346,22 @@ namespace BRADAVAN.AD.Manager
 
                 //set CNGroupName
                 CNGroupName = string.Format("{0}={1}",
-                    "CN", parentGroupName);
+                    Constants.ACTIVE_DIRECTORY__COMMON_NAME, parentGroupName);
 
-                group = directoryEntry.Children.Find(CNGroupName, "group");
+                group = directoryEntry.Children.Find(CNGroupName, Constants.GROUP_PROPERTIES__GROUP_CN_NAME);
 
 
                 //add if the group exists
                 if (group != null)
                 {
-                    group.Invoke("Add", new object[] { childGroup.Path.ToString() });
+                    group.Invoke(Constants.DIRECTORY_ENTRY_COMMANDS__ADD, new object[] { childGroup.Path });
                 }
 
                 return;
             }
             catch (Exception ex)
             {
-                EventLog.WriteEntry(eventSource, ex.Message, EventLogEntryType.Error, 5);
+                EventLog.WriteEntry(eventSource, ex.Message, EventLogEntryType.Error, Constants.EVENT_LOG__CANT_ADD_GROUP_TO_GROUP);
                 throw;
             }
         }
@@ -393,9 +386,9 @@ namespace BRADAVAN.AD.Manager
                 {
                     //set CNGroupName
                     CNGroupName = string.Format("{0}={1}",
-                        "CN", groupName);
+                        Constants.ACTIVE_DIRECTORY__COMMON_NAME, groupName);
 
-                    group = directoryEntry.Children.Find(CNGroupName, "group");
+                    group = directoryEntry.Children.Find(CNGroupName, Constants.GROUP_PROPERTIES__GROUP_CN_NAME);
 
                     foreach (var userName in userNames)
                     {
@@ -406,14 +399,14 @@ namespace BRADAVAN.AD.Manager
                         //add if the group exists
                         if (group != null)
                         {
-                            group.Invoke("Add", new object[] { user.Path.ToString() });
+                            group.Invoke(Constants.DIRECTORY_ENTRY_COMMANDS__ADD, new object[] { user.Path });
                         }
                     }
 
                 }
                 catch (Exception ex)
                 {
-                    EventLog.WriteEntry(eventSource, ex.Message, EventLogEntryType.Error, 6);
+                    EventLog.WriteEntry(eventSource, ex.Message, EventLogEntryType.Error, Constants.EVENT_LOG__CANT_ADD_MULTIPLE_USER_TO_GROUP);
                     throw;
                 }
             }
@@ -430,7 +423,7 @@ namespace BRADAVAN.AD.Manager
             }
             catch (Exception ex)
             {
-                EventLog.WriteEntry(eventSource, ex.Message, EventLogEntryType.Error, 7);
+                EventLog.WriteEntry(eventSource, ex.Message, EventLogEntryType.Error, Constants.EVENT_LOG__CANT_CHECK_FOR_USER_EXISTANCE);
                 userExists = false;
             }
             return userExists;
@@ -450,21 +443,21 @@ namespace BRADAVAN.AD.Manager
 
                 //set CNGroupName
                 CNGroupName = string.Format("{0}={1}",
-                    "CN", groupName);
+                    Constants.ACTIVE_DIRECTORY__COMMON_NAME, groupName);
 
                 //get group entry
-                group = directoryEntry.Children.Find(CNGroupName, "group");
+                group = directoryEntry.Children.Find(CNGroupName, Constants.GROUP_PROPERTIES__GROUP_CN_NAME);
 
                 if (group != null)
                 {
-                    group.Invoke("Remove", new object[] { userEntry.Path.ToString() });
+                    group.Invoke(Constants.DIRECTORY_ENTRY_COMMANDS__REMOVE, new object[] { userEntry.Path });
                 }
 
                 return;
             }
             catch (Exception ex)
             {
-                EventLog.WriteEntry(eventSource, ex.Message, EventLogEntryType.Error, 8);
+                EventLog.WriteEntry(eventSource, ex.Message, EventLogEntryType.Error, Constants.EVENT_LOG__CANT_REMOVE_USER_FROM_GROUP);
                 throw;
             }
         }
@@ -483,10 +476,10 @@ namespace BRADAVAN.AD.Manager
                 {
                     //set CNGroupName
                     CNGroupName = string.Format("{0}={1}",
-                        "CN", groupName);
+                        Constants.ACTIVE_DIRECTORY__COMMON_NAME, groupName);
 
                     //get group entry
-                    group = directoryEntry.Children.Find(CNGroupName, "group");
+                    group = directoryEntry.Children.Find(CNGroupName, Constants.GROUP_PROPERTIES__GROUP_CN_NAME);
 
                     foreach (var userName in userNames)
                     {
@@ -494,14 +487,14 @@ namespace BRADAVAN.AD.Manager
 
                         if (group != null)
                         {
-                            group.Invoke("Remove", new object[] { userEntry.Path.ToString() });
+                            group.Invoke(Constants.DIRECTORY_ENTRY_COMMANDS__REMOVE, new object[] { userEntry.Path });
                         }
                     }
 
                 }
                 catch (Exception ex)
                 {
-                    EventLog.WriteEntry(eventSource, ex.Message, EventLogEntryType.Error, 9);
+                    EventLog.WriteEntry(eventSource, ex.Message, EventLogEntryType.Error, Constants.EVENT_LOG__CANT_REMOVE_MULTIPLE_USER_FROM_GROUP);
                     throw;
                 }
             }
@@ -521,7 +514,7 @@ namespace BRADAVAN.AD.Manager
             }
             catch (Exception ex)
             {
-                EventLog.WriteEntry(eventSource, ex.Message, EventLogEntryType.Error, 10);
+                EventLog.WriteEntry(eventSource, ex.Message, EventLogEntryType.Error, Constants.EVENT_LOG__CANT_CHECK_FOR_USER_AUTHENTICATION);
                 throw;
             }
             return authenticated;
@@ -532,15 +525,15 @@ namespace BRADAVAN.AD.Manager
         public void enableUser(string userName)
         {
             DirectoryEntry userEntry;
-            int val = (int)0;
+            int val = 0;
 
             try
             {
                 //get user entry
                 userEntry = getUserDirectoryEntry(userName);
 
-                val = (int)userEntry.Properties["userAccountControl"].Value;
-                userEntry.Properties["userAccountControl"].Value = val & ~0x2;
+                val = (int)userEntry.Properties[Constants.USER_PROPERTIES__USER_ACCOUNT_PROPERTIES].Value;
+                userEntry.Properties[Constants.USER_PROPERTIES__USER_ACCOUNT_PROPERTIES].Value = val & ~0x2;
 
                 userEntry.CommitChanges();
                 userEntry.Close();
@@ -548,7 +541,7 @@ namespace BRADAVAN.AD.Manager
             }
             catch (Exception ex)
             {
-                EventLog.WriteEntry(eventSource, ex.Message, EventLogEntryType.Error, 11);
+                EventLog.WriteEntry(eventSource, ex.Message, EventLogEntryType.Error, Constants.EVENT_LOG__CANT_ENABLE_USER);
                 throw;
             }
         }
@@ -558,15 +551,15 @@ namespace BRADAVAN.AD.Manager
         public void disableUser(string userName)
         {
             DirectoryEntry userEntry = null;
-            int val = (int)0;
+            int val = 0;
 
             try
             {
                 //get user entry
                 userEntry = getUserDirectoryEntry(userName);
 
-                val = (int)userEntry.Properties["userAccountControl"].Value;
-                userEntry.Properties["userAccountControl"].Value = val | 0x2;
+                val = (int)userEntry.Properties[Constants.USER_PROPERTIES__USER_ACCOUNT_PROPERTIES].Value;
+                userEntry.Properties[Constants.USER_PROPERTIES__USER_ACCOUNT_PROPERTIES].Value = val | 0x2;
 
                 userEntry.CommitChanges();
                 userEntry.Close();
@@ -574,7 +567,7 @@ namespace BRADAVAN.AD.Manager
             }
             catch (Exception ex)
             {
-                EventLog.WriteEntry(eventSource, ex.Message, EventLogEntryType.Error, 12);
+                EventLog.WriteEntry(eventSource, ex.Message, EventLogEntryType.Error, Constants.EVENT_LOG__CANT_DISABLE_USER);
                 throw;
             }
         }
@@ -587,12 +580,12 @@ namespace BRADAVAN.AD.Manager
 
             try
             {
-                sipAddress = string.Format("{0}:{1}@{2}", "sip", userName, ADdomainName);
+                sipAddress = string.Format("{0}:{1}@{2}", Constants.OCS__SESSION_INITIATION_PROTOCOL, userName, ADdomainName);
                 return sipAddress;
             }
             catch (Exception ex)
             {
-                EventLog.WriteEntry(eventSource, ex.Message, EventLogEntryType.Error, 20);
+                EventLog.WriteEntry(eventSource, ex.Message, EventLogEntryType.Error, Constants.EVENT_LOG__CANT_CREATE_USER_SIP_ADDRESS);
                 throw;
             }
         }
@@ -608,23 +601,23 @@ namespace BRADAVAN.AD.Manager
             try
             {
                 CNName = string.Format("{0}={1}",
-                    "CN", groupName);
+                    Constants.ACTIVE_DIRECTORY__COMMON_NAME, groupName);
 
-                newGroup = directoryEntry.Children.Add(CNName, "group");
+                newGroup = directoryEntry.Children.Add(CNName, Constants.GROUP_PROPERTIES__GROUP_CN_NAME);
 
                 grpEnum = GrpType.GlobalGrp | GrpType.SecurityGrp;
 
                 groupType = (int)grpEnum;
 
-                newGroup.Properties["sAMAccountName"].Add(groupName);
-                newGroup.Properties["description"].Add(groupDescription);
-                newGroup.Properties["groupType"].Add(groupType);
+                newGroup.Properties[Constants.GROUP_PROPERTIES__GROUP_NAME].Add(groupName);
+                newGroup.Properties[Constants.GROUP_PROPERTIES__GROUP_DESCRIPTION].Add(groupDescription);
+                newGroup.Properties[Constants.GROUP_PROPERTIES__GROUP_TYPE].Add(groupType);
                 newGroup.CommitChanges();
                 return;
             }
             catch (Exception ex)
             {
-                EventLog.WriteEntry(eventSource, ex.Message, EventLogEntryType.Error, 13);
+                EventLog.WriteEntry(eventSource, ex.Message, EventLogEntryType.Error, Constants.EVENT_LOG__CANT_CREATE_GROUP);
                 throw;
             }
         }
@@ -640,9 +633,9 @@ namespace BRADAVAN.AD.Manager
                 string CNGroupName = string.Empty;
 
                 CNGroupName = string.Format("{0}={1}",
-                    "CN", groupName);
+                    Constants.ACTIVE_DIRECTORY__COMMON_NAME, groupName);
 
-                group = directoryEntry.Children.Find(CNGroupName, "group");
+                group = directoryEntry.Children.Find(CNGroupName, Constants.GROUP_PROPERTIES__GROUP_CN_NAME);
 
                 if (group == null)
                 {
@@ -656,8 +649,8 @@ namespace BRADAVAN.AD.Manager
             catch (Exception ex)
             {
                 string logMsg = string.Empty;
-                logMsg += string.Format("{0} \"{1}\" {2}", ex.Message, groupName, "isimli grup AD'de bulunmamaktadır.");
-                EventLog.WriteEntry(eventSource, logMsg, EventLogEntryType.Error, 14);
+                logMsg += string.Format("{0} \"{1}\" {2}", ex.Message, groupName, Constants.EVENT_LOG__GROUP_DOES_NOT_EXIST);
+                EventLog.WriteEntry(eventSource, logMsg, EventLogEntryType.Error, Constants.EVENT_LOG__CANT_CHECK_GROUP_EXISTANCE);
 
                 exists = false;                
             }
@@ -675,12 +668,12 @@ namespace BRADAVAN.AD.Manager
             try
             {
                 userEntry = getUserDirectoryEntry(userName);
-                groupList = getUsersGroupRecursive(userEntry, "memberOf", valueCollection);
+                groupList = getUsersGroupRecursive(userEntry, Constants.GROUP_PROPERTIES__MEMBER_OF_GROUP, valueCollection);
                 return groupList;
             }
             catch (Exception ex)
             {
-                EventLog.WriteEntry(eventSource, ex.Message, EventLogEntryType.Error, 15);
+                EventLog.WriteEntry(eventSource, ex.Message, EventLogEntryType.Error, Constants.EVENT_LOG__CANT_GET_USER_GROUPS);
                 throw;
             }
         }
@@ -694,14 +687,14 @@ namespace BRADAVAN.AD.Manager
             try
             {
                 group = getGroupDirectoryEntry(groupName);
-                group.Properties["description"].Value = newGroupDescription;
+                group.Properties[Constants.GROUP_PROPERTIES__GROUP_DESCRIPTION].Value = newGroupDescription;
 
                 group.CommitChanges();
                 return;
             }
             catch (Exception ex)
             {
-                EventLog.WriteEntry(eventSource, ex.Message, EventLogEntryType.Error, 16);
+                EventLog.WriteEntry(eventSource, ex.Message, EventLogEntryType.Error, Constants.EVENT_LOG__CANT_EDIT_GROUP);
                 throw;
             }
         }
@@ -726,16 +719,16 @@ namespace BRADAVAN.AD.Manager
             {
                 group = getGroupDirectoryEntry(oldGroupName);
 
-                string newCNName = string.Format("{0}={1}", "CN", newGroupName);
+                string newCNName = string.Format("{0}={1}", Constants.ACTIVE_DIRECTORY__COMMON_NAME, newGroupName);
                 group.Rename(newCNName);
-                group.Properties["sAMAccountName"].Value = newGroupName;
+                group.Properties[Constants.GROUP_PROPERTIES__GROUP_NAME].Value = newGroupName;
 
                 group.CommitChanges();
                 return;
             }
             catch (Exception ex)
             {
-                EventLog.WriteEntry(eventSource, ex.Message, EventLogEntryType.Error, 16);
+                EventLog.WriteEntry(eventSource, ex.Message, EventLogEntryType.Error, Constants.EVENT_LOG__CANT_EDIT_GROUP);
                 throw;
             }
         }
@@ -753,7 +746,7 @@ namespace BRADAVAN.AD.Manager
             }
             catch (Exception ex)
             {
-                EventLog.WriteEntry(eventSource, ex.Message, EventLogEntryType.Error, 17);
+                EventLog.WriteEntry(eventSource, ex.Message, EventLogEntryType.Error, Constants.EVENT_LOG__CANT_DELETE_GROUP);
                 throw;
             }
         }
@@ -766,13 +759,13 @@ namespace BRADAVAN.AD.Manager
             DirectoryEntry searchRoot = new DirectoryEntry();
             try
             {
-                searchRoot.Path = "WinNT:";
+                searchRoot.Path = Constants.PARENT_DOMAIN__WIN_NT;
 
                 foreach (DirectoryEntry child in searchRoot.Children)
                 {
                     switch (child.SchemaClassName)
                     {
-                        case "Domain":
+                        case Constants.ACTIVE_DIRECTORY__DOMAIN_NAME:
                             domainNames.Add(child.Name);
                             break;
                     }
@@ -780,7 +773,7 @@ namespace BRADAVAN.AD.Manager
             }
             catch (Exception ex)
             {
-                EventLog.WriteEntry(eventSource, ex.Message, EventLogEntryType.Error, 18);
+                EventLog.WriteEntry(eventSource, ex.Message, EventLogEntryType.Error, Constants.EVENT_LOG__CANT_GET_DOMAINS);
             }
             finally
             {
@@ -804,9 +797,9 @@ namespace BRADAVAN.AD.Manager
             DirectorySearcher ds = new DirectorySearcher(directoryEntry);
 
             searchFilter = string.Format("(&({0}={1})({2}={3}))",
-                       "ObjectClass",
-                       "person",
-                       "sAMAccountName",
+                       Constants.LDAP_QUERY__OBJECT_CLASS,
+                       Constants.LDAP_QUERY__PERSON_OBJECT_CLASS,
+                       Constants.USER_PROPERTIES__USER_NAME,
                        escapeLdapFilterValue(userName));
 
             ds.SearchScope = SearchScope.Subtree;
@@ -840,9 +833,9 @@ namespace BRADAVAN.AD.Manager
             DirectorySearcher ds = new DirectorySearcher(directoryEntry);
 
             searchFilter = string.Format("(&({0}={1})({2}={3}))",
-                       "ObjectClass",
-                       "group",
-                       "CN",
+                       Constants.LDAP_QUERY__OBJECT_CLASS,
+                       Constants.LDAP_QUERY__GROUP_OBJECT_CLASS,
+                       Constants.ACTIVE_DIRECTORY__COMMON_NAME,
                        escapeLdapFilterValue(groupName));
 
             ds.SearchScope = SearchScope.Subtree;
@@ -869,26 +862,26 @@ namespace BRADAVAN.AD.Manager
         /// <returns></returns>
         private string getConnectionString()
         {
-            string connectionString = string.Empty;
+            string dcName = string.Empty;
             string domain = string.Empty;
-            string domainName = string.Empty;
+            string connectionString = string.Empty;
 
-            connectionString = ConfigurationManager.AppSettings["DCName"];
+            dcName = ConfigurationManager.AppSettings[Constants.CONFIGURATION__DC_NAME];
 
-            ADdomainName = ConfigurationManager.AppSettings["DomainName"];
+            ADdomainName = ConfigurationManager.AppSettings[Constants.CONFIGURATION__DOMAIN_NAME];
 
             foreach (var domainPart in ADdomainName.Split('.'))
             {
-                domain += string.Format("{0}={1}", "DC", domainPart);
+                domain += string.Format("{0}={1}", Constants.ACTIVE_DIRECTORY__DOMAIN_CONTROLLER, domainPart);
 
                 if (domainPart != ADdomainName.Split('.').Last())
                 {
-                    domain += string.Format(",");
+                    domain += ",";
                 }
             }
 
-            domainName = string.Format("LDAP://{0}/OU=personelOU,OU=UEPLSTOU,{1}", connectionString, domain);
-            return domainName;
+            connectionString = string.Format("LDAP://{0}/OU=personelOU,OU=UEPLSTOU,{1}", dcName, domain);
+            return connectionString;
         }
         /// <summary>
         /// GetSecurityIdProperty
@@ -901,9 +894,9 @@ namespace BRADAVAN.AD.Manager
             string sidString = null;
             if (searchResult != null)
             {
-                if (searchResult.Properties.Contains("objectSid"))
+                if (searchResult.Properties.Contains(Constants.USER_PROPERTIES__USER_SECURITY_ID))
                 {
-                    objectSid = (byte[])searchResult.Properties["objectSid"][0];
+                    objectSid = (byte[])searchResult.Properties[Constants.USER_PROPERTIES__USER_SECURITY_ID][0];
                 }
 
                 SecurityIdentifier sid = new SecurityIdentifier(objectSid, 0);
@@ -952,7 +945,7 @@ namespace BRADAVAN.AD.Manager
                         string attributeValue = string.Empty;
                         string StartingWith = string.Empty;
                         StartingWith = string.Format("{0}=",
-                           "CN");
+                           Constants.ACTIVE_DIRECTORY__COMMON_NAME);
 
                         attributeValue = enumerator.Current.ToString();
 
@@ -989,9 +982,9 @@ namespace BRADAVAN.AD.Manager
             DirectorySearcher ds;
 
             searchFilter = string.Format(searchOnUsernameFilter,
-                       "ObjectClass",
-                       "person",
-                       "sAMAccountName",
+                       Constants.LDAP_QUERY__OBJECT_CLASS,
+                       Constants.LDAP_QUERY__PERSON_OBJECT_CLASS,
+                       Constants.USER_PROPERTIES__USER_NAME,
                        escapeLdapFilterValue(userName));
 
             ds = new DirectorySearcher(directoryEntry);
@@ -1017,9 +1010,9 @@ namespace BRADAVAN.AD.Manager
             DirectorySearcher ds;
 
             searchFilter = string.Format(searchOnDisplayNameFilter,
-                       "ObjectClass",
-                       "person",
-                       "displayName",
+                       Constants.LDAP_QUERY__OBJECT_CLASS,
+                       Constants.LDAP_QUERY__PERSON_OBJECT_CLASS,
+                       Constants.USER_PROPERTIES__DISPLAY_NAME,
                        escapeLdapFilterValue(displayName));
 
             ds = new DirectorySearcher(directoryEntry);
@@ -1045,9 +1038,9 @@ namespace BRADAVAN.AD.Manager
             DirectorySearcher ds;
 
             searchFilter = string.Format(searchOnSecurityIdFilter,
-                       "ObjectClass",
-                       "person",
-                       "objectSid",
+                       Constants.LDAP_QUERY__OBJECT_CLASS,
+                       Constants.LDAP_QUERY__PERSON_OBJECT_CLASS,
+                       Constants.USER_PROPERTIES__USER_SECURITY_ID,
                        escapeLdapFilterValue(securityId));
 
             ds = new DirectorySearcher(directoryEntry);
@@ -1128,33 +1121,33 @@ namespace BRADAVAN.AD.Manager
                 adPerson.LastName);
 
             //sAMAccountName
-            user.Properties["sAMAccountName"].Value = adPerson.UserName;
+            user.Properties[Constants.USER_PROPERTIES__USER_NAME].Value = adPerson.UserName;
 
             //givenName
-            user.Properties["givenName"].Value = adPerson.Name;
+            user.Properties[Constants.USER_PROPERTIES__FIRST_NAME].Value = adPerson.Name;
 
             //sn
-            user.Properties["sn"].Value = adPerson.LastName;
+            user.Properties[Constants.USER_PROPERTIES__LAST_NAME].Value = adPerson.LastName;
 
             //displayName
-            user.Properties["displayName"].Value = displayName;
+            user.Properties[Constants.USER_PROPERTIES__DISPLAY_NAME].Value = displayName;
 
             //mail
             if (!string.IsNullOrEmpty(adPerson.Email))
             {
-                user.Properties["mail"].Value = adPerson.Email;
+                user.Properties[Constants.USER_PROPERTIES__MAIL_ADDRESS].Value = adPerson.Email;
             }
 
             //address
             if (!string.IsNullOrEmpty(adPerson.Address))
             {
-                user.Properties["streetAddress"].Value = adPerson.Address;
+                user.Properties[Constants.USER_PROPERTIES__STREET_ADDRESS].Value = adPerson.Address;
             }
 
             //phone no
             if (!string.IsNullOrEmpty(adPerson.PhoneNo))
             {
-                user.Properties["telephoneNumber"].Value = adPerson.PhoneNo;
+                user.Properties[Constants.USER_PROPERTIES__TELEPHONE_NUMBER].Value = adPerson.PhoneNo;
             }
 
             return user;
@@ -1163,16 +1156,16 @@ namespace BRADAVAN.AD.Manager
         private ADPerson ConstructADPersonFromDirectoryEntry(SearchResult result)
         {
             ADPerson person = new ADPerson();
-            person.Name = GetStringProperty(result, "givenName");
-            person.LastName = GetStringProperty(result, "sn");
-            person.DisplayName = GetStringProperty(result, "displayName");
-            person.UserName = GetStringProperty(result, "sAMAccountName");
-            person.Address = GetStringProperty(result, "streetAddress");
-            person.Email = GetStringProperty(result, "mail");
-            person.PhoneNo = GetStringProperty(result, "telephoneNumber");
+            person.Name = GetStringProperty(result, Constants.USER_PROPERTIES__FIRST_NAME);
+            person.LastName = GetStringProperty(result, Constants.USER_PROPERTIES__LAST_NAME);
+            person.DisplayName = GetStringProperty(result, Constants.USER_PROPERTIES__DISPLAY_NAME);
+            person.UserName = GetStringProperty(result, Constants.USER_PROPERTIES__USER_NAME);
+            person.Address = GetStringProperty(result, Constants.USER_PROPERTIES__STREET_ADDRESS);
+            person.Email = GetStringProperty(result, Constants.USER_PROPERTIES__MAIL_ADDRESS);
+            person.PhoneNo = GetStringProperty(result, Constants.USER_PROPERTIES__TELEPHONE_NUMBER);
             if (OCSEnabled)
             {
-                person.SipAddress = GetStringProperty(result, "msrtcsip-primaryuseraddress");
+                person.SipAddress = GetStringProperty(result, Constants.USER_PROPERTIES__OCS_USER_SIP_ADDRESS);
             }
 
             person.SecurityId = GetSecurityIdProperty(result);
@@ -1186,13 +1179,13 @@ namespace BRADAVAN.AD.Manager
         /// <param name="userSipAddress"></param>
         private void setOCSProperties(DirectoryEntry user, string userSipAddress)
         {
-            user.Properties["msrtcsip-primaryhomeserver"].Value = "CN=LC Services,CN=Microsoft,CN=UEPOCS,CN=Pools,CN=RTC Service,CN=Services,CN=Configuration,DC=rentero,DC=bradavan";
+            user.Properties[Constants.USER_PROPERTIES__OCS_PRIMARY_HOME_SERVER].Value = "CN=LC Services,CN=Microsoft,CN=UEPOCS,CN=Pools,CN=RTC Service,CN=Services,CN=Configuration,DC=rentero,DC=bradavan";
 
-            user.Properties["msrtcsip-optionflags"].Value = 0x100;
+            user.Properties[Constants.USER_PROPERTIES__OCS_USER_OPTION_FLAG].Value = 0x100;
 
-            user.Properties["msrtcsip-primaryuseraddress"].Value = userSipAddress;
+            user.Properties[Constants.USER_PROPERTIES__OCS_USER_SIP_ADDRESS].Value = userSipAddress;
 
-            user.Properties["msrtcsip-userenabled"].Value = true;
+            user.Properties[Constants.USER_PROPERTIES__OCS_USER_ENABLED].Value = true;
         }
 
         #endregion
@@ -1208,7 +1201,7 @@ namespace BRADAVAN.AD.Manager
             }
             catch (Exception ex)
             {
-                EventLog.WriteEntry(eventSource, ex.Message, EventLogEntryType.Error, 19);
+                EventLog.WriteEntry(eventSource, ex.Message, EventLogEntryType.Error, Constants.EVENT_LOG__CANT_DISPOSE_DIRECTORY_ENTRY);
                 throw;
             }
         }
