@@ -314,20 +314,13 @@ namespace BRADAVAN.Data
         {
             int retVal = 0;
 
-            try
-            {
-                SqlCommand command;
-                PrepareCommand(out command, pCommandType, sSql, null);
+            SqlCommand command;
+            PrepareCommand(out command, pCommandType, sSql, null);
 
-                retVal = command.ExecuteNonQuery();
+            retVal = command.ExecuteNonQuery();
 
-                command.Dispose();
+            command.Dispose();
 
-            }
-            catch (Exception ex)
-            {
-                throw;
-            }
             return retVal;
         }
 
@@ -356,20 +349,13 @@ namespace BRADAVAN.Data
         {
             int retVal = 0;
 
-            try
-            {
-                SqlCommand command;
-                PrepareCommand(out command, pCommandType, sSql, commandParms);
+            SqlCommand command;
+            PrepareCommand(out command, pCommandType, sSql, commandParms);
 
-                retVal = command.ExecuteNonQuery();
+            retVal = command.ExecuteNonQuery();
 
-                command.Dispose();
+            command.Dispose();
 
-            }
-            catch (Exception ex)
-            {
-                throw;
-            }
             return retVal;
         }
 
