@@ -177,8 +177,6 @@ namespace BRADAVAN.Sharepoint.ServiceManagement
                     schema = compSchema;
                 }
             }
-            catch
-            { throw; }
             finally
             {
                 stream.Close();
@@ -200,8 +198,6 @@ namespace BRADAVAN.Sharepoint.ServiceManagement
                 writer.Flush();
                 content = stream.ToArray();
             }
-            catch
-            { throw; }
             finally
             {
                 stream.Close();
