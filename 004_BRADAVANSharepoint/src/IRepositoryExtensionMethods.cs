@@ -11,7 +11,7 @@ namespace BRADAVAN.Sharepoint
     {
         public static void Add(this IRepository repository, IRepositoryItem item)
         {
-            SPListItem spListItem = (SPListItem)repository.ConvertToSPListItem(item);
+            SPListItem spListItem = repository.ConvertToSPListItem(item);
             spListItem.Update();
         }
         public static void Remove(this IRepository repository, IRepositoryItem item)

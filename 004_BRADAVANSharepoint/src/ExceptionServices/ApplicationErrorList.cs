@@ -82,7 +82,6 @@ namespace BRADAVAN.Sharepoint.ExceptionServices
         {
             if (exception.ServiceErrorCode != "BRADAVAN.Sharepoint.ErrorServices:Ex1" && exception.ServiceErrorCode != "BRADAVAN.Sharepoint.ErrorServices:Ex4")
             {
-                SiteManager siteManager = GetSiteManager();
                 SPList splist = GetList();
 
                 try

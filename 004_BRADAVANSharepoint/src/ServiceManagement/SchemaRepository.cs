@@ -119,11 +119,9 @@ namespace BRADAVAN.Sharepoint.ServiceManagement
             SPFile spFile = spListItem.File;
             XmlSchema schema = ConvertToSchema(spFile.OpenBinary());
 
-            SchemaRepositoryItem item = new SchemaRepositoryItem
+            return new SchemaRepositoryItem
                 (spListItem[ItemNameColumnName].ToString(),
                 spListItem[OwnerNameColumnName].ToString(), schema);
-
-            return item;
         }
 
         /// <summary>

@@ -267,7 +267,7 @@ namespace BRADAVAN.Sharepoint.SiteServices
                     {
                         using(SPLimitedWebPartManager manager = web.GetLimitedWebPartManager(pageUrl, PersonalizationScope.Shared))
                         {
-                            SPFile pageFile = Manager.GetPage(pageUrl);
+                            Manager.GetPage(pageUrl);
 
                             if (synchronizeType.Equals(ESynchronizeType.Asynchronized))
                             {
@@ -310,7 +310,7 @@ namespace BRADAVAN.Sharepoint.SiteServices
                     {
                         using (SPLimitedWebPartManager manager = web.GetLimitedWebPartManager(pageUrl, PersonalizationScope.Shared))
                         {
-                            SPFile pageFile = Manager.GetPage(pageUrl, relativeWebUrl);
+                            Manager.GetPage(pageUrl, relativeWebUrl);
 
                             if (synchronizeType.Equals(ESynchronizeType.Asynchronized))
                             {
