@@ -333,8 +333,8 @@ namespace BRADAVAN.Sharepoint.SiteServices
             using (SPWeb web = Manager.GetWeb(relativeWebUrl)) {
                 try {
                     SPListCollection lists = web.Lists;
-                    Guid bradavanGuid = web.Lists[documentLibraryName].ID;
-                    lists.Delete(bradavanGuid);
+                    Guid documentLibraryId = web.Lists[documentLibraryName].ID;
+                    lists.Delete(documentLibraryId);
                 } catch (Exception ex) {
                     throw new ListCantDeletedException(5, ex);
                 }
@@ -358,8 +358,8 @@ namespace BRADAVAN.Sharepoint.SiteServices
             using (SPWeb web = Manager.GetWeb()) {
                 try {
                     SPListCollection lists = web.Lists;
-                    Guid bradavanGuid = web.Lists[documentLibraryName].ID;
-                    lists.Delete(bradavanGuid);
+                    Guid documentLibraryId = web.Lists[documentLibraryName].ID;
+                    lists.Delete(documentLibraryId);
                 } catch (Exception ex) {
                     throw new ListCantDeletedException(7, ex);
                 }
@@ -384,8 +384,8 @@ namespace BRADAVAN.Sharepoint.SiteServices
             using (SPWeb web = Manager.GetWeb(relativeWebUrl)) {
                 try {
                     SPListCollection lists = web.Lists;
-                    Guid bradavanGuid = web.Lists[listName].ID;
-                    lists.Delete(bradavanGuid);
+                    Guid listId = web.Lists[listName].ID;
+                    lists.Delete(listId);
                 } catch (Exception ex) {
                     throw new ListCantDeletedException(1, ex);
                 }
@@ -410,8 +410,8 @@ namespace BRADAVAN.Sharepoint.SiteServices
             using (SPWeb web = Manager.GetWeb()) {
                 try {
                     SPListCollection lists = web.Lists;
-                    Guid bradavanGuid = web.Lists[listName].ID;
-                    lists.Delete(bradavanGuid);
+                    Guid listId = web.Lists[listName].ID;
+                    lists.Delete(listId);
                 } catch (Exception ex) {
                     throw new ListCantDeletedException(3, ex);
                 }

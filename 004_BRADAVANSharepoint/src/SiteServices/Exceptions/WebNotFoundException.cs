@@ -9,8 +9,8 @@ namespace BRADAVAN.Sharepoint.SiteServices.Exceptions
     [Serializable]
     public sealed class WebNotFoundException : BaseServiceException
     {
-        public WebNotFoundException(int placeNumbe, System.Exception innerException) 
+        public WebNotFoundException(int placeNumber, System.Exception innerException) 
             : 
-            base("Can not get requested sharepoint web. See the stack.", "BRADAVAN.Sharepoint.SiteServices:Ex10", placeNumbe, innerException) { }
+            base("Can not get requested sharepoint web. See the stack.", "BRADAVAN.Sharepoint.SiteServices:Ex10", placeNumber, innerException) { }
     }
 }
