@@ -139,18 +139,18 @@ namespace BRADAVAN.RENTERO.Manager.DAL
             bool isConnectionOpen = Global.renteroDbProvider.IsConnectionOpen;
             if (!isGradeSchemaUsedInCourse(gradeSchema.Id))
             {
-                bool areGradeSchemaPointsInvolvedInGradeValues = false;
+                bool areGradeSchemaPointsDeleted = false;
                 //Open database connection
                 Global.renteroDbProvider.Open(true);
                 try
                 {
                     if (isGradeSchemaHaveGradeSchemaPoints(gradeSchema.Id))
                     {
-                        areGradeSchemaPointsInvolvedInGradeValues = GradeSchemaPointManager.DeleteGradeSchemaPointsWithGradeSchemaId(gradeSchema.Id);
+                        areGradeSchemaPointsDeleted = GradeSchemaPointManager.DeleteGradeSchemaPointsWithGradeSchemaId(gradeSchema.Id);
                     }
                     else
                     {
-                        areGradeSchemaPointsInvolvedInGradeValues = true;
+                        areGradeSchemaPointsDeleted = true;
                     }
                 }
                 catch (Exception)
@@ -159,7 +159,7 @@ namespace BRADAVAN.RENTERO.Manager.DAL
                     if (!(isConnectionOpen)) Global.renteroDbProvider.Close();
                     throw;
                 }
-                if (areGradeSchemaPointsInvolvedInGradeValues)
+                if (areGradeSchemaPointsDeleted)
                 {
                     try 
                     {
@@ -202,7 +202,7 @@ namespace BRADAVAN.RENTERO.Manager.DAL
         public static GradeSchema GetById(int id)
         {
             GradeSchema retVal = null;
-            bool retValue = false;
+            bool isThereAnyRecord = false;
             bool isConnectionOpen = Global.renteroDbProvider.IsConnectionOpen;
             SqlDataReader reader = null;
             try 
@@ -219,8 +219,8 @@ namespace BRADAVAN.RENTERO.Manager.DAL
                 sqlQuery = string.Format("select * from {0} ", TABLE_NAME__GRADE_SCHEMA);
                 sqlQuery += string.Format(" where {0}={1}", COLUMN_NAME__ID, PARAMETER_NAME__ID);
                 sqlQuery += string.Format(" and {0}={1} ", COLUMN_NAME__DELETED, 0);
-                retValue = Global.renteroDbProvider.ExecuteReader(sqlQuery, out reader, parameters);
-                if (retValue)
+                isThereAnyRecord = Global.renteroDbProvider.ExecuteReader(sqlQuery, out reader, parameters);
+                if (isThereAnyRecord)
                 {
                     if (reader.Read()) retVal = ConstructGradeSchemaFromRecord(reader);
                 }

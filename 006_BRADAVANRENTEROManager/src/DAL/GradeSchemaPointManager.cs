@@ -169,7 +169,7 @@ namespace BRADAVAN.RENTERO.Manager.DAL
         public static GradeSchemaPoint GetById(int id)
         {
             GradeSchemaPoint retVal = null;
-            bool retValue = false;
+            bool isThereAnyRecord = false;
             bool isConnectionOpen = Global.renteroDbProvider.IsConnectionOpen;
             SqlDataReader reader = null;
             try
@@ -185,8 +185,8 @@ namespace BRADAVAN.RENTERO.Manager.DAL
                 string sqlQuery = string.Empty;
                 sqlQuery = string.Format("select * from {0} ", TABLE_NAME__GRADE_SCHEMA_POINT);
                 sqlQuery += string.Format(" where {0}={1}", COLUMN_NAME__ID, PARAMETER_NAME__ID);
-                retValue = Global.renteroDbProvider.ExecuteReader(sqlQuery, out reader, parameters);
-                if (retValue)
+                isThereAnyRecord = Global.renteroDbProvider.ExecuteReader(sqlQuery, out reader, parameters);
+                if (isThereAnyRecord)
                 {
                     if (reader.Read()) retVal = ConstructGradeSchemaPointFromRecord(reader);
                 }
