@@ -130,13 +130,13 @@ namespace BRADAVAN.RENTERO.Manager.DAL
             {
                 ADManager adm = new ADManager();
 
-                string param_name = string.Empty;
+                string userKey = string.Empty;
                 string sqlCommand = string.Empty;
 
-                param_name = adm.getSecurityIDOfUser(person.UserName);
+                userKey = adm.getSecurityIDOfUser(person.UserName);
 
                 List<SqlParameter> listParams = new List<SqlParameter>();
-                listParams.Add(new SqlParameter(PARAMETER_NAME__USER_KEY, (object)param_name ?? DBNull.Value));
+                listParams.Add(new SqlParameter(PARAMETER_NAME__USER_KEY, (object)userKey ?? DBNull.Value));
 
                 // SELECT STATEMENT  
                 sqlCommand = string.Format("SELECT {0}.{1}, {2}, {0}.{3}, {4}, {5}, {6}, {7}, {8}, {9}, {10}.{11}",
@@ -230,13 +230,13 @@ namespace BRADAVAN.RENTERO.Manager.DAL
             {
                 ADManager adm = new ADManager();
 
-                string param_name = string.Empty;
+                string userKey = string.Empty;
                 string sqlCommand = string.Empty;
 
-                param_name = adm.getSecurityIDOfUser(person.UserName);
+                userKey = adm.getSecurityIDOfUser(person.UserName);
 
                 List<SqlParameter> listParams = new List<SqlParameter>();
-                listParams.Add(new SqlParameter(PARAMETER_NAME__USER_KEY, (object)param_name ?? DBNull.Value));
+                listParams.Add(new SqlParameter(PARAMETER_NAME__USER_KEY, (object)userKey ?? DBNull.Value));
 
                 // SELECT STATEMENT
                 sqlCommand = string.Format("SELECT {0}, {1}, {2}, {3}, {4} ",
@@ -380,13 +380,13 @@ namespace BRADAVAN.RENTERO.Manager.DAL
             {
                 ADManager adm = new ADManager();
 
-                string param_name = string.Empty;
+                string userKey = string.Empty;
                 string sqlCommand = string.Empty;
 
-                param_name = adm.getSecurityIDOfUser(personName);
+                userKey = adm.getSecurityIDOfUser(personName);
 
                 List<SqlParameter> listParams = new List<SqlParameter>();
-                listParams.Add(new SqlParameter(PARAMETER_NAME__USER_KEY, (object)param_name ?? DBNull.Value));
+                listParams.Add(new SqlParameter(PARAMETER_NAME__USER_KEY, (object)userKey ?? DBNull.Value));
 
                 // SELECT STATEMENT
                 sqlCommand = string.Format(
