@@ -291,13 +291,12 @@ namespace BRADAVAN.RENTERO.Manager.DAL
         /// <returns>AssignmentGradeWeight</returns>
         private static AssignmentGradeWeight ConstructAssignmentGradeWeightFromRecord(SqlDataReader reader)
         {
-            AssignmentGradeWeight assignmentGradeWeight = new AssignmentGradeWeight()
+            return new AssignmentGradeWeight()
             {
                 Id = Convert.ToInt32(reader[COLUMN_NAME__ID]),
                 AssignmentItemId = Convert.ToInt32(reader[COLUMN_NAME__ASSIGNMENT_ITEM_ID]),
                 Weight = float.Parse(reader[COLUMN_NAME__WEIGHT].ToString())
             };
-            return assignmentGradeWeight;
         }
     }
 }

@@ -260,7 +260,6 @@ namespace BRADAVAN.RENTERO.Manager.DAL
                 {
                     if (dataReader.Read())
                     {
-                        level = new Level();
                         level = ConstructLevelFromRecord(dataReader);
                     }
                 }
