@@ -50,21 +50,17 @@ namespace BRADAVAN.RENTERO.Manager
 
         public bool Update()
         {
-            bool rtn = false;
-            rtn = SurveyManager.Update(this);
-            return rtn;
+            return SurveyManager.Update(this);
         }
 
         public bool Delete()
         {
-            bool rtn = SurveyManager.Delete(this);
-            return rtn;
+            return SurveyManager.Delete(this);
         }
 
         public void Load()
         {
-            RENTEROSurvey survey = new RENTEROSurvey();
-            survey = SurveyManager.GetById(Id);
+            RENTEROSurvey survey = SurveyManager.GetById(Id);
             Fill(survey);
         }
 

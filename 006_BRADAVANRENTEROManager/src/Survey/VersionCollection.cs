@@ -47,11 +47,9 @@ namespace BRADAVAN.RENTERO.Manager.Survey
 
         public bool DeleteById(int id)
         {
-            bool rtn = false;
             SurveyVersion version = new SurveyVersion(m_Survey);
             version.Id = id;
-            rtn = version.Delete();
-            return rtn;
+            return version.Delete();
         }
 
         public SurveyVersion GetById(int id)
