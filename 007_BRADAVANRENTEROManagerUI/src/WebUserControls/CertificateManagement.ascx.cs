@@ -86,7 +86,7 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
             if (!IsPostBack)
             {
                 FillCertificates();
-                certificateMultiView.ActiveViewIndex = 0;
+                certificateMultiView.ActiveViewIndex = Constants.MULTI_VIEW__FIRST_VIEW_INDEX;
             }
 
             SetConstants();
@@ -129,8 +129,8 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
 
                 FillCourses(Certificate.Id);
 
-                lblCourseListWarning.Text = "Kayıt başarılı";
-                lblCourseListWarning.CssClass = "green";
+                lblCourseListWarning.Text = Constants.SAVE_SUCCESSFUL_MESSAGE;
+                lblCourseListWarning.CssClass = Constants.CSS_CLASS__SUCCESS;
                 lblCourseListWarning.Visible = true;
             }
         }
@@ -160,24 +160,24 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
 
                 FillCourses(Certificate.Id);
 
-                if (result == -2)
+                if (result == Constants.CERTIFICATE___COURSE_EXIST_IN_CERTIFICATE_ERROR_VALUE)
                 {
-                    lblCourseListWarning.CssClass = "red";
+                    lblCourseListWarning.CssClass = Constants.CSS_CLASS__ERROR;
                     lblCourseListWarning.Visible = true;
-                    lblCourseListWarning.Text = "Ders sertifika için gereken derslerde kayıtlı bulunmaktadır.";
+                    lblCourseListWarning.Text = Constants.CERTIFICATE___COURSE_EXIST_IN_CERTIFICATE_ERROR_STRING;
                 }
                 else
                 {
-                    lblCourseListWarning.CssClass = "green";
+                    lblCourseListWarning.CssClass = Constants.CSS_CLASS__SUCCESS;
                     lblCourseListWarning.Visible = true;
-                    lblCourseListWarning.Text = "Kayıt başarılı";
+                    lblCourseListWarning.Text = Constants.SAVE_SUCCESSFUL_MESSAGE;
                 }                
             }
             else
             {
                 lblCourseListWarning.Visible = true;
-                lblCourseListWarning.CssClass = "yellow";
-                lblCourseListWarning.Text = "Lütfen en az 1 ders seçip kaydet tuşuna basınız";
+                lblCourseListWarning.CssClass = Constants.CSS_CLASS__WARNING;
+                lblCourseListWarning.Text = Constants.CERTIFICATE___SELECT_COURSE_ERROR;
             }
         }
 
@@ -202,7 +202,7 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
         {
             Certificate certificate = new Certificate();
 
-            certificate.Id = 0;
+            certificate.Id = Constants.INVALID_UNIQUE_ID_VALUE;
 
             if (this.hdnCertificateId.Value != string.Empty)
             {
@@ -226,10 +226,10 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
 
         private void SetConstants()
         {
-            btnNew.Text = "Yeni";
-            lblCertificateTitle.Text = "Sertifika Adı";
-            lblCertificateText.Text = "Açıklama";
-            btnBackCertificate.Text = "Geri";
+            btnNew.Text = Constants.BUTTON_TEXT__CREATE;
+            lblCertificateTitle.Text = Constants.TEXT__CERTIFICATE_NAME;
+            lblCertificateText.Text = Constants.TEXT__CERTIFICATE_TEXT;
+            btnBackCertificate.Text = Constants.BUTTON_TEXT__BACK;
         }
 
         #region Certificate Form Methods
@@ -238,8 +238,8 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
         {
             if (!ValidateFields())
             {
-                this.lblCertificateFormWarning.Text = "Yetersiz bilgi girdiniz. Lütfen zorunlu olan bütün alanları giriniz.";
-                this.lblCertificateFormWarning.CssClass = "yellow";
+                this.lblCertificateFormWarning.Text = Constants.CERTIFICATE__INSUFFICIENT_VALUE_STRING;
+                this.lblCertificateFormWarning.CssClass = Constants.CSS_CLASS__WARNING;
                 this.lblCertificateFormWarning.Visible = true;
             }
             else
@@ -252,16 +252,16 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
                 {
                     ClearFields();
                     this.lblCertificateListWarning.Visible = true;
-                    this.lblCertificateListWarning.CssClass = "green";
-                    this.lblCertificateListWarning.Text = "Kayıt başarılı";
+                    this.lblCertificateListWarning.CssClass = Constants.CSS_CLASS__SUCCESS;
+                    this.lblCertificateListWarning.Text = Constants.SAVE_SUCCESSFUL_MESSAGE;
                     FillCertificates();
-                    this.certificateMultiView.ActiveViewIndex = 0;
+                    this.certificateMultiView.ActiveViewIndex = Constants.MULTI_VIEW__FIRST_VIEW_INDEX;
                 }
                 else
                 {
                      this.lblCertificateFormWarning.Visible = true;
-                     this.lblCertificateFormWarning.CssClass = "red";
-                     this.lblCertificateFormWarning.Text = "Kayıt başarısız";
+                     this.lblCertificateFormWarning.CssClass = Constants.CSS_CLASS__ERROR;
+                     this.lblCertificateFormWarning.Text = Constants.SAVE_UNSUCCESSFUL_MESSAGE;
                      this.certificateMultiView.ActiveViewIndex = 1;
                 }
 
@@ -291,7 +291,7 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
             this.txtCertificateText.Text = string.Empty;
             this.txtCertificateTitle.Text = string.Empty;
             this.hdnCertificateId.Value = string.Empty;
-            this.gwCertificates.SelectedIndex = -1;
+            this.gwCertificates.SelectedIndex = Constants.GRID_VIEW__UNSELECT_INDEX;
             this.lblCertificateListWarning.Visible = false;
             this.lblCertificateListWarning.Text = string.Empty;
             this.lblCertificateFormWarning.Visible = false;
@@ -368,12 +368,12 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
         {
             this.lblCertificateFormWarning.Text = string.Empty;
             this.lblCertificateFormWarning.Visible = false;
-            this.certificateMultiView.ActiveViewIndex = 0;
+            this.certificateMultiView.ActiveViewIndex = Constants.MULTI_VIEW__FIRST_VIEW_INDEX;
         }
 
         protected void btnBackCertificate_Click(object sender, EventArgs e)
         {
-            certificateMultiView.ActiveViewIndex = 0;
+            certificateMultiView.ActiveViewIndex = Constants.MULTI_VIEW__FIRST_VIEW_INDEX;
         }
 
         #endregion
@@ -384,11 +384,11 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
         {
             try
             {
-                if (e.CommandName == "EditCertificate")
+                if (e.CommandName == Constants.ROW_COMMAND_VALUE__EDIT_CERTIFICATE)
                 {
                     EditCertificate(e);
                 }
-                else if (e.CommandName == "DeleteCertificate")
+                else if (e.CommandName == Constants.ROW_COMMAND_VALUE__DELETE_CERTIFICATE)
                 {
                     DeleteCertificate(e);
                 }
@@ -414,16 +414,16 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
 
             if (result)
             {
-                lblCertificateListWarning.Text = "Kayıt Silindi.";
-                lblCertificateListWarning.CssClass = "green";
+                lblCertificateListWarning.Text = Constants.MESSAGE__FEEDBACK_DELETE;
+                lblCertificateListWarning.CssClass = Constants.CSS_CLASS__SUCCESS;
                 lblCertificateListWarning.Visible = true;
                 FillCertificates();
-                this.certificateMultiView.ActiveViewIndex = 0;                
+                this.certificateMultiView.ActiveViewIndex = Constants.MULTI_VIEW__FIRST_VIEW_INDEX;                
             }
             else
             {
-                lblCertificateFormWarning.Text = "Kayıt başarısız";
-                lblCertificateFormWarning.CssClass = "red";
+                lblCertificateFormWarning.Text = Constants.SAVE_UNSUCCESSFUL_MESSAGE;
+                lblCertificateFormWarning.CssClass = Constants.CSS_CLASS__ERROR;
                 lblCertificateFormWarning.Visible = true;
                 this.certificateMultiView.ActiveViewIndex = 1;
             }

@@ -60,7 +60,7 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
         #region Methods
         public void ClearFields()
         {
-            this.gwCourses.SelectedIndex = -1;
+            this.gwCourses.SelectedIndex = Constants.GRID_VIEW__UNSELECT_INDEX;
         }
         #endregion
 
@@ -121,7 +121,7 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
 
         protected void gwCourses_RowCommand(object sender, GridViewCommandEventArgs e)
         {
-            if (e.CommandName == "editCourse" || e.CommandName == "deleteCourse")
+            if (e.CommandName == Constants.ROW_COMMAND_VALUE__EDIT_COURSE || e.CommandName == Constants.ROW_COMMAND_VALUE__DELETE_COURSE)
             {
                 Course selectedCourse = new Course();
                 selectedCourse.Id = Convert.ToInt32(e.CommandArgument);
@@ -131,10 +131,10 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
 
                 switch (e.CommandName)
                 {
-                    case "editCourse":
+                    case Constants.ROW_COMMAND_VALUE__EDIT_COURSE:
                         eArgs.CourseEventType = ECourseEventType.EditSelected;
                         break;
-                    case "deleteCourse":
+                    case Constants.ROW_COMMAND_VALUE__DELETE_COURSE:
                         eArgs.CourseEventType = ECourseEventType.DeleteSelected;
                         break;
                 }

@@ -19,7 +19,7 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
 				FillGradeSchema();
 				FillLevels();
 				CourseList1.CourseListType = ECourseList.EditCourse;
-				courseMultiView.ActiveViewIndex = 0;
+				courseMultiView.ActiveViewIndex = Constants.MULTI_VIEW__FIRST_VIEW_INDEX;
 			}
 
 			OrganizationTree1.SelectedOrganizationChanged += new OrganizationSelectedEventHandler(OrganizationTree1_SelectedOrganizationChanged);
@@ -129,8 +129,8 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
 				if (bReturn)
 				{
 					lblMessage.Visible = true;
-					lblMessage.CssClass = "green";
-					lblMessage.Text = "Kayıt Silindi.";
+					lblMessage.CssClass = Constants.CSS_CLASS__SUCCESS;
+					lblMessage.Text = Constants.MESSAGE__FEEDBACK_DELETE;
 					Organization organization = new Organization();
 					organization.Id = Convert.ToInt32(hdnOrganizationId.Value);
 					organization.Load();
@@ -139,11 +139,11 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
 				else
 				{
 					lblMessage.Visible = true;
-					lblMessage.CssClass = "red";
-					lblMessage.Text = "İşleminiz Yapılamadı.";
+					lblMessage.CssClass = Constants.CSS_CLASS__ERROR;
+					lblMessage.Text = Constants.MESSAGE__FEEDBACK_FAIL;
 				}
 
-				courseMultiView.ActiveViewIndex = 0;
+				courseMultiView.ActiveViewIndex = Constants.MULTI_VIEW__FIRST_VIEW_INDEX;
 			}
 		}
 
@@ -174,8 +174,8 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
 		{
 			if (!ValidateFields())
 			{
-				lblFormWarning.Text = "Yetersiz bilgi girdiniz. Lütfen zorunlu olan bütün alanları giriniz.";
-				lblFormWarning.CssClass = "yellow";
+				lblFormWarning.Text = Constants.COURSE__INSUFFICIENT_VALUE_STRING;
+				lblFormWarning.CssClass = Constants.CSS_CLASS__WARNING;
 				lblFormWarning.Visible = true;
 				return;
 			}
@@ -197,13 +197,13 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
 			}
 			else
 			{
-				lblFormWarning.Text = "Kayıt başarısız";
-				lblFormWarning.CssClass = "red";
+				lblFormWarning.Text = Constants.SAVE_UNSUCCESSFUL_MESSAGE;
+				lblFormWarning.CssClass = Constants.CSS_CLASS__ERROR;
 				lblFormWarning.Visible = true;
 				return;
 			}
 
-			courseMultiView.ActiveViewIndex = 0;
+			courseMultiView.ActiveViewIndex = Constants.MULTI_VIEW__FIRST_VIEW_INDEX;
 		}
 
 		protected void btnDelete_Click(object sender, EventArgs e)
@@ -220,7 +220,7 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
 
 		private void DeleteCourse()
 		{
-			if (hdnCourseDelete.Value == "OK")
+			if (hdnCourseDelete.Value == Constants.POPUP__USER_SELECT_OK)
 			{
 				bool bReturn = false;
 				bReturn = this.Course.Delete();
@@ -228,8 +228,8 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
 				if (bReturn)
 				{
 					lblMessage.Visible = true;
-					lblMessage.CssClass = "green";
-					lblMessage.Text = "Kayıt Silindi.";
+					lblMessage.CssClass = Constants.CSS_CLASS__SUCCESS;
+					lblMessage.Text = Constants.MESSAGE__FEEDBACK_DELETE;
 					Organization organization = new Organization();
 					organization.Id = Convert.ToInt32(hdnOrganizationId.Value);
 					organization.Load();
@@ -238,17 +238,17 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
 				else
 				{
 					lblMessage.Visible = true;
-					lblMessage.CssClass = "red";
-					lblMessage.Text = "İşleminiz Yapılamadı.";
+					lblMessage.CssClass = Constants.CSS_CLASS__ERROR;
+					lblMessage.Text = Constants.MESSAGE__FEEDBACK_FAIL;
 				}
 
-				courseMultiView.ActiveViewIndex = 0;
+				courseMultiView.ActiveViewIndex = Constants.MULTI_VIEW__FIRST_VIEW_INDEX;
 			}
 		}
 
 		protected void btnCancel_Click(object sender, EventArgs e)
 		{
-			courseMultiView.ActiveViewIndex = 0;
+			courseMultiView.ActiveViewIndex = Constants.MULTI_VIEW__FIRST_VIEW_INDEX;
 		}
 
 		/// <summary>
@@ -293,14 +293,14 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
 
 		private void SetConstants()
 		{
-			lblName.Text = "Ders Adı";
-			lblOrganizationName.Text = "Birim Adı";
-			lblLevel.Text = "Ders Seviyesi";
-			lblGradeSchema.Text = "Not Sistemi";
-			lblDescription.Text = "Ders Bilgisi";
-			btnSave.Text = "Kaydet";
-			btnNew.Text = "Yeni";
-			btnCancel.Text = "Geri";
+			lblName.Text = Constants.TEXT__COURSE_NAME;
+			lblOrganizationName.Text = Constants.TEXT__ORGANIZATION_NAME;
+			lblLevel.Text = Constants.TEXT__COURSE_LEVEL;
+			lblGradeSchema.Text = Constants.TEXT__COURSE_GRADE_SCHEMA;
+			lblDescription.Text = Constants.TEXT__COURSE_INFORMATION;
+			btnSave.Text = Constants.BUTTON_TEXT__SAVE;
+			btnNew.Text = Constants.BUTTON_TEXT__CREATE;
+			btnCancel.Text = Constants.BUTTON_TEXT__BACK;
 
 			lblMessage.Visible = false;
 			lblFormWarning.Visible = false;
@@ -383,13 +383,13 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
 			{
 				if (success)
 				{
-					lblMessage.Text = "Kayıt başarılı";
-					lblMessage.CssClass = "green";
+					lblMessage.Text = Constants.SAVE_SUCCESSFUL_MESSAGE;
+					lblMessage.CssClass = Constants.CSS_CLASS__SUCCESS;
 				}
 				else
 				{
-					lblMessage.Text = "Kayıt başarısız";
-					lblMessage.CssClass = "red";
+					lblMessage.Text = Constants.SAVE_UNSUCCESSFUL_MESSAGE;
+					lblMessage.CssClass = Constants.CSS_CLASS__ERROR;
 				}
 				lblMessage.Visible = true;
 			}

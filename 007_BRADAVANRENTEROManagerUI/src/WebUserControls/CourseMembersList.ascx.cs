@@ -48,10 +48,10 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
             OfferedCourse os = new OfferedCourse();
             os.Id = offeredCourseId;
             DataSet ds = new DataSet();
-            if (memberType == "Instructor")
+            if (memberType == Constants.MEMBER_TYPE_TEXT_INSTRUCTOR)
                 ds = os.GetInstructors();
 
-            else if (memberType == "Student")
+            else if (memberType == Constants.MEMBER_TYPE_TEXT_STUDENT)
                 ds = os.GetStudents();
 
             return ds;
@@ -61,9 +61,9 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
         {
             string memberType = MemberType;
 
-            if (memberType == "Instructor")
+            if (memberType == Constants.MEMBER_TYPE_TEXT_INSTRUCTOR)
                 DeleteInstructors();
-            else if (memberType == "Student")
+            else if (memberType == Constants.MEMBER_TYPE_TEXT_STUDENT)
                 DeleteStudents();
         }
 
@@ -78,7 +78,7 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
         private void DeleteStudents()
         {
             OfferedCourse os = new OfferedCourse();
-            os.Id = 0;
+            os.Id = Constants.INVALID_UNIQUE_ID_VALUE;
             if (hdnOfferedCourseId.Value != string.Empty)
                 os.Id = int.Parse(hdnOfferedCourseId.Value);
 
@@ -88,7 +88,7 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
         private void DeleteInstructors()
         {
             OfferedCourse os = new OfferedCourse();
-            os.Id = 0;
+            os.Id = Constants.INVALID_UNIQUE_ID_VALUE;
             if (hdnOfferedCourseId.Value != string.Empty)
                 os.Id = int.Parse(hdnOfferedCourseId.Value);
 

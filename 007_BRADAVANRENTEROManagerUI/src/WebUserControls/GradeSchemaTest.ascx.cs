@@ -17,7 +17,7 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
 			if (!IsPostBack)
 			{
 				BindGradeSchemaData();
-				gradeSchemaMultiView.ActiveViewIndex = 0;
+				gradeSchemaMultiView.ActiveViewIndex = Constants.MULTI_VIEW__FIRST_VIEW_INDEX;
 			}
 		}
 
@@ -50,7 +50,7 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
 		/// </summary>
 		private void restartGradeSchemaForms()
 		{
-			gradeSchemaGridView.SelectedIndex = -1;
+			gradeSchemaGridView.SelectedIndex = Constants.GRID_VIEW__UNSELECT_INDEX;
 			gradeSchemaListHiddenField.Value = string.Empty;
 
 			gradeSchemaNameTextBox.Text = string.Empty;
@@ -61,7 +61,7 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
 			gradeSchemaPointValueTextBox.Text = string.Empty;
 			gradeSchemaPointStartPointTextBox.Text = string.Empty;
 			gradeSchemaPointEndPointTextBox.Text = string.Empty;
-			gradeSchemaPointGridView.SelectedIndex = -1;
+			gradeSchemaPointGridView.SelectedIndex = Constants.GRID_VIEW__UNSELECT_INDEX;
 			gradeSchemaPointHiddenTextBox.Text = string.Empty;
 			createNewGradeSchemaPointButton.Enabled = false;
 		}
@@ -79,11 +79,11 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
 
 			try
 			{
-				if (e.CommandName == "editGradeSchema")
+				if (e.CommandName == Constants.ROW_COMMAND_VALUE__EDIT_GRADE_SCHEMA)
 				{
 					EditGradeSchema(e.CommandArgument);
 				}
-				else if (e.CommandName == "deleteGradeSchema")
+				else if (e.CommandName == Constants.ROW_COMMAND_VALUE__DELETE_GRADE_SCHEMA)
 				{
 					DeleteGradeSchema(e.CommandArgument);
 				}
@@ -122,14 +122,14 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
 
 			if (!bReturn)
 			{
-				gradeSchemaListWarningLabel.Text = "İşleminiz Yapılamadı.";
-				gradeSchemaListWarningLabel.CssClass = "red";
+				gradeSchemaListWarningLabel.Text = Constants.MESSAGE__FEEDBACK_FAIL;
+				gradeSchemaListWarningLabel.CssClass = Constants.CSS_CLASS__ERROR;
 				gradeSchemaListWarningLabel.Visible = true;
 			}
 			else
 			{
-				gradeSchemaListWarningLabel.Text = "Kayıt Silindi.";
-				gradeSchemaListWarningLabel.CssClass = "green";
+				gradeSchemaListWarningLabel.Text = Constants.MESSAGE__FEEDBACK_DELETE;
+				gradeSchemaListWarningLabel.CssClass = Constants.CSS_CLASS__SUCCESS;
 				gradeSchemaListWarningLabel.Visible = true;
 				restartGradeSchemaForms();
 				BindGradeSchemaData();
@@ -147,15 +147,15 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
 		//nots sistemi save tuşu onay alındıktan sonra kaydet kodları
 		protected void saveGradeSchemaButton_Click(object sender, EventArgs e)
 		{
-			if (gradeSchemaHiddenField.Value == "OK")
+			if (gradeSchemaHiddenField.Value == Constants.POPUP__USER_SELECT_OK)
 			{
 				try
 				{
 
 					if (!ValidateGradeSchemaFields())
 					{
-						gradeSchemaWarningLabel.Text = "Yetersiz bilgi girdiniz. Lütfen zorunlu olan bütün alanları giriniz.";
-						gradeSchemaWarningLabel.CssClass = "yellow";
+						gradeSchemaWarningLabel.Text = Constants.GRADE_SCHEMA__INSUFFICIENT_VALUE_STRING;
+						gradeSchemaWarningLabel.CssClass = Constants.CSS_CLASS__WARNING;
 						gradeSchemaWarningLabel.Visible = true;
 						return;
 					}
@@ -186,18 +186,18 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
 			int i = gradeSchema.Save();
 			if (i > 0)
 			{
-				gradeSchemaListWarningLabel.Text = "Not sistemi kaydedildi";
-				gradeSchemaListWarningLabel.CssClass = "green";
+				gradeSchemaListWarningLabel.Text = Constants.MESSAGE__FEEDBACK_GRADE_SCHEMA_SAVED;
+				gradeSchemaListWarningLabel.CssClass = Constants.CSS_CLASS__SUCCESS;
 				gradeSchemaListWarningLabel.Visible = true;
 				gradeSchemaWarningLabel.Visible = false;
 				restartGradeSchemaForms();
 				BindGradeSchemaData();
-				gradeSchemaMultiView.ActiveViewIndex = 0;
+				gradeSchemaMultiView.ActiveViewIndex = Constants.MULTI_VIEW__FIRST_VIEW_INDEX;
 			}
 			else
 			{
-				gradeSchemaWarningLabel.Text = "Kayıt başarısız";
-				gradeSchemaWarningLabel.CssClass = "red";
+				gradeSchemaWarningLabel.Text = Constants.SAVE_UNSUCCESSFUL_MESSAGE;
+				gradeSchemaWarningLabel.CssClass = Constants.CSS_CLASS__ERROR;
 				gradeSchemaWarningLabel.Visible = true;
 			}
 		}
@@ -213,19 +213,19 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
 
 				if (!bReturn)
 				{
-					gradeSchemaWarningLabel.Text = "Kayıt başarısız";
-					gradeSchemaWarningLabel.CssClass = "red";
+					gradeSchemaWarningLabel.Text = Constants.SAVE_UNSUCCESSFUL_MESSAGE;
+					gradeSchemaWarningLabel.CssClass = Constants.CSS_CLASS__ERROR;
 					gradeSchemaWarningLabel.Visible = true;
 				}
 				else
 				{
-					gradeSchemaListWarningLabel.Text = "Not sistemi kaydedildi";
-					gradeSchemaListWarningLabel.CssClass = "green";
+					gradeSchemaListWarningLabel.Text = Constants.MESSAGE__FEEDBACK_GRADE_SCHEMA_SAVED;
+					gradeSchemaListWarningLabel.CssClass = Constants.CSS_CLASS__SUCCESS;
 					gradeSchemaListWarningLabel.Visible = true;
 					gradeSchemaWarningLabel.Visible = false;
 					restartGradeSchemaForms();
 					BindGradeSchemaData();
-					gradeSchemaMultiView.ActiveViewIndex = 0;
+					gradeSchemaMultiView.ActiveViewIndex = Constants.MULTI_VIEW__FIRST_VIEW_INDEX;
 				}
 			}
 		}
@@ -247,11 +247,11 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
 
 			try
 			{
-				if (e.CommandName == "editGradeSchemaPoint")
+				if (e.CommandName == Constants.ROW_COMMAND_VALUE__EDIT_GRADE_SCHEMA_POINT)
 				{
 					EditGradeSchemaPoint(e.CommandArgument);
 				}
-				else if (e.CommandName == "deleteGradeSchemaPoint")
+				else if (e.CommandName == Constants.ROW_COMMAND_VALUE__DELETE_GRADE_SCHEMA_POINT)
 				{
 					DeleteGradeSchemaPoint(e.CommandArgument);
 				}
@@ -287,14 +287,14 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
 
 			if (!bReturn)
 			{
-				gradeSchemaPointListWarningLabel.Text = "İşleminiz Yapılamadı.";
-				gradeSchemaPointListWarningLabel.CssClass = "red";
+				gradeSchemaPointListWarningLabel.Text = Constants.MESSAGE__FEEDBACK_FAIL;
+				gradeSchemaPointListWarningLabel.CssClass = Constants.CSS_CLASS__ERROR;
 				gradeSchemaPointListWarningLabel.Visible = true;
 			}
 			else
 			{
-				gradeSchemaPointListWarningLabel.Text = "Kayıt Silindi.";
-				gradeSchemaPointListWarningLabel.CssClass = "green";
+				gradeSchemaPointListWarningLabel.Text = Constants.MESSAGE__FEEDBACK_DELETE;
+				gradeSchemaPointListWarningLabel.CssClass = Constants.CSS_CLASS__SUCCESS;
 				gradeSchemaPointListWarningLabel.Visible = true;
 				BindGradeSchemaPointData();
 				restartGradeSchemaPointForms();
@@ -311,19 +311,19 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
 		//not sistemi noktaları sayfasındaki nokta listesi düzenleme ve yeni girişlerin onay alındıktan sonra kaydı için
 		protected void saveGradeSchemaPointButton_Click(object sender, EventArgs e)
 		{
-			if (gradeSchemaPointHiddenField.Value == "OK")
+			if (gradeSchemaPointHiddenField.Value == Constants.POPUP__USER_SELECT_OK)
 			{
 
 				if (!ValidateGradeSchemaPointFields())
 				{
-					gradeSchemaPointWarningLabel.Text = "Yetersiz bilgi girdiniz. Lütfen zorunlu olan bütün alanları giriniz.";
-					gradeSchemaPointWarningLabel.CssClass = "yellow";
+					gradeSchemaPointWarningLabel.Text = Constants.GRADE_SCHEMA_POINT__INSUFFICIENT_VALUE_STRING;
+					gradeSchemaPointWarningLabel.CssClass = Constants.CSS_CLASS__WARNING;
 					gradeSchemaPointWarningLabel.Visible = true;
 				}
 				else if (!isRequestedValuesEntered())
 				{
-					gradeSchemaPointWarningLabel.Text = "Başlangıç ve bitiş değerlerine bir tamsayı giriniz";
-					gradeSchemaPointWarningLabel.CssClass = "yellow";
+					gradeSchemaPointWarningLabel.Text = Constants.GRADE_SCHEMA_POINT__WRONG_INTEGER_VALUES;
+					gradeSchemaPointWarningLabel.CssClass = Constants.CSS_CLASS__WARNING;
 					gradeSchemaPointWarningLabel.Visible = true;
 				}
 				else
@@ -343,14 +343,14 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
 
 							if (!bReturn)
 							{
-								gradeSchemaPointWarningLabel.Text = "İşleminiz Yapılamadı.";
-								gradeSchemaPointWarningLabel.CssClass = "red";
+								gradeSchemaPointWarningLabel.Text = Constants.MESSAGE__FEEDBACK_FAIL;
+								gradeSchemaPointWarningLabel.CssClass = Constants.CSS_CLASS__ERROR;
 								gradeSchemaPointWarningLabel.Visible = true;
 							}
 							else
 							{
-								gradeSchemaPointWarningLabel.Text = "Not sistemi için yeni bir kayıt eklendi";
-								gradeSchemaPointWarningLabel.CssClass = "green";
+								gradeSchemaPointWarningLabel.Text = Constants.MESSAGE__FEEDBACK_GRADE_SCHEMA_POINT_SAVED;
+								gradeSchemaPointWarningLabel.CssClass = Constants.CSS_CLASS__SUCCESS;
 								gradeSchemaPointWarningLabel.Visible = true;
 								BindGradeSchemaPointData();
 								restartGradeSchemaPointForms();
@@ -370,22 +370,22 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
 
 							int i = gradeSchemaPoint.Save();
 
-							if (i == -1)
+							if (i == Constants.UNSUCCESSFUL_OPERATION_VALUE)
 							{
-								gradeSchemaPointWarningLabel.Text = "İşleminiz Yapılamadı.";
-								gradeSchemaPointWarningLabel.CssClass = "red";
+								gradeSchemaPointWarningLabel.Text = Constants.MESSAGE__FEEDBACK_FAIL;
+								gradeSchemaPointWarningLabel.CssClass = Constants.CSS_CLASS__ERROR;
 								gradeSchemaPointWarningLabel.Visible = true;
 							}
-							else if (i == -2)
+							else if (i == Constants.GRADE_SCHEMA_POINT_COURSE_CONSTRAINT_ERROR)
 							{
-								gradeSchemaPointWarningLabel.Text = "Şema, bir veya birden çok ders için kullanıldığından değiştirilememektedir.";
-								gradeSchemaPointWarningLabel.CssClass = "red";
+								gradeSchemaPointWarningLabel.Text = Constants.MESSAGE__FEEDBACK_CANNOT_UPDATE_GRADE_SCHEMA_POINT;
+								gradeSchemaPointWarningLabel.CssClass = Constants.CSS_CLASS__ERROR;
 								gradeSchemaPointWarningLabel.Visible = true;
 							}
 							else
 							{
-								gradeSchemaPointListWarningLabel.Text = "Not sistemi için yeni bir kayıt eklendi";
-								gradeSchemaPointListWarningLabel.CssClass = "green";
+								gradeSchemaPointListWarningLabel.Text = Constants.MESSAGE__FEEDBACK_GRADE_SCHEMA_POINT_SAVED;
+								gradeSchemaPointListWarningLabel.CssClass = Constants.CSS_CLASS__SUCCESS;
 								gradeSchemaPointListWarningLabel.Visible = true;
 								gradeSchemaPointWarningLabel.Visible = false;
 								BindGradeSchemaPointData();
@@ -423,11 +423,11 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
 		protected void cancelGradeSchemaFormButton_Click(object sender, EventArgs e)
 		{
 			restartGradeSchemaForms();
-			gradeSchemaMultiView.ActiveViewIndex = 0;
+			gradeSchemaMultiView.ActiveViewIndex = Constants.MULTI_VIEW__FIRST_VIEW_INDEX;
 		}
 		protected void previousStepGradeSchemaPointButton_Click(object sender, EventArgs e)
 		{
-			gradeSchemaMultiView.ActiveViewIndex = 0;
+			gradeSchemaMultiView.ActiveViewIndex = Constants.MULTI_VIEW__FIRST_VIEW_INDEX;
 			gradeSchemaListWarningLabel.Text = string.Empty;
 			gradeSchemaListWarningLabel.Visible = false;
 			gradeSchemaWarningLabel.Text = string.Empty;

@@ -120,18 +120,18 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
 
         public void ClearFields()
         {
-            gwCourses.SelectedIndex = -1;
+            gwCourses.SelectedIndex = Constants.GRID_VIEW__UNSELECT_INDEX;
         }
 
         protected string ConvertToActiveValue(string activeValue)
         {
             string retVal = string.Empty;
-            int value = -1;
+            int value = Constants.VALUE__OFFEREDCOURSE_ACTIVE_NOT_SET;
             value = int.Parse(activeValue);
-            if (value == 1)
-                retVal = "Açık";
-            else if (value == 0)
-                retVal = "Kapalı";
+            if (value == Constants.VALUE__OFFEREDCOURSE_ACTIVE_YES)
+                retVal = Constants.TEXT__OFFEREDCOURSE_ACTIVE;
+            else if (value == Constants.VALUE__OFFEREDCOURSE_ACTIVE_NO)
+                retVal = Constants.TEXT__OFFEREDCOURSE_NOT_ACTIVE;
             else
                 retVal = "";
             return retVal;
@@ -145,10 +145,10 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
 
         protected void gwCourses_RowCommand(object sender,GridViewCommandEventArgs e)
         {
-            if (e.CommandName == "addInstructor" ||
-                e.CommandName == "addStudent" ||
-                e.CommandName == "editOfferedCourse" ||
-                e.CommandName == "deleteOfferedCourse")
+            if (e.CommandName == Constants.ROW_COMMAND_VALUE__ADD_INSTRUCTOR_TO_COURSE ||
+                e.CommandName == Constants.ROW_COMMAND_VALUE__ADD_STUDENT_TO_COURSE ||
+                e.CommandName == Constants.ROW_COMMAND_VALUE__EDIT_OFFERED_COURSE ||
+                e.CommandName == Constants.ROW_COMMAND_VALUE__DELETE_OFFERED_COURSE)
             {
                 OfferedCourseEventArgs offeredCourseEventArgs = new OfferedCourseEventArgs();
                 int offeredCourseId = System.Convert.ToInt32(e.CommandArgument);
@@ -159,13 +159,13 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
 
                 switch (e.CommandName)
                 {
-                    case "addInstructor": offeredCourseEventArgs.OfferedCourseEventType = EOfferedCourseEventType.InstructorSelected;
+                    case Constants.ROW_COMMAND_VALUE__ADD_INSTRUCTOR_TO_COURSE: offeredCourseEventArgs.OfferedCourseEventType = EOfferedCourseEventType.InstructorSelected;
                         break;
-                    case "addStudent": offeredCourseEventArgs.OfferedCourseEventType = EOfferedCourseEventType.StudentSelected;
+                    case Constants.ROW_COMMAND_VALUE__ADD_STUDENT_TO_COURSE: offeredCourseEventArgs.OfferedCourseEventType = EOfferedCourseEventType.StudentSelected;
                         break;
-                    case "editOfferedCourse": offeredCourseEventArgs.OfferedCourseEventType = EOfferedCourseEventType.EditSelected;
+                    case Constants.ROW_COMMAND_VALUE__EDIT_OFFERED_COURSE: offeredCourseEventArgs.OfferedCourseEventType = EOfferedCourseEventType.EditSelected;
                         break;
-                    case "deleteOfferedCourse": offeredCourseEventArgs.OfferedCourseEventType = EOfferedCourseEventType.DeleteSelected;
+                    case Constants.ROW_COMMAND_VALUE__DELETE_OFFERED_COURSE: offeredCourseEventArgs.OfferedCourseEventType = EOfferedCourseEventType.DeleteSelected;
                         break;
                 }
 

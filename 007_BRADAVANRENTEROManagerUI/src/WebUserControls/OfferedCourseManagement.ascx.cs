@@ -70,7 +70,7 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
             if (!IsPostBack)
             {
                 this.OfferedCourseList1.OfferedCourseListType = EOfferedCourseList.EditOfferedCourse;
-                this.offeredCourseMultiView.ActiveViewIndex = 0;
+                this.offeredCourseMultiView.ActiveViewIndex = Constants.MULTI_VIEW__FIRST_VIEW_INDEX;
             }
 
         } 
@@ -129,16 +129,16 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
             if (isDeleted)
             {
                 lblOfferedCourseWarning.Visible = true;
-                lblOfferedCourseWarning.CssClass = "green";
-                lblOfferedCourseWarning.Text = "Kayıt Silindi.";
+                lblOfferedCourseWarning.CssClass = Constants.CSS_CLASS__SUCCESS;
+                lblOfferedCourseWarning.Text = Constants.MESSAGE__FEEDBACK_DELETE;
                 ShowOfferedCourses(Convert.ToInt32(hdnCourseId.Value));
                 offeredCourseMultiView.ActiveViewIndex = 1;
             }
             else
             {
                 lblOfferedCourseWarning.Visible = true;
-                lblOfferedCourseWarning.CssClass = "red";
-                lblOfferedCourseWarning.Text = "İşleminiz Yapılamadı.";
+                lblOfferedCourseWarning.CssClass = Constants.CSS_CLASS__ERROR;
+                lblOfferedCourseWarning.Text = Constants.MESSAGE__FEEDBACK_FAIL;
             }
         }
         #endregion
@@ -191,12 +191,12 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
 
                 if (rbActive.Checked)
                 {
-                    m_OfferedCourse.IsActive = 1;
+                    m_OfferedCourse.IsActive = Constants.VALUE__OFFEREDCOURSE_ACTIVE_YES;
                 }
 
                 if (rbNotActive.Checked)
                 {
-                    m_OfferedCourse.IsActive = 0;
+                    m_OfferedCourse.IsActive = Constants.VALUE__OFFEREDCOURSE_ACTIVE_NO;
                 }
 
 
@@ -264,8 +264,8 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
             txtOfferedName.Text = offeredCourse.OfferedName;
             pnlWebUrl.Visible = true;
 
-            rbActive.Checked = offeredCourse.IsActive == 1;
-            rbNotActive.Checked = offeredCourse.IsActive == 0;
+            rbActive.Checked = offeredCourse.IsActive == Constants.VALUE__OFFEREDCOURSE_ACTIVE_YES;
+            rbNotActive.Checked = offeredCourse.IsActive == Constants.VALUE__OFFEREDCOURSE_ACTIVE_NO;
 
 
         }
@@ -324,20 +324,20 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
         /// </summary>
         private void SetConstants()
         {
-            btnNew.Text = "Yeni Ders Aç";
-            btnSave.Text = "Kaydet";
-            rbActive.Text = "Açık";
-            rbNotActive.Text = "Kapalı";
-            lblOfferedName.Text = "Sınıf Kodu";
-            lblActive.Text = "Durum";
-            lblCourseName.Text = "Ders Adı";
-            lblDescription.Text = "Açıklama";
-            lblStartDate.Text = "Başlama Tarihi";
-            lblEndDate.Text = "Bitiş Tarihi";
+            btnNew.Text = Constants.BUTTON_TEXT__OFFEREDCOURSE_NEW;
+            btnSave.Text = Constants.BUTTON_TEXT__SAVE;
+            rbActive.Text = Constants.TEXT__OFFEREDCOURSE_ACTIVE;
+            rbNotActive.Text = Constants.TEXT__OFFEREDCOURSE_NOT_ACTIVE;
+            lblOfferedName.Text = Constants.TEXT__OFFEREDCOURSE_OFFEREDNAME;
+            lblActive.Text = Constants.TEXT__OFFEREDCOURSE_STATUS;
+            lblCourseName.Text = Constants.TEXT__COURSE_NAME;
+            lblDescription.Text = Constants.TEXT__OFFEREDCOURSE_DESCRIPTION;
+            lblStartDate.Text = Constants.TEXT__OFFEREDCOURSE_STARTDATE;
+            lblEndDate.Text = Constants.TEXT__OFFEREDCOURSE_ENDDATE;
 
 
-            btnPreviousCourse.Text = "Geri";
-            btnCancel.Text = "İptal";
+            btnPreviousCourse.Text = Constants.BUTTON_TEXT__BACK;
+            btnCancel.Text = Constants.BUTTON_TEXT__CANCEL;
 
         }
 
@@ -442,12 +442,12 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
         protected void btnSave_Click(object sender, EventArgs e)
         {
             //if popup returns
-            if (hdnCoursePopup.Value == "OK")
+            if (hdnCoursePopup.Value == Constants.POPUP__USER_SELECT_OK)
             {
                 if (!ValidateFields())
                 {
-                    lblOfferedCourseFormWarning.Text = "Yetersiz bilgi girdiniz. Lütfen zorunlu olan bütün alanları giriniz.";
-                    lblOfferedCourseFormWarning.CssClass = "yellow";
+                    lblOfferedCourseFormWarning.Text = Constants.OFFERED_COURSE__INSUFFICIENT_VALUE_STRING;
+                    lblOfferedCourseFormWarning.CssClass = Constants.CSS_CLASS__WARNING;
                     lblOfferedCourseFormWarning.Visible = true;
 
 
@@ -484,7 +484,7 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
         /// </summary>
         private void SaveOfferedCourse()
         {
-            int courseId = -1;
+            int courseId = Constants.UNSUCCESSFUL_OPERATION_VALUE;
             OfferedCourse offeredCourse;
 
             offeredCourse = this.OfferedCourse;
@@ -515,24 +515,24 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
 
                 if(spWebGuid==Guid.Empty)
                 {
-                    lblOfferedCourseWarning.Text = "Kayıt başarısız";
-                    lblOfferedCourseWarning.CssClass = "red";
+                    lblOfferedCourseWarning.Text = Constants.SAVE_UNSUCCESSFUL_MESSAGE;
+                    lblOfferedCourseWarning.CssClass = Constants.CSS_CLASS__ERROR;
                     return;
                 }
                 
                 offeredCourse.SPWebGuid = spWebGuid;
                 isSuccess = offeredCourse.Update();
                 
-                lblOfferedCourseWarning.Text = isSuccess ? "Kayıt başarılı" : "Kayıt başarısız";
-                lblOfferedCourseWarning.CssClass = isSuccess ? "green" : "red";
+                lblOfferedCourseWarning.Text = isSuccess ? Constants.SAVE_SUCCESSFUL_MESSAGE : Constants.SAVE_UNSUCCESSFUL_MESSAGE;
+                lblOfferedCourseWarning.CssClass = isSuccess ? Constants.CSS_CLASS__SUCCESS : Constants.CSS_CLASS__ERROR;
 
                 #endregion
 
             }
             else
             {
-                lblOfferedCourseWarning.Text = "Kayıt başarısız";
-                lblOfferedCourseWarning.CssClass = "red";
+                lblOfferedCourseWarning.Text = Constants.SAVE_UNSUCCESSFUL_MESSAGE;
+                lblOfferedCourseWarning.CssClass = Constants.CSS_CLASS__ERROR;
             }
 
             pnlOfferedCourseInfo.Visible = false;
@@ -552,8 +552,8 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
 
             isSuccess = offeredCourse.Update();
             
-            lblOfferedCourseWarning.Text = isSuccess ? "Kayıt başarılı" : "Kayıt başarısız";
-            lblOfferedCourseWarning.CssClass = isSuccess ? "green" : "red";
+            lblOfferedCourseWarning.Text = isSuccess ? Constants.SAVE_SUCCESSFUL_MESSAGE : Constants.SAVE_UNSUCCESSFUL_MESSAGE;
+            lblOfferedCourseWarning.CssClass = isSuccess ? Constants.CSS_CLASS__SUCCESS : Constants.CSS_CLASS__ERROR;
 
             pnlOfferedCourseInfo.Visible = false;
 
@@ -565,7 +565,7 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
         /// <param name="e">The <see cref="System.EventArgs"/> instance containing the event data.</param>
         protected void btnPreviousCourse_Click(object sender, EventArgs e)
         {
-            this.offeredCourseMultiView.ActiveViewIndex = 0;
+            this.offeredCourseMultiView.ActiveViewIndex = Constants.MULTI_VIEW__FIRST_VIEW_INDEX;
         }
 
         /// <summary>

@@ -22,7 +22,7 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
 
             if (!IsPostBack)
             {
-                this.offeredCourseMemberMultiView.ActiveViewIndex = 0;
+                this.offeredCourseMemberMultiView.ActiveViewIndex = Constants.MULTI_VIEW__FIRST_VIEW_INDEX;
                 OfferedCourseList1.OfferedCourseListType = EOfferedCourseList.AddMemberToOfferedCourse;
             }
         }
@@ -35,8 +35,8 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
 
             if (!resultsIsOk)
             {
-                lblOfferedCourseInstructorWarning.Text = "Aradığınız kriterlerde öğretmen bulunmamaktadır.";
-                lblOfferedCourseInstructorWarning.CssClass = "yellow";
+                lblOfferedCourseInstructorWarning.Text = Constants.OFFERED_COURSE_INSTRUCTOR__NO_SEARCH_RESULT_MESSAGE;
+                lblOfferedCourseInstructorWarning.CssClass = Constants.CSS_CLASS__WARNING;
                 lblOfferedCourseInstructorWarning.Visible = true;
             }
             else
@@ -56,8 +56,8 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
 
             if (!resultsIsOk)
             {
-                lblOfferedCourseStudentWarning.Text = "Aradığınız kriterlerde öğrenci bulunmamaktadır.";
-                lblOfferedCourseStudentWarning.CssClass = "yellow";
+                lblOfferedCourseStudentWarning.Text = Constants.OFFERED_COURSE_STUDENT__NO_SEARCH_RESULT_MESSAGE;
+                lblOfferedCourseStudentWarning.CssClass = Constants.CSS_CLASS__WARNING;
                 lblOfferedCourseStudentWarning.Visible = true;
             }
             else
@@ -71,13 +71,13 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
 
         private void SetConstants()
         {
-            this.btnDeleteStudents.Text = "Sil";
-            this.btnDeleteInstructors.Text = "Sil";
-            this.btnAddInstructors.Text = "Seçili Öğretmenleri Ekle";
-            this.btnAddStudents.Text = "Seçili Öğrencileri Ekle";
-            this.previousCourseButton.Text = "Geri";
-            this.btnPreviousCourse_Student.Text = "Geri";
-            this.btnPreviousCourse_Instructor.Text = "Geri";
+            this.btnDeleteStudents.Text = Constants.BUTTON_TEXT__DELETE;
+            this.btnDeleteInstructors.Text = Constants.BUTTON_TEXT__DELETE;
+            this.btnAddInstructors.Text = Constants.BUTTON_TEXT__ADDSELECTED_INSTRUCTORS;
+            this.btnAddStudents.Text = Constants.BUTTON_TEXT__ADDSELECTED_STUDENTS;
+            this.previousCourseButton.Text = Constants.BUTTON_TEXT__BACK;
+            this.btnPreviousCourse_Student.Text = Constants.BUTTON_TEXT__BACK;
+            this.btnPreviousCourse_Instructor.Text = Constants.BUTTON_TEXT__BACK;
         }
 
         void OfferedCourseList1_OfferedCourseSelected(object sender, OfferedCourseEventArgs e)
@@ -135,7 +135,7 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
         }
         private void AddStudent()
         {
-            if (this.hdnStudent.Value == "OK")
+            if (this.hdnStudent.Value == Constants.POPUP__USER_SELECT_OK)
             {
                 OfferedCourse offeredCourse = new OfferedCourse();
 
@@ -151,14 +151,14 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
                     {
                         this.StudentSelector1.clearDataGridData();
                         lblOfferedCourseStudentWarning.Visible = true;
-                        lblOfferedCourseStudentWarning.CssClass = "green";
-                        lblOfferedCourseStudentWarning.Text = "Öğrenci derse eklendi";
+                        lblOfferedCourseStudentWarning.CssClass = Constants.CSS_CLASS__SUCCESS;
+                        lblOfferedCourseStudentWarning.Text = Constants.OFFERED_COURSE_STUDENT__ASSIGNED;
                     }
                     else
                     {
                         lblOfferedCourseStudentWarning.Visible = true;
-                        lblOfferedCourseStudentWarning.CssClass = "red";
-                        lblOfferedCourseStudentWarning.Text = "Öğrenci derse eklenemedi";
+                        lblOfferedCourseStudentWarning.CssClass = Constants.CSS_CLASS__ERROR;
+                        lblOfferedCourseStudentWarning.Text = Constants.OFFERED_COURSE_STUDENT__ASSIGNED_FAIL;
                     }
 
                     this.offeredCourseStudentList.OfferedCourse = offeredCourse;
@@ -179,7 +179,7 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
         }
         private void AddInstructor()
         {
-            if (this.hdnInstructor.Value == "OK")
+            if (this.hdnInstructor.Value == Constants.POPUP__USER_SELECT_OK)
             {
                 OfferedCourse offeredCourse = new OfferedCourse();
 
@@ -195,14 +195,14 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
                     {
                         this.InstructorSelector1.clearDataGridData();
                         lblOfferedCourseInstructorWarning.Visible = true;
-                        lblOfferedCourseInstructorWarning.CssClass = "green";
-                        lblOfferedCourseInstructorWarning.Text = "Öğretmen derse atandı";
+                        lblOfferedCourseInstructorWarning.CssClass = Constants.CSS_CLASS__SUCCESS;
+                        lblOfferedCourseInstructorWarning.Text = Constants.OFFERED_COURSE_INSTRUCTOR__ASSIGNED;
                     }
                     else
                     {
                         lblOfferedCourseInstructorWarning.Visible = true;
-                        lblOfferedCourseInstructorWarning.CssClass = "red";
-                        lblOfferedCourseInstructorWarning.Text = "Öğretmen ataması başarısız";
+                        lblOfferedCourseInstructorWarning.CssClass = Constants.CSS_CLASS__ERROR;
+                        lblOfferedCourseInstructorWarning.Text = Constants.OFFERED_COURSE_INSTRUCTOR__ASSIGNED_FAIL;
                     }
 
                     this.offeredCourseInstructorList.OfferedCourse = offeredCourse;
@@ -212,12 +212,12 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
 
         protected void btnDeleteStudents_Click(object sender, EventArgs e)
         {
-            if (this.hdnStudent.Value == "OK")
+            if (this.hdnStudent.Value == Constants.POPUP__USER_SELECT_OK)
             {
                 if (this.offeredCourseStudentList.SelectedPersonIds.Count == 0)
                 {
-                    lblOfferedCourseStudentWarning.Text = "Lütfen dersten silmek için öğrenci seçiniz";
-                    lblOfferedCourseStudentWarning.CssClass = "yellow";
+                    lblOfferedCourseStudentWarning.Text = Constants.OFFERED_COURSE_STUDENT__NO_STUDENT_SELECTED_MESSAGE;
+                    lblOfferedCourseStudentWarning.CssClass = Constants.CSS_CLASS__WARNING;
                     lblOfferedCourseStudentWarning.Visible = true;
                 }
                 else
@@ -238,21 +238,21 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
                 this.offeredCourseStudentList.DeleteSelectedMembers();
 
                 lblOfferedCourseStudentWarning.Visible = true;
-                lblOfferedCourseStudentWarning.CssClass = "green";
-                lblOfferedCourseStudentWarning.Text = "Öğrenci dersten silindi";
+                lblOfferedCourseStudentWarning.CssClass = Constants.CSS_CLASS__SUCCESS;
+                lblOfferedCourseStudentWarning.Text = Constants.OFFERED_COURSE_STUDENT__REMOVED;
 
             }
             catch (Exception)
             {
                 lblOfferedCourseStudentWarning.Visible = true;
-                lblOfferedCourseStudentWarning.CssClass = "red";
-                lblOfferedCourseStudentWarning.Text = "Öğrenci dersten silinemedi";
+                lblOfferedCourseStudentWarning.CssClass = Constants.CSS_CLASS__ERROR;
+                lblOfferedCourseStudentWarning.Text = Constants.OFFERED_COURSE_STUDENT__REMOVED_FAIL;
 
                 throw;
             }
 
             OfferedCourse offeredCourse = new OfferedCourse();
-            offeredCourse.Id = 0;
+            offeredCourse.Id = Constants.INVALID_UNIQUE_ID_VALUE;
 
             if (this.hdnOfferedCourseId.Value != String.Empty)
             {
@@ -265,12 +265,12 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
 
         protected void btnDeleteInstructors_Click(object sender, EventArgs e)
         {
-            if (this.hdnInstructor.Value == "OK")
+            if (this.hdnInstructor.Value == Constants.POPUP__USER_SELECT_OK)
             {
                 if (this.offeredCourseInstructorList.SelectedPersonIds.Count == 0)
                 {
-                    lblOfferedCourseInstructorWarning.Text = "Lütfen dersten silmek için öğretmen seçiniz";
-                    lblOfferedCourseInstructorWarning.CssClass = "yellow";
+                    lblOfferedCourseInstructorWarning.Text = Constants.OFFERED_COURSE_INSTRUCTOR__NO_INSTRUCTOR_SELECTED_MESSAGE;
+                    lblOfferedCourseInstructorWarning.CssClass = Constants.CSS_CLASS__WARNING;
                     lblOfferedCourseInstructorWarning.Visible = true;
                 }
                 else
@@ -293,21 +293,21 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
                 this.offeredCourseInstructorList.DeleteSelectedMembers();
 
                 lblOfferedCourseInstructorWarning.Visible = true;
-                lblOfferedCourseInstructorWarning.Text = "Öğretmen dersten alındı";
-                lblOfferedCourseInstructorWarning.CssClass = "green";
+                lblOfferedCourseInstructorWarning.Text = Constants.OFFERED_COURSE_INSTRUCTOR__REMOVED;
+                lblOfferedCourseInstructorWarning.CssClass = Constants.CSS_CLASS__SUCCESS;
 
             }
             catch (Exception)
             {
                 lblOfferedCourseInstructorWarning.Visible = true;
-                lblOfferedCourseInstructorWarning.Text = "Öğretmenin dersten alınması başarısız";
-                lblOfferedCourseInstructorWarning.CssClass = "red";
+                lblOfferedCourseInstructorWarning.Text = Constants.OFFERED_COURSE_INSTRUCTOR__REMOVED_FAIL;
+                lblOfferedCourseInstructorWarning.CssClass = Constants.CSS_CLASS__ERROR;
 
                 throw;
             }
 
             OfferedCourse offeredCourse = new OfferedCourse();
-            offeredCourse.Id = 0;
+            offeredCourse.Id = Constants.INVALID_UNIQUE_ID_VALUE;
 
             if (this.hdnOfferedCourseId.Value != String.Empty)
             {
@@ -332,7 +332,7 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
 
         protected void previousOfferedCourseButton_Click(object sender, EventArgs e)
         {
-            this.offeredCourseMemberMultiView.ActiveViewIndex = 0;
+            this.offeredCourseMemberMultiView.ActiveViewIndex = Constants.MULTI_VIEW__FIRST_VIEW_INDEX;
         }
 
         protected void btnPreviousOfferedCourse_Click(object sender, EventArgs e)

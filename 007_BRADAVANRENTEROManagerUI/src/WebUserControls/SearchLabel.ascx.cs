@@ -35,7 +35,7 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
 
         private void restartLevelForms()
         {
-            levelGridView.SelectedIndex = -1;
+            levelGridView.SelectedIndex = Constants.GRID_VIEW__UNSELECT_INDEX;
             levelListHiddenField.Value = String.Empty;
             levelNameTextBox.Text = String.Empty;
             levelPriorityTextBox.Text = String.Empty;
@@ -55,7 +55,7 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
             {
                 BindLevelData();
 
-                levelMultiView.ActiveViewIndex = 0;
+                levelMultiView.ActiveViewIndex = Constants.MULTI_VIEW__FIRST_VIEW_INDEX;
             }
         }
 
@@ -70,14 +70,14 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
             levelListWarningLabel.Visible = false;
             try
             {
-                if (e.CommandName == "editLevel")
+                if (e.CommandName == Constants.ROW_COMMAND_VALUE__EDIT_LEVEL)
                 {
                     object arg = e.CommandArgument;
 
                     EditLevel(arg);
 
                 }
-                else if (e.CommandName == "deleteLevel")
+                else if (e.CommandName == Constants.ROW_COMMAND_VALUE__DELETE_LEVEL)
                 {
                     object arg = e.CommandArgument;
 
@@ -101,16 +101,16 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
 
             if (result == false)
             {
-                levelListWarningLabel.Text = "İşleminiz Yapılamadı.";
-                levelListWarningLabel.CssClass = "red";
+                levelListWarningLabel.Text = Constants.MESSAGE__FEEDBACK_FAIL;
+                levelListWarningLabel.CssClass = Constants.CSS_CLASS__ERROR;
                 levelListWarningLabel.Visible = true;
             }
             else
             {
                 restartLevelForms();
                 BindLevelData();
-                levelListWarningLabel.Text = "Kayıt Silindi.";
-                levelListWarningLabel.CssClass = "green";
+                levelListWarningLabel.Text = Constants.MESSAGE__FEEDBACK_DELETE;
+                levelListWarningLabel.CssClass = Constants.CSS_CLASS__SUCCESS;
                 levelListWarningLabel.Visible = true;
             }
         }
@@ -135,18 +135,18 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
         {
             try
             {
-                if (levelFormHiddenField.Value == "OK")
+                if (levelFormHiddenField.Value == Constants.POPUP__USER_SELECT_OK)
                 {
                     if (this.ValidateFields() == false)
                     {
-                        levelFormWarningLabel.Text = "Yetersiz bilgi girdiniz. Lütfen zorunlu olan bütün alanları giriniz.";
-                        levelFormWarningLabel.CssClass = "yellow";
+                        levelFormWarningLabel.Text = Constants.LEVEL__INSUFFICIENT_VALUE_STRING;
+                        levelFormWarningLabel.CssClass = Constants.CSS_CLASS__WARNING;
                         levelFormWarningLabel.Visible = true;
                     }
                     else if (isRequestedValuesEntered() == false)
                     {
-                        levelFormWarningLabel.Text = "Öncelik alanına bir tamsayı değeri giriniz.";
-                        levelFormWarningLabel.CssClass = "yellow";
+                        levelFormWarningLabel.Text = Constants.LEVEL__WRONG_VALUES;
+                        levelFormWarningLabel.CssClass = Constants.CSS_CLASS__WARNING;
                         levelFormWarningLabel.Visible = true;
                     }
                     else if (!string.IsNullOrEmpty(levelListHiddenField.Value))
@@ -177,7 +177,7 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
 
         private void SaveLevel()
         {
-            int result = -1;
+            int result = Constants.UNSUCCESSFUL_OPERATION_VALUE;
 
             Level level = new Level();
 
@@ -190,15 +190,15 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
             {
                 restartLevelForms();
                 BindLevelData();
-                levelListWarningLabel.Text = "Kayıt Kaydedildi.";
-                levelListWarningLabel.CssClass = "green";
+                levelListWarningLabel.Text = Constants.MESSAGE__FEEDBACK_SAVE;
+                levelListWarningLabel.CssClass = Constants.CSS_CLASS__SUCCESS;
                 levelListWarningLabel.Visible = true;
-                levelMultiView.ActiveViewIndex = 0;
+                levelMultiView.ActiveViewIndex = Constants.MULTI_VIEW__FIRST_VIEW_INDEX;
             }
             else
             {
-                levelFormWarningLabel.Text = "İşleminiz Yapılamadı.";
-                levelFormWarningLabel.CssClass = "red";
+                levelFormWarningLabel.Text = Constants.MESSAGE__FEEDBACK_FAIL;
+                levelFormWarningLabel.CssClass = Constants.CSS_CLASS__ERROR;
                 levelFormWarningLabel.Visible = true;
             }
         }
@@ -216,18 +216,18 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
             result = level.Update();
             if (result == false)
             {
-                levelFormWarningLabel.Text = "Kayıt başarısız";
-                levelFormWarningLabel.CssClass = "red";
+                levelFormWarningLabel.Text = Constants.SAVE_UNSUCCESSFUL_MESSAGE;
+                levelFormWarningLabel.CssClass = Constants.CSS_CLASS__ERROR;
                 levelFormWarningLabel.Visible = true;
             }
             else
             {
                 restartLevelForms();
                 BindLevelData();
-                levelListWarningLabel.Text = "Kayıt Güncellendi.";
-                levelListWarningLabel.CssClass = "green";
+                levelListWarningLabel.Text = Constants.MESSAGE__FEEDBACK_UPDATE;
+                levelListWarningLabel.CssClass = Constants.CSS_CLASS__SUCCESS;
                 levelListWarningLabel.Visible = true;
-                levelMultiView.ActiveViewIndex = 0;
+                levelMultiView.ActiveViewIndex = Constants.MULTI_VIEW__FIRST_VIEW_INDEX;
             }
         }
 
@@ -247,7 +247,7 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
         protected void cancelLevelFormButton_Click(object sender, EventArgs e)
         {
             restartLevelForms();
-            this.levelMultiView.ActiveViewIndex = 0;
+            this.levelMultiView.ActiveViewIndex = Constants.MULTI_VIEW__FIRST_VIEW_INDEX;
         }
 
         /// <summary>
