@@ -33,9 +33,9 @@ namespace BRADAVAN.RENTERO.Manager.UI
 
         private void SetConstants()
         {
-            lblOrganizationName.Text = "Birim Adı";
-            btnOK.Text = "Tamam";
-            btnSearch.Text = "Ara";
+            lblOrganizationName.Text = Constants.TEXT__ORGANIZATION_NAME;
+            btnOK.Text = Constants.BUTTON_TEXT__OK;
+            btnSearch.Text = Constants.BUTTON_TEXT__SEARCH;
         }
 
         protected void btnSearch_Click(object sender, EventArgs e)

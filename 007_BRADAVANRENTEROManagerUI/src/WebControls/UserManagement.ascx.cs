@@ -104,20 +104,20 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebControls
 
         private void SetConstants()
         {
-            lblAddress.Text = "Adres";
-            lblEMail.Text = "E-Posta";
-            lblLastname.Text = "Soyad";
-            lblName.Text = "Ad";
-            lblOrganization.Text = "Birim";
-            lblPassword.Text = "Şifre";
-            lblUsername.Text = "Kullanıcı Adı";
-            lblPhoneNo.Text = "Telefon";
-            lblSipAddress.Text = "Sip Adresi";
-            lblStudentLevel.Text = "Öğrenci Seviyesi";
-            btnSave.Text = "Kaydet";
-            chklist.Items[0].Text = "İdareci";
-            chklist.Items[1].Text = "Öğretmen";
-            chklist.Items[2].Text = "Öğrenci";
+            lblAddress.Text = Constants.TEXT__ADDRESS;
+            lblEMail.Text = Constants.TEXT__EMAIL;
+            lblLastname.Text = Constants.TEXT__LASTNAME;
+            lblName.Text = Constants.TEXT__NAME;
+            lblOrganization.Text = Constants.TEXT__ORGANIZATION;
+            lblPassword.Text = Constants.TEXT__PASSWORD;
+            lblUsername.Text = Constants.TEXT__USERNAME;
+            lblPhoneNo.Text = Constants.TEXT__PHONE;
+            lblSipAddress.Text = Constants.TEXT__SIPADDRESS;
+            lblStudentLevel.Text = Constants.TEXT__STUDENT_LEVEL;
+            btnSave.Text = Constants.BUTTON_TEXT__SAVE;
+            chklist.Items[Constants.CHECKBOXLIST_INDEX__DIRECTOR].Text = Constants.TEXT__DIRECTOR;
+            chklist.Items[Constants.CHECKBOXLIST_INDEX__INSTRUCTOR].Text = Constants.TEXT__INSTRUCTOR;
+            chklist.Items[Constants.CHECKBOXLIST_INDEX__STUDENT].Text = Constants.TEXT__STUDENT;
         }
 
         protected virtual void OnStudentSaved(StudentEventArgs e)
@@ -221,11 +221,11 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebControls
             {
                 if (success)
                 {
-                    lblMessage.Text = "Kayıt başarılı";
+                    lblMessage.Text = Constants.SAVE_SUCCESSFUL_MESSAGE;
                 }
                 else
                 {
-                    lblMessage.Text = "Kayıt başarısız";
+                    lblMessage.Text = Constants.SAVE_UNSUCCESSFUL_MESSAGE;
                 }
                 lblMessage.Visible = true;
             }

@@ -36,10 +36,10 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
 
         private void SetConstants()
         {
-            btnSearch.Text = "Ara";
-            lblOrganization.Text = "Birim";
-            lblName.Text = "Adı";
-            lblLastname.Text = "Soyadı";
+            btnSearch.Text = Constants.BUTTON_TEXT__SEARCH;
+            lblOrganization.Text = Constants.BUTTON_TEXT__ORGANIZATION;
+            lblName.Text = Constants.BUTTON_TEXT__NAME;
+            lblLastname.Text = Constants.BUTTON_TEXT__LASTNAME;
         }
 
         private DataSet persons;

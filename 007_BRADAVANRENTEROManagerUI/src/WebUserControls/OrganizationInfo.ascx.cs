@@ -82,7 +82,7 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
                 }
                 else if (organization.ParentOrganizationId == 0)//Kendi Oluşuyor.
                 {
-                    hiddenParentOrganizationId.Value = "0";
+                    hiddenParentOrganizationId.Value = Constants.ORGANIZATION_TREE__ROOT_NODE_VALUE_STRING;
                 }
                 textBoxOrganizationName.Text = organization.Name;
             }

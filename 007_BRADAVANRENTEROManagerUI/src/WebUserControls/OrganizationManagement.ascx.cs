@@ -107,7 +107,7 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
         private void ShowMessage(string message, bool success)
         {
             lblMessage.Text = message;
-            lblMessage.CssClass = success ? "green" : "red";
+            lblMessage.CssClass = success ? Constants.CSS_CLASS__SUCCESS : Constants.CSS_CLASS__ERROR;
         }
         #endregion //Private Methods
     }

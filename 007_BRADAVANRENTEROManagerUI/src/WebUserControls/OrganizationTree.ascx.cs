@@ -54,8 +54,8 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
             if (node == null)
             {
                 node = new TreeNode();
-                node.Text = "Birimler";
-                node.Value = "0";
+                node.Text = Constants.ORGANIZATION_TREE__ROOT_NODE_TEXT;
+                node.Value = Constants.ORGANIZATION_TREE__ROOT_NODE_VALUE_STRING;
                 AddNodeToTree(this.OrganizationDetailTree, node);
             }
 

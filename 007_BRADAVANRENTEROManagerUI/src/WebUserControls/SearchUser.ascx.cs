@@ -67,7 +67,7 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
 
         private void SetConstants()
         {
-            btnChangePasswords.Text = "Şifre değiştir";
+            btnChangePasswords.Text = Constants.BUTTON_TEXT__CHANGE_PASSWORD;
         }
 
         private DataSet persons;

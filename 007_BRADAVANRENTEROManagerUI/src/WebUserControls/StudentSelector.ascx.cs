@@ -45,7 +45,7 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
 
         private void SetConstants()
         {
-            btnSearch.Text = "Ara";
+            btnSearch.Text = Constants.BUTTON_TEXT__SEARCH;
         }
 
         public List<int> SelectedPersonIds

@@ -80,24 +80,24 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
 
         private void SetConstants()
         {
-            this.lblAddress.Text = "Adres";
-            this.lblEMail.Text = "E-Posta";
-            this.lblLastname.Text = "Soyad";
-            this.lblName.Text = "Ad";
-            this.lblOrganization.Text = "Birim";
-            this.lblUsername.Text = "Kullanıcı Adı";
-            this.lblPhoneNo.Text = "Telefon";
-            this.lblStudentLevel.Text = "Öğrenci Seviyesi";
+            this.lblAddress.Text = Constants.TEXT__ADDRESS;
+            this.lblEMail.Text = Constants.TEXT__EMAIL;
+            this.lblLastname.Text = Constants.TEXT__LASTNAME;
+            this.lblName.Text = Constants.TEXT__NAME;
+            this.lblOrganization.Text = Constants.TEXT__ORGANIZATION;
+            this.lblUsername.Text = Constants.TEXT__USERNAME;
+            this.lblPhoneNo.Text = Constants.TEXT__PHONE;
+            this.lblStudentLevel.Text = Constants.TEXT__STUDENT_LEVEL;
             this.lblUserWarning.Visible = false;
             this.lblUserWarning.Text = string.Empty;
-            this.btnSave.Text = "Kaydet";
-            this.btnFindUser.Text = "Ara";
-            this.btnClear.Text = "Yeni";
-            this.btnDelete.Text = "Sil";
+            this.btnSave.Text = Constants.BUTTON_TEXT__SAVE;
+            this.btnFindUser.Text = Constants.BUTTON_TEXT__SEARCH;
+            this.btnClear.Text = Constants.BUTTON_TEXT__CLEAR;
+            this.btnDelete.Text = Constants.BUTTON_TEXT__DELETE;
 
-            chklist.Items[0].Text = "İdareci";
-            chklist.Items[1].Text = "Öğretmen";
-            chklist.Items[2].Text = "Öğrenci";
+            chklist.Items[Constants.CHECKBOXLIST_INDEX__DIRECTOR].Text = Constants.TEXT__DIRECTOR;
+            chklist.Items[Constants.CHECKBOXLIST_INDEX__INSTRUCTOR].Text = Constants.TEXT__INSTRUCTOR;
+            chklist.Items[Constants.CHECKBOXLIST_INDEX__STUDENT].Text = Constants.TEXT__STUDENT;
         }
         #endregion
 
@@ -131,7 +131,7 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
         /// </summary>
         private void RegisterShowHideLevelScript()
         {
-            if (chklist.Items[2].Selected)
+            if (chklist.Items[Constants.CHECKBOXLIST_INDEX__STUDENT].Selected)
             {
                 if (!this.Page.ClientScript.IsStartupScriptRegistered("ShowLevel"))
                 {
@@ -174,7 +174,7 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
             #region Fill Level Dropdown
             if (roleList.Contains(EPerson.Student))
             {
-                chklist.Items[2].Selected = true;
+                chklist.Items[Constants.CHECKBOXLIST_INDEX__STUDENT].Selected = true;
                 Student student = new Student();
                 student.Id = personId;
                 student.Load();
@@ -185,12 +185,12 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
             }
             else
             {
-                chklist.Items[2].Selected = false;               
+                chklist.Items[Constants.CHECKBOXLIST_INDEX__STUDENT].Selected = false;               
             }
             #endregion
 
-            chklist.Items[1].Selected = roleList.Contains(EPerson.Instructor) ? true : false;
-            chklist.Items[0].Selected = roleList.Contains(EPerson.Director) ? true : false;
+            chklist.Items[Constants.CHECKBOXLIST_INDEX__INSTRUCTOR].Selected = roleList.Contains(EPerson.Instructor) ? true : false;
+            chklist.Items[Constants.CHECKBOXLIST_INDEX__DIRECTOR].Selected = roleList.Contains(EPerson.Director) ? true : false;
 
         }
 
@@ -237,28 +237,28 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
             //check whether user enters sufficient data
             sufficientData = doesUserSetsSufficientData();
             if (!sufficientData)
-                return -3;
+                return Constants.USER__INSUFFICIENT_VALUE;
 
             bool isEmailValid = false;
             isEmailValid = PersonRoleManager.isEmailValid(txtEmail.Text);
 
             if (!isEmailValid)
-                return -4;
+                return Constants.USER__MAIL_IS_NOT_VALID;
                            
 
-            if (CheckDublicateUsername(txtUsername.Text) == -1)
-                return -1;
+            if (CheckDublicateUsername(txtUsername.Text) == Constants.USER__USERNAME_EXISTS)
+                return Constants.USER__USERNAME_EXISTS;
 
-            if (CheckDublicateEmail(txtEmail.Text, true) == -2)
-                return -2;
+            if (CheckDublicateEmail(txtEmail.Text, true) == Constants.USER__MAIL_EXISTS)
+                return Constants.USER__MAIL_EXISTS;
 
             bool isDirector; bool isInstructor; bool isStudent;
             PersonRoleGroup personGroup = new PersonRoleGroup();
             Person lastPerson = null;
 
-            isDirector = this.chklist.Items[0].Selected;
-            isInstructor = this.chklist.Items[1].Selected;
-            isStudent = this.chklist.Items[2].Selected;
+            isDirector = this.chklist.Items[Constants.CHECKBOXLIST_INDEX__DIRECTOR].Selected;
+            isInstructor = this.chklist.Items[Constants.CHECKBOXLIST_INDEX__INSTRUCTOR].Selected;
+            isStudent = this.chklist.Items[Constants.CHECKBOXLIST_INDEX__STUDENT].Selected;
 
             if (isDirector)
             {
@@ -299,7 +299,7 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
             }
             bool saved = personGroup.Save();
             personId = lastPerson.Id;
-            return saved ? 1 : 0;
+            return saved ? Constants.USER__SUCCESSFUL_SAVE : Constants.USER__UNSUCCESSFUL_SAVE;
         }
 
         private bool doesUserSetsSufficientData()
@@ -309,7 +309,7 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
                     if (!string.IsNullOrEmpty(txtUsername.Text))
                         if (!string.IsNullOrEmpty(txtEmail.Text))
                             if (!string.IsNullOrEmpty(hdnOrganizationId.Value.ToString()))
-                                if (chklist.Items[0].Selected || chklist.Items[1].Selected || chklist.Items[2].Selected)
+                                if (chklist.Items[Constants.CHECKBOXLIST_INDEX__DIRECTOR].Selected || chklist.Items[Constants.CHECKBOXLIST_INDEX__INSTRUCTOR].Selected || chklist.Items[Constants.CHECKBOXLIST_INDEX__STUDENT].Selected)
                                 {
                                     return true;
                                 }
@@ -343,11 +343,11 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
             }
             if (success)
             {
-                lblMessage.Text = "Kayıt başarılı";
+                lblMessage.Text = Constants.SAVE_SUCCESSFUL_MESSAGE;
             }
             else
             {
-                lblMessage.Text = "Kayıt başarısız";
+                lblMessage.Text = Constants.SAVE_UNSUCCESSFUL_MESSAGE;
             }
 
             lblMessage.Visible = true;
@@ -362,7 +362,7 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
             result &= FormValidator.ValidateTextBox(this.txtOrganizationName);
             result &= FormValidator.ValidateTextBox(this.txtUsername);
             result &= FormValidator.ValidateCheckBoxList(chklist);
-            if (chklist.Items[2].Selected)
+            if (chklist.Items[Constants.CHECKBOXLIST_INDEX__STUDENT].Selected)
             {
                 result &= FormValidator.ValidateDropdownList(ddlLevels);
             }
@@ -387,7 +387,7 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
 
         private void SaveUser()
         {
-            int result = -3;
+            int result = Constants.USER__INSUFFICIENT_VALUE;
             int personId;
             if (!int.TryParse(hdnPersonId.Value, out personId))
             {
@@ -398,37 +398,37 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
                 result = Update(personId);
             }
 
-            if (result == -3)
+            if (result == Constants.USER__INSUFFICIENT_VALUE)
             {
-                this.lblUserWarning.CssClass = "yellow";
-                lblUserWarning.Text = "Yetersiz bilgi girdiniz. Lütfen zorunlu olan bütün alanları giriniz.";
+                this.lblUserWarning.CssClass = Constants.CSS_CLASS__WARNING;
+                lblUserWarning.Text = Constants.USER__INSUFFICIENT_VALUE_STRING;
             }
 
-            else if (result == -4)
+            else if (result == Constants.USER__MAIL_IS_NOT_VALID)
             {
-                this.lblUserWarning.CssClass = "yellow";
-                lblUserWarning.Text = "Girilen mail adresi uygun değil. Lütfen uygun bir mail adresi giriniz.";
+                this.lblUserWarning.CssClass = Constants.CSS_CLASS__WARNING;
+                lblUserWarning.Text = Constants.USER__MAIL_IS_NOT_VALID_STRING;
             }
 
-            else if (result == -1)
+            else if (result == Constants.USER__USERNAME_EXISTS)
             {
-                this.lblUserWarning.CssClass = "yellow";
-                lblUserWarning.Text = "Belirttiğiniz kullanıcı adı ile kayıtlı kullanıcı bulunmaktadır. Lütfen farklı bir kullanıcı adı belirtiniz.";
+                this.lblUserWarning.CssClass = Constants.CSS_CLASS__WARNING;
+                lblUserWarning.Text = Constants.USER__USERNAME_EXISTS_STRING;
             }
-            else if (result == -2)
+            else if (result == Constants.USER__MAIL_EXISTS)
             {
-                this.lblUserWarning.CssClass = "yellow";
-                lblUserWarning.Text = "Belirttiğiniz mail adresi ile kayıtlı kullanıcı bulunmaktadır. Lütfen farklı bir mail adresi belirtiniz.";
+                this.lblUserWarning.CssClass = Constants.CSS_CLASS__WARNING;
+                lblUserWarning.Text = Constants.USER__MAIL_EXISTS_STRING;
             }
-            else if (result == 0)
+            else if (result == Constants.USER__UNSUCCESSFUL_SAVE)
             {
-                this.lblUserWarning.CssClass = "red";
-                lblUserWarning.Text = "Kullanıcı kaydı başarısız";
+                this.lblUserWarning.CssClass = Constants.CSS_CLASS__ERROR;
+                lblUserWarning.Text = Constants.USER__SAVE_UNSUCCESSFUL_MESSAGE;
             }
-            else if (result == 1)
+            else if (result == Constants.USER__SUCCESSFUL_SAVE)
             {
-                this.lblUserWarning.CssClass = "green";
-                lblUserWarning.Text = "Kayıt başarılı";
+                this.lblUserWarning.CssClass = Constants.CSS_CLASS__SUCCESS;
+                lblUserWarning.Text = Constants.SAVE_SUCCESSFUL_MESSAGE;
                 ClearFields();
                 
                 PersonEventArgs eventArguments = new PersonEventArgs();
@@ -450,24 +450,24 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
             bool sufficientData = false;
             sufficientData = doesUserSetsSufficientData();
             if(!sufficientData)
-                return -3;
+                return Constants.USER__INSUFFICIENT_VALUE;
 
             bool isEmailValid = false;
             isEmailValid = PersonRoleManager.isEmailValid(txtEmail.Text);
 
             if (!isEmailValid)
-                return -4;
+                return Constants.USER__MAIL_IS_NOT_VALID;
 
-            if (CheckDublicateEmail(txtEmail.Text, false) == -2)
-                return -2;
+            if (CheckDublicateEmail(txtEmail.Text, false) == Constants.USER__MAIL_EXISTS)
+                return Constants.USER__MAIL_EXISTS;
 
             bool isDirector; bool isInstructor; bool isStudent;
             PersonRoleGroup personGroup = new PersonRoleGroup();
             Person lastPerson = null;
 
-            isDirector = this.chklist.Items[0].Selected;
-            isInstructor = this.chklist.Items[1].Selected;
-            isStudent = this.chklist.Items[2].Selected;
+            isDirector = this.chklist.Items[Constants.CHECKBOXLIST_INDEX__DIRECTOR].Selected;
+            isInstructor = this.chklist.Items[Constants.CHECKBOXLIST_INDEX__INSTRUCTOR].Selected;
+            isStudent = this.chklist.Items[Constants.CHECKBOXLIST_INDEX__STUDENT].Selected;
 
             if (isDirector)
             {
@@ -493,7 +493,7 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
 
             bool success = personGroup.Update();
 
-            return success ? 1 : 0;
+            return success ? Constants.USER__SUCCESSFUL_SAVE : Constants.USER__UNSUCCESSFUL_SAVE;
         }
 
         private int CheckDublicateEmail(string email, bool isNewUser)
@@ -504,7 +504,7 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
             {
                 if (dublicatePersonCollection.Count > 0)
                 {
-                    return -2;
+                    return Constants.USER__MAIL_EXISTS;
                 }
             }
             else
@@ -516,7 +516,7 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
                     if (success)
                     {
                         if (person.Id != personId)
-                            return -2;
+                            return Constants.USER__MAIL_EXISTS;
                     }
                 }
             }
@@ -529,7 +529,7 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
 
             if (dublicatePersonCollection.Count > 0)
             {
-                return -1;
+                return Constants.USER__USERNAME_EXISTS;
             }
 
             return 1;
@@ -561,17 +561,17 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
             #region Set Search parameters
             SearchPersonParameters spp = new SearchPersonParameters();
 
-            if (chklist.Items[0].Selected)
+            if (chklist.Items[Constants.CHECKBOXLIST_INDEX__DIRECTOR].Selected)
             {
                 spp.directorParameters.PersonId = 1;
             }
 
-            if (chklist.Items[1].Selected)
+            if (chklist.Items[Constants.CHECKBOXLIST_INDEX__INSTRUCTOR].Selected)
             {
                 spp.instructorParameters.PersonId = 1;
             }
 
-            if (chklist.Items[2].Selected)
+            if (chklist.Items[Constants.CHECKBOXLIST_INDEX__STUDENT].Selected)
             {
                 spp.studentParameters.PersonId = 1;
                 int levelId = -1;
@@ -660,8 +660,8 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
                 p.IsDeleted = true;
                 p.UpdateDeleted();
                 ClearFields();
-                lblUserWarning.Text = "Kayıt Silindi.";
-                this.lblUserWarning.CssClass = "green";
+                lblUserWarning.Text = Constants.MESSAGE__FEEDBACK_DELETE;
+                this.lblUserWarning.CssClass = Constants.CSS_CLASS__SUCCESS;
                 lblUserWarning.Visible = true;
             }
         }
