@@ -23,7 +23,7 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
         {
             Announcement ann = new Announcement();
 
-            if (AnnouncementId != 0)
+            if (AnnouncementId != Constants.INVALID_UNIQUE_ID_VALUE)
             {
                 ann.Id = AnnouncementId;
                 ann.Load();
@@ -57,7 +57,7 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
         {
             if (!IsPostBack)
             {
-                AnnouncementId = 0;
+                AnnouncementId = Constants.INVALID_UNIQUE_ID_VALUE;
                 FillTexts();
                 Fill();
             }
@@ -90,21 +90,21 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
                     {
                         if (checkBoxDirector.Checked == true)
                         {
-                            SPUser userD = web.EnsureUser("Directors");
+                            SPUser userD = web.EnsureUser(Constants.ACTIVE_DIRECTORY_GROUP_NAME__DIRECTOR);
 
                             permissionsList.Add(userD);
                         }
 
                         if (checkBoxInstructor.Checked == true)
                         {
-                            SPUser userI = web.EnsureUser("Instructors");
+                            SPUser userI = web.EnsureUser(Constants.ACTIVE_DIRECTORY_GROUP_NAME__INSTRUCTOR);
 
                             permissionsList.Add(userI);
                         }
 
                         if (checkBoxStudent.Checked == true)
                         {
-                            SPUser userS = web.EnsureUser("Students");
+                            SPUser userS = web.EnsureUser(Constants.ACTIVE_DIRECTORY_GROUP_NAME__STUDENT);
 
                             permissionsList.Add(userS);
                         }
@@ -128,9 +128,9 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
                 {
                     using (SPWeb web = site.OpenWeb(renteroWeb.ID))
                     {
-                        SPUser userD = web.EnsureUser("Directors");
-                        SPUser userI = web.EnsureUser("Instructors");
-                        SPUser userS = web.EnsureUser("Students");
+                        SPUser userD = web.EnsureUser(Constants.ACTIVE_DIRECTORY_GROUP_NAME__DIRECTOR);
+                        SPUser userI = web.EnsureUser(Constants.ACTIVE_DIRECTORY_GROUP_NAME__INSTRUCTOR);
+                        SPUser userS = web.EnsureUser(Constants.ACTIVE_DIRECTORY_GROUP_NAME__STUDENT);
 
                         foreach (SPPrincipal item in concernedList)
                         {
@@ -163,12 +163,12 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
 
         private void FillTexts()
         {
-            labelTitle.Text = "Başlık giriniz";
-            labelBody.Text = "İçerik giriniz";
-            labelExpiry.Text = "Son yayın tarihini seçiniz";
-            labelDirector.Text = "İdareci";
-            labelInstructor.Text = "Öğretmen";
-            labelStudent.Text = "Öğrenci";
+            labelTitle.Text = Constants.MESSAGE__ENTER_TITLE;
+            labelBody.Text = Constants.MESSAGE__ENTER_BODY;
+            labelExpiry.Text = Constants.MESSAGE__ENTER_EXPIRY_DATE;
+            labelDirector.Text = Constants.TEXT__DIRECTOR;
+            labelInstructor.Text = Constants.TEXT__INSTRUCTOR;
+            labelStudent.Text = Constants.TEXT__STUDENT;
         }
 
         private void EmptyFields()

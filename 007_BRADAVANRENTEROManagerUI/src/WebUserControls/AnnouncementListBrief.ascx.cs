@@ -146,10 +146,10 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
         private DataTable CreateAnnouncementsDataSet()
         {
             var dataTable = new DataTable();
-            var columnId = new DataColumn("ID");
-            var columnSource = new DataColumn("SOURCE");
-            var columnTitle = new DataColumn("TITLE");
-            var columnCreationDate = new DataColumn("CREATIONDATE");
+            var columnId = new DataColumn(Constants.DATA_TABLE_COLUMN_NAME__ID);
+            var columnSource = new DataColumn(Constants.DATA_TABLE_COLUMN_NAME__SOURCE);
+            var columnTitle = new DataColumn(Constants.DATA_TABLE_COLUMN_NAME__TITLE);
+            var columnCreationDate = new DataColumn(Constants.DATA_TABLE_COLUMN_NAME__CREATION_DATE);
 
             dataTable.Columns.Add(columnId);
             dataTable.Columns.Add(columnSource);
@@ -180,10 +180,10 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
             foreach (Announcement item in announcements)
             {
                 row = table.NewRow();
-                row["ID"] = item.Id;
-                row["SOURCE"] = source;
-                row["TITLE"] = item.Title;
-                row["CREATIONDATE"] = item.Created;
+                row[Constants.DATA_TABLE_COLUMN_NAME__ID] = item.Id;
+                row[Constants.DATA_TABLE_COLUMN_NAME__SOURCE] = source;
+                row[Constants.DATA_TABLE_COLUMN_NAME__TITLE] = item.Title;
+                row[Constants.DATA_TABLE_COLUMN_NAME__CREATION_DATE] = item.Created;
                 table.Rows.Add(row);
             }
         }
@@ -204,9 +204,9 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
                 string warning = string.Empty;
                 warning = string.Format("{0} {1}", 
                                         FromDate.ToShortDateString(), 
-                                        " den itibaren duyuru bulunmamaktadır.");
+                                        Constants.ANNOUNCEMENT__NO_ANNOUNCEMENT_TEXT);
                 lblAnnouncementWarning.Text = warning;
-                lblAnnouncementWarning.CssClass = "yellow";
+                lblAnnouncementWarning.CssClass = Constants.CSS_CLASS__WARNING;
                 lblAnnouncementWarning.Visible = true;
             }
         }

@@ -20,9 +20,9 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
         {
             if (!IsPostBack)
             {
-                AnnouncementId = 0;
+                AnnouncementId = Constants.INVALID_UNIQUE_ID_VALUE;
                 FillTexts();
-                multiViewAnnouncement.ActiveViewIndex = 0;
+                multiViewAnnouncement.ActiveViewIndex = Constants.MULTIVEIW_CONSTANT__ANNOUNCEMENT_MANAGER__LIST;
             }
 
             AnnouncementList1.NoAnnouncement += new NoAnnouncementEventHandler(AnnouncementList1_NoAnnouncement);
@@ -31,8 +31,8 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
 
         private void AnnouncementList1_NoAnnouncement(object sender, EventArgs e)
         {
-            lblAnnouncementWarning.Text = System.DateTime.Now.ToShortDateString() + " den itibaren duyuru bulunmamaktadır.";
-            lblAnnouncementWarning.CssClass = "yellow";
+            lblAnnouncementWarning.Text = System.DateTime.Now.ToShortDateString() + Constants.ANNOUNCEMENT__NO_ANNOUNCEMENT_TEXT;
+            lblAnnouncementWarning.CssClass = Constants.CSS_CLASS__WARNING;
             lblAnnouncementWarning.Visible = true;
         }
 
@@ -47,10 +47,10 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
 
         protected void CreateAnnouncement(object sender, EventArgs e)
         {
-            AnnouncementId = 0;
-            AnnouncementInfo1.AnnouncementId = 0;
+            AnnouncementId = Constants.INVALID_UNIQUE_ID_VALUE;
+            AnnouncementInfo1.AnnouncementId = Constants.INVALID_UNIQUE_ID_VALUE;
             AnnouncementInfo1.Fill();
-            multiViewAnnouncement.ActiveViewIndex = 1;
+            multiViewAnnouncement.ActiveViewIndex = Constants.MULTIVEIW_CONSTANT__ANNOUNCEMENT_MANAGER__INFO;
         }
 
         protected void SaveAnnouncement(object sender, EventArgs e)
@@ -62,7 +62,7 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
                 Announcement ann = new Announcement();
                 ann = AnnouncementInfo1.GetAnnouncement();
 
-                if (AnnouncementId == 0)
+                if (AnnouncementId == Constants.INVALID_UNIQUE_ID_VALUE)
                 {
                     ann.Save();
                 }
@@ -77,17 +77,17 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
 
         protected void ChangeViewToInfo(object sender, EventArgs e)
         {
-            if (AnnouncementId != 0)
+            if (AnnouncementId != Constants.INVALID_UNIQUE_ID_VALUE)
             {
-                multiViewAnnouncement.ActiveViewIndex = 1;
+                multiViewAnnouncement.ActiveViewIndex = Constants.MULTIVEIW_CONSTANT__ANNOUNCEMENT_MANAGER__INFO;
             }
         }
 
         protected void ChangeViewToList(object sender, EventArgs e)
         {
-            multiViewAnnouncement.ActiveViewIndex = 0;
-            AnnouncementId = 0;
-            AnnouncementInfo1.AnnouncementId = 0;
+            multiViewAnnouncement.ActiveViewIndex = Constants.MULTIVEIW_CONSTANT__ANNOUNCEMENT_MANAGER__LIST;
+            AnnouncementId = Constants.INVALID_UNIQUE_ID_VALUE;
+            AnnouncementInfo1.AnnouncementId = Constants.INVALID_UNIQUE_ID_VALUE;
             AnnouncementInfo1.Fill();
             lblAnnouncementWarning.Text = string.Empty;
             lblAnnouncementWarning.Visible = false;
@@ -95,9 +95,9 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
 
         private void FillTexts()
         {
-            buttonCreate.Text = "Yeni";
-            buttonSave.Text = "Kaydet";
-            buttonBack.Text = "Geri";
+            buttonCreate.Text = Constants.BUTTON_TEXT__CREATE;
+            buttonSave.Text = Constants.BUTTON_TEXT__SAVE;
+            buttonBack.Text = Constants.BUTTON_TEXT__BACK;
         }
 
         private void AnnouncementList1_SelectedAnnouncementChanged(object sender, AnnouncementEventArgs e)
@@ -105,7 +105,7 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
             AnnouncementId = e.Announcement.Id;
             AnnouncementInfo1.AnnouncementId = e.Announcement.Id;
             AnnouncementInfo1.Fill();
-            multiViewAnnouncement.ActiveViewIndex = 1;
+            multiViewAnnouncement.ActiveViewIndex = Constants.MULTIVEIW_CONSTANT__ANNOUNCEMENT_MANAGER__INFO;
         }
     }
 }

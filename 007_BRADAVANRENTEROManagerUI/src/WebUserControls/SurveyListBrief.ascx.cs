@@ -49,8 +49,8 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
             if (!hasData)
             {
                 lblSurveyWarning.Visible = true;
-                lblSurveyWarning.Text = "Şu anda cevaplamanız istenen anket bulunmamaktadır.";
-                lblSurveyWarning.CssClass = "yellow";
+                lblSurveyWarning.Text = Constants.SURVEY_TEXT__NO_SURVEY_FOUND;
+                lblSurveyWarning.CssClass = Constants.CSS_CLASS__WARNING;
             }
             else
             {
@@ -75,10 +75,10 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
         private DataTable CreateSurveysDataSet()
         {
             DataTable surveysTable = new DataTable();
-            DataColumn titleColumn = new DataColumn("TITLE");
-            DataColumn descriptionColumn = new DataColumn("DESCRIPTION");
-            DataColumn idColumn = new DataColumn("ID");
-            DataColumn urlColumn = new DataColumn("URL");
+            DataColumn titleColumn = new DataColumn(Constants.SURVEY_DATA_TABLE__TITLE_COLUMN);
+            DataColumn descriptionColumn = new DataColumn(Constants.SURVEY_DATA_TABLE__DESCRIPTION_COLUMN);
+            DataColumn idColumn = new DataColumn(Constants.SURVEY_DATA_TABLE__GUID_COLUMN);
+            DataColumn urlColumn = new DataColumn(Constants.SURVEY_DATA_TABLE__LIST_URL);
 
             surveysTable.Columns.Add(titleColumn);
             surveysTable.Columns.Add(descriptionColumn);
@@ -107,10 +107,10 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
                     if (!hasVoted)
                     {
                         row = table.NewRow();
-                        row["TITLE"] = survey.title;
-                        row["DESCRIPTION"] = survey.description;
-                        row["ID"] = survey.guid;
-                        row["URL"] = survey.relativeUrl;
+                        row[Constants.SURVEY_DATA_TABLE__TITLE_COLUMN] = survey.title;
+                        row[Constants.SURVEY_DATA_TABLE__DESCRIPTION_COLUMN] = survey.description;
+                        row[Constants.SURVEY_DATA_TABLE__GUID_COLUMN] = survey.guid;
+                        row[Constants.SURVEY_DATA_TABLE__LIST_URL] = survey.relativeUrl;
                         table.Rows.Add(row);
                     }
                 }

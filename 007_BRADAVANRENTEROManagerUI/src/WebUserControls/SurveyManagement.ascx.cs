@@ -26,7 +26,7 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
                 BindSurveysGridView();
                 SetConstants();
                 RestartSurveyList();
-                surveyMultiView.ActiveViewIndex = 0;
+                surveyMultiView.ActiveViewIndex = Constants.MULTI_VIEW__FIRST_VIEW_INDEX;
             }
         }
 
@@ -50,23 +50,23 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
 
         private void SetConstants()
         {
-            lblDirector.Text = "İdareci";
-            lblInstructor.Text = "Öğretmen";
-            lblStudent.Text = "Öğrenci";
-            lblSurveyTitle.Text = "Anket Adı";
-            lblSurveyDescription.Text = "Açıklama";
-            lblSurveyQuestionName.Text = "Soruyu Giriniz";
-            lblSurveyQuestionOptionName.Text = "Şıkları Giriniz";
-            lblSurveyQuestionRequired.Text = "Zorunlu Mu?";
+            lblDirector.Text = Constants.TEXT__DIRECTOR;
+            lblInstructor.Text = Constants.TEXT__INSTRUCTOR;
+            lblStudent.Text = Constants.TEXT__STUDENT;
+            lblSurveyTitle.Text = Constants.SURVEY_TEXT__TITLE;
+            lblSurveyDescription.Text = Constants.SURVEY_TEXT__DESCRIPTION;
+            lblSurveyQuestionName.Text = Constants.SURVEY_TEXT__QUESTION_NAME;
+            lblSurveyQuestionOptionName.Text = Constants.SURVEY_TEXT__QUESTION_OPTIONS;
+            lblSurveyQuestionRequired.Text = Constants.SURVEY_TEXT__QUESTION_REQIRED;
         }
 
         private DataTable CreateSurveysDataSet()
         {
             DataTable table = new DataTable();
-            DataColumn titleColumn = new DataColumn("TITLE");
-            DataColumn descriptionColumn = new DataColumn("DESCRIPTION");
-            DataColumn idColumn = new DataColumn("ID");
-            DataColumn urlColumn = new DataColumn("URL");
+            DataColumn titleColumn = new DataColumn(Constants.SURVEY_DATA_TABLE__TITLE_COLUMN);
+            DataColumn descriptionColumn = new DataColumn(Constants.SURVEY_DATA_TABLE__DESCRIPTION_COLUMN);
+            DataColumn idColumn = new DataColumn(Constants.SURVEY_DATA_TABLE__GUID_COLUMN);
+            DataColumn urlColumn = new DataColumn(Constants.SURVEY_DATA_TABLE__LIST_URL);
 
             table.Columns.Add(titleColumn);
             table.Columns.Add(descriptionColumn);
@@ -79,8 +79,8 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
         private DataTable CreateSurveysQuestionsDataSet()
         {
             DataTable table = new DataTable();
-            DataColumn titleColumn = new DataColumn("TITLE");
-            DataColumn idColumn = new DataColumn("ID");
+            DataColumn titleColumn = new DataColumn(Constants.SURVEY_QUESTIONS_DATA_TABLE__TITLE_COLUMN);
+            DataColumn idColumn = new DataColumn(Constants.SURVEY_QUESTIONS_DATA_TABLE__GUID_COLUMN);
 
             table.Columns.Add(titleColumn);
             table.Columns.Add(idColumn);
@@ -95,10 +95,10 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
             {
                 row = table.NewRow();
 
-                row["TITLE"] = lstsurvey.title;
-                row["DESCRIPTION"] = lstsurvey.description;
-                row["ID"] = lstsurvey.guid;
-                row["URL"] = lstsurvey.relativeUrl;
+                row[Constants.SURVEY_DATA_TABLE__TITLE_COLUMN] = lstsurvey.title;
+                row[Constants.SURVEY_DATA_TABLE__DESCRIPTION_COLUMN] = lstsurvey.description;
+                row[Constants.SURVEY_DATA_TABLE__GUID_COLUMN] = lstsurvey.guid;
+                row[Constants.SURVEY_DATA_TABLE__LIST_URL] = lstsurvey.relativeUrl;
                 
                 table.Rows.Add(row);
             }
@@ -111,8 +111,8 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
             {
                 row = table.NewRow();
 
-                row["TITLE"] = lstquestion.title;
-                row["ID"] = lstquestion.id;
+                row[Constants.SURVEY_QUESTIONS_DATA_TABLE__TITLE_COLUMN] = lstquestion.title;
+                row[Constants.SURVEY_QUESTIONS_DATA_TABLE__GUID_COLUMN] = lstquestion.id;
 
                 table.Rows.Add(row);
             }
@@ -153,8 +153,8 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
         {
             lblSurveyQuestionWarning.Visible = false;
             lblSurveyQuestionWarning.Text = string.Empty;
-            txtSurveyQuestionTitle.Text = "Sorunuzu buraya yazın...";
-            txtSurveyQuestionOptions.Text = "1. Seçeneği Girin\n2. Seçeneği Girin\n3. Seçeneği Girin";
+            txtSurveyQuestionTitle.Text = Constants.SURVEY_TEXT__QUESTION_TEXT;
+            txtSurveyQuestionOptions.Text = Constants.SURVEY_TEXT__QUESTION_OPTIONS_TEXT;
             hdnSurveyQuestion.Value = string.Empty;
             chkSurveyQuestionRequired.Checked = false;
         }
@@ -174,7 +174,7 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
 
         protected void surveysGridView_RowCommand(object sender, GridViewCommandEventArgs e)
         {
-            if (e.CommandName == "editSurvey")
+            if (e.CommandName == Constants.ROW_COMMAND_VALUE__EDIT_SURVEY)
             {
                 RestartSurveyForm();
                 Guid selectedSurveyGuid = new Guid(e.CommandArgument.ToString());
@@ -184,12 +184,12 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
                 surveyMultiView.ActiveViewIndex = 1;
             }
 
-            else if(e.CommandName=="deleteSurvey")
+            else if(e.CommandName==Constants.ROW_COMMAND_VALUE__DELETE_SURVEY)
             {
                 Guid selectedSurveyGuid = new Guid(e.CommandArgument.ToString());
                 SharepointHelper.DeleteSurvey(selectedSurveyGuid);
-                lblSurveyListWarning.Text = "Kayıt Silindi.";
-                lblSurveyListWarning.CssClass = "green";
+                lblSurveyListWarning.Text = Constants.MESSAGE__FEEDBACK_DELETE;
+                lblSurveyListWarning.CssClass = Constants.CSS_CLASS__SUCCESS;
                 lblSurveyListWarning.Visible = true;
 
                 BindSurveysGridView();
@@ -205,16 +205,16 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
             {
                 foreach (SPPrincipal contributer in principals)
                 {
-                    System.Globalization.CultureInfo t = new System.Globalization.CultureInfo(1033);
-                    if (contributer.Name.ToLower(t).Contains("Directors".ToLower(t)))
+                    System.Globalization.CultureInfo t = new System.Globalization.CultureInfo(Constants.SP_CULTURE__ENGLISH);
+                    if (contributer.Name.ToLower(t).Contains(Constants.ACTIVE_DIRECTORY_GROUP_NAME__DIRECTOR.ToLower(t)))
                     {
                         chkDirector.Checked = true;
                     }
-                    else if (contributer.Name.ToLower(t).Contains("Instructors".ToLower(t)))
+                    else if (contributer.Name.ToLower(t).Contains(Constants.ACTIVE_DIRECTORY_GROUP_NAME__INSTRUCTOR.ToLower(t)))
                     {
                         chkInstructor.Checked = true;
                     }
-                    else if (contributer.Name.ToLower(t).Contains("Students".ToLower(t)))
+                    else if (contributer.Name.ToLower(t).Contains(Constants.ACTIVE_DIRECTORY_GROUP_NAME__STUDENT.ToLower(t)))
                     {
                         chkStudent.Checked = true;
                     }
@@ -232,15 +232,15 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
         protected void cancelSurveyFormButton_Click(object sender, EventArgs e)
         {
             RestartSurveyList();
-            surveyMultiView.ActiveViewIndex = 0;
+            surveyMultiView.ActiveViewIndex = Constants.MULTI_VIEW__FIRST_VIEW_INDEX;
         }
 
         protected void saveSurveyButton_Click(object sender, EventArgs e)
         {
             if (!ValidateFields())
             {
-                lblSurveyFormWarning.Text = "Yetersiz bilgi girdiniz. Lütfen zorunlu olan bütün alanları giriniz.";
-                lblSurveyFormWarning.CssClass = "yellow";
+                lblSurveyFormWarning.Text = Constants.SURVEY__INSUFFICIENT_VALUE_STRING;
+                lblSurveyFormWarning.CssClass = Constants.CSS_CLASS__WARNING;
                 lblSurveyFormWarning.Visible = true;
             }
 
@@ -264,11 +264,11 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
             SPSurvey updatingSurvey = FillSPSurvey();
             SharepointHelper.CreateSurvey(updatingSurvey);
             RestartSurveyList();
-            lblSurveyListWarning.Text = "Kayıt başarılı";
-            lblSurveyListWarning.CssClass = "green";
+            lblSurveyListWarning.Text = Constants.SAVE_SUCCESSFUL_MESSAGE;
+            lblSurveyListWarning.CssClass = Constants.CSS_CLASS__SUCCESS;
             lblSurveyListWarning.Visible = true;
             BindSurveysGridView();
-            surveyMultiView.ActiveViewIndex = 0;
+            surveyMultiView.ActiveViewIndex = Constants.MULTI_VIEW__FIRST_VIEW_INDEX;
         }
 
         private void CreateSurvey()
@@ -278,11 +278,11 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
             newSurvey = FillSPSurvey();
             SharepointHelper.EditSurvey(surveyId, newSurvey);
             RestartSurveyList();
-            lblSurveyListWarning.Text = "Kayıt başarılı";
-            lblSurveyListWarning.CssClass = "green";
+            lblSurveyListWarning.Text = Constants.SAVE_SUCCESSFUL_MESSAGE;
+            lblSurveyListWarning.CssClass = Constants.CSS_CLASS__SUCCESS;
             lblSurveyListWarning.Visible = true;
             BindSurveysGridView();
-            surveyMultiView.ActiveViewIndex = 0;
+            surveyMultiView.ActiveViewIndex = Constants.MULTI_VIEW__FIRST_VIEW_INDEX;
         }
 
         private SPSurvey FillSPSurvey()
@@ -320,21 +320,21 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
                     {
                         if (chkDirector.Checked)
                         {
-                            SPUser directorGroup = web.EnsureUser("Directors");
+                            SPUser directorGroup = web.EnsureUser(Constants.ACTIVE_DIRECTORY_GROUP_NAME__DIRECTOR);
                             permissionsList.Add(directorGroup);
                         }
                         if (chkInstructor.Checked)
                         {
-                            SPUser instructorGroup = web.EnsureUser("Instructors");
+                            SPUser instructorGroup = web.EnsureUser(Constants.ACTIVE_DIRECTORY_GROUP_NAME__INSTRUCTOR);
                             permissionsList.Add(instructorGroup);
                         }
                         if (chkStudent.Checked)
                         {
-                            SPUser studentGroup = web.EnsureUser("Students");
+                            SPUser studentGroup = web.EnsureUser(Constants.ACTIVE_DIRECTORY_GROUP_NAME__STUDENT);
                             permissionsList.Add(studentGroup);
                         }
 
-                        directorPrincipal = web.EnsureUser("Directors");
+                        directorPrincipal = web.EnsureUser(Constants.ACTIVE_DIRECTORY_GROUP_NAME__DIRECTOR);
                     }
                 }
             });
@@ -355,11 +355,11 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
         {
             try
             {
-                if (e.CommandName == "editSurveyQuestion")
+                if (e.CommandName == Constants.ROW_COMMAND_VALUE__EDIT_SURVEY_QUESTION)
                 {
                     EditQuestion(e);
                 }
-                else if (e.CommandName == "deleteSurveyQuestion")
+                else if (e.CommandName == Constants.ROW_COMMAND_VALUE__DELETE_SURVEY_QUESTION)
                 {
                     DeleteQuestion(e);
                 }
@@ -378,15 +378,15 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
             {
                 SharepointHelper.DeleteSurveyQuestion(surveyId, questionId);
 
-                lblSurveyFormWarning.Text = "Kayıt Silindi.";
-                lblSurveyFormWarning.CssClass = "green";
+                lblSurveyFormWarning.Text = Constants.MESSAGE__FEEDBACK_DELETE;
+                lblSurveyFormWarning.CssClass = Constants.CSS_CLASS__SUCCESS;
                 lblSurveyFormWarning.Visible = true;
 
             }
             catch (Exception)
             {
-                lblSurveyFormWarning.Text = "İşleminiz Yapılamadı.";
-                lblSurveyFormWarning.CssClass = "red";
+                lblSurveyFormWarning.Text = Constants.MESSAGE__FEEDBACK_FAIL;
+                lblSurveyFormWarning.CssClass = Constants.CSS_CLASS__ERROR;
                 lblSurveyFormWarning.Visible = true;
             }
             selectedSurvey = SharepointHelper.GetSurvey(surveyId, true);
@@ -426,8 +426,8 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
         {
             if (!ValidateSurveyQuestionFields())
             {
-                lblSurveyQuestionWarning.Text = "Yetersiz bilgi girdiniz. Lütfen zorunlu olan bütün alanları giriniz.";
-                lblSurveyQuestionWarning.CssClass = "yellow";
+                lblSurveyQuestionWarning.Text = Constants.SURVEY__INSUFFICIENT_VALUE_STRING;
+                lblSurveyQuestionWarning.CssClass = Constants.CSS_CLASS__WARNING;
                 lblSurveyQuestionWarning.Visible = true;
             }
 
@@ -463,8 +463,8 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
             SPQuestion newQuestion = GetQuestion();
             newQuestion.id = new Guid(hdnSurveyQuestion.Value);
             SharepointHelper.EditSurveyQuestion(surveyId, newQuestion);
-            lblSurveyFormWarning.Text = "Kayıt başarılı";
-            lblSurveyFormWarning.CssClass = "green";
+            lblSurveyFormWarning.Text = Constants.SAVE_SUCCESSFUL_MESSAGE;
+            lblSurveyFormWarning.CssClass = Constants.CSS_CLASS__SUCCESS;
             lblSurveyFormWarning.Visible = true;
             selectedSurvey = SharepointHelper.GetSurvey(surveyId, true);
             BindSurveyQuestionsGridView();
@@ -477,8 +477,8 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
             SPQuestion newQuestion = GetQuestion();
             Guid surveyId = new Guid(hdnSurveyForm.Value);
             SharepointHelper.AddSurveyQuestion(surveyId, newQuestion);
-            lblSurveyFormWarning.Text = "Kayıt başarılı";
-            lblSurveyFormWarning.CssClass = "green";
+            lblSurveyFormWarning.Text = Constants.SAVE_SUCCESSFUL_MESSAGE;
+            lblSurveyFormWarning.CssClass = Constants.CSS_CLASS__SUCCESS;
             lblSurveyFormWarning.Visible = true;
             selectedSurvey = SharepointHelper.GetSurvey(surveyId, true);
             BindSurveyQuestionsGridView();
