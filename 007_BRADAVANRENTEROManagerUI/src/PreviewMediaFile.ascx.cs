@@ -65,7 +65,7 @@ namespace BRADAVAN.RENTERO.Manager.UI
                 }
                 else
                 {
-                    return "Medya Kutuphanesi";
+                    return Constants.OFFERED_COURSE__MEDIA_LIBRARY_NAME;
                 }
             }
             set
@@ -120,10 +120,10 @@ namespace BRADAVAN.RENTERO.Manager.UI
 
         protected void Page_Load(object sender, EventArgs e)
         {
-            DataTable dt = MediaManager.getDataTable("Medya Kutuphanesi");
+            DataTable dt = MediaManager.getDataTable(Constants.OFFERED_COURSE__MEDIA_LIBRARY_NAME);
             mediaGridView.DataSource = dt;
             mediaGridView.DataBind();
-            this.MediaLibrary = "Medya Kutuphanesi";
+            this.MediaLibrary = Constants.OFFERED_COURSE__MEDIA_LIBRARY_NAME;
         }
 
 

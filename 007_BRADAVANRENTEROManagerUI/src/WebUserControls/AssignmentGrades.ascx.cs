@@ -69,7 +69,7 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
             if (gvGrades.DataSource != null){
                 for (int i = 1; i < row.Cells.Count; i++){
                     if (i == 1){
-                        row.Cells[i].Text = "Adı Soyadı";
+                        row.Cells[i].Text = Constants.TEXT_NAME_LASTNAME;
                     }else if (i > 1){
                         if (Int32.TryParse(row.Cells[i].Text,out temp)){
                             row.Cells[i].Text = SLKAssignmentHelper.GetAssignmentTitleById(temp);

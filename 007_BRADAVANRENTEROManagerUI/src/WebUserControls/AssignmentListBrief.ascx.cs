@@ -108,9 +108,9 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
                     string warning = string.Empty;
                     warning = string.Format("{0} {1}",
                                             DueDate.ToShortDateString(),
-                                            " e kadar ödev bulunmamaktadır.");
+                                            Constants.STUDENT_ASSIGNMENT__NO_ASSIGNMENT_TEXT);
                     lblAssignmentWarning.Text = warning;
-                    lblAssignmentWarning.CssClass = "yellow";
+                    lblAssignmentWarning.CssClass = Constants.CSS_CLASS__WARNING;
                     lblAssignmentWarning.Visible = true;
                 }
             }
@@ -146,7 +146,7 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
             }
             else
             {
-                courseLink = "Ödevin verildiği web bulunmamaktadır";
+                courseLink = Constants.STUDENT_PAGE___WEB_DOES_NOT_EXIST;
             }
 
             return courseLink;

@@ -91,7 +91,7 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
 
                 BindAssignmentListData();
 
-                assignmentMultiView.ActiveViewIndex = 0;
+                assignmentMultiView.ActiveViewIndex = Constants.MULTI_VIEW__FIRST_VIEW_INDEX;
             }
         }
 
@@ -129,8 +129,8 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
 
             if (DataManager.HasData(dsAssignment) == false)
             {
-                assignmentListWarningLabel.Text = "Sınıf için kayıtlı ödev bulunmamaktadır.";
-                assignmentListWarningLabel.CssClass = "yellow";
+                assignmentListWarningLabel.Text = Constants.OFFERED_COURSE_ASSIGNMENT__NO_ASSIGNMENT_TEXT;
+                assignmentListWarningLabel.CssClass = Constants.CSS_CLASS__WARNING;
                 assignmentListWarningLabel.Visible = true;
             }
         }
@@ -193,7 +193,7 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
         {
             assignmentListWarningLabel.Visible = false;
 
-            if (e.CommandName == "selectAssignment")
+            if (e.CommandName == Constants.ROW_COMMAND_VALUE__SELECT_ASSIGNMENT)
             {
                 int intAssignmentItemId = Convert.ToInt32(e.CommandArgument);
                 assignmentListHiddenField.Value = intAssignmentItemId.ToString();
@@ -213,11 +213,11 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
         }
         protected void previousStepAssignmentStatusInstructorGridViewButton_Click(object sender, EventArgs e)
         {
-            assignmentMultiView.ActiveViewIndex = 0;
+            assignmentMultiView.ActiveViewIndex = Constants.MULTI_VIEW__FIRST_VIEW_INDEX;
         }
         protected void previousStepAssignmentStatusStudentGridViewButton_Click(object sender, EventArgs e)
         {
-            assignmentMultiView.ActiveViewIndex = 0;
+            assignmentMultiView.ActiveViewIndex = Constants.MULTI_VIEW__FIRST_VIEW_INDEX;
         }
 
         private void GetExcel()

@@ -59,17 +59,17 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
 
         public string AnnouncementPageUrl
         {
-            get { return SharepointHelper.CurrentWeb.Url + "/Sayfalar/GenelDuyurular.aspx"; }
+            get { return SharepointHelper.CurrentWeb.Url + Constants.MENU_LINK__ANNOUNCEMENT; }
         }
 
         public string MultimediaPageUrl
         {
-            get { return SharepointHelper.CurrentWeb.Url + "/Sayfalar/MultiMedya.aspx"; }
+            get { return SharepointHelper.CurrentWeb.Url + Constants.MENU_LINK__MULTIMEDIA; }
         }
 
         public string MyNotesPageUrl
         {
-            get { return SharepointHelper.CurrentWeb.Url + "/Sayfalar/Notlar.aspx"; }
+            get { return SharepointHelper.CurrentWeb.Url + Constants.MENU_LINK__NOTES; }
         }
 
         public string PersonalSiteUrl
@@ -80,7 +80,7 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
 
                 if (string.IsNullOrEmpty(url))
                 {
-                    url = "/Sayfalar/SiteOlustur.aspx";
+                    url = Constants.MENU_LINK__CREATE_SITE;
                 }
 
                 return url;
@@ -89,17 +89,17 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
 
         public string OfferedCourseCalendarPageUrl
         {
-            get { return SharepointHelper.CurrentWeb.Url + "/Sayfalar/DersTakvimi.aspx"; }
+            get { return SharepointHelper.CurrentWeb.Url + Constants.MENU_LINK__OFFERED_COURSE_CALENDAR; }
         }
 
         public string AcademicCalendarPageUrl
         {
-            get { return SharepointHelper.CurrentWeb.Url + "/Sayfalar/AkademikTakvim.aspx"; }
+            get { return SharepointHelper.CurrentWeb.Url + Constants.MENU_LINK__ACADEMIC_CALENDAR; }
         }
 
         public string WhatIsRENTEROPageUrl
         {
-            get { return "/Sayfalar/RenteroNedir.aspx"; }
+            get { return Constants.MENU_LINK__WHAT_IS_RENTERO_URL; }
         }
 
         public string MainPageUrl
@@ -116,7 +116,7 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
         {
             get
             {
-                return SharepointHelper.CurrentWeb.Url + "/Ders%20Wikisi/";
+                return SharepointHelper.CurrentWeb.Url + Constants.MENU_LINK__COURSE_WIKI;
             }
         }
 
@@ -124,7 +124,7 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
         {
             get
             {
-                return SharepointHelper.CurrentWeb.Url + "/Sayfalar/Odevler.aspx";
+                return SharepointHelper.CurrentWeb.Url + Constants.MENU_LINK__ASSIGNMENTS;
             }
         }
 
@@ -132,7 +132,7 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
         {
             get
             {
-                return SharepointHelper.CurrentWeb.Url + "/Sayfalar/CanliDersUyari.aspx";
+                return SharepointHelper.CurrentWeb.Url + Constants.MENU_LINK__LIVE_CLASS_WARNING;
             }
         }
 

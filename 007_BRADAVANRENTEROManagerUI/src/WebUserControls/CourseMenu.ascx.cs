@@ -31,32 +31,32 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
 
         public string CoursePageUrl
         {
-            get { return SharepointHelper.CurrentWeb.Url + @"/Sayfalar/DersBilgisi.aspx"; }
+            get { return SharepointHelper.CurrentWeb.Url + Constants.MENU_LINK__OFFERED_COURSE_INFORMATION; }
         }
 
         public string AnnouncementPageUrl
         {
-            get { return SharepointHelper.CurrentWeb.Url + @"/Sayfalar/GenelDuyurular.aspx"; }
+            get { return SharepointHelper.CurrentWeb.Url + Constants.MENU_LINK__ANNOUNCEMENT; }
         }
 
         public string MultimediaPageUrl
         {
-            get { return SharepointHelper.CurrentWeb.Url + @"/Sayfalar/MultiMedya.aspx"; }
+            get { return SharepointHelper.CurrentWeb.Url + Constants.MENU_LINK__MULTIMEDIA; }
         }
 
         public string MyNotesPageUrl
         {
-            get { return SharepointHelper.CurrentWeb.Url + @"/Sayfalar/Notlar.aspx"; }
+            get { return SharepointHelper.CurrentWeb.Url + Constants.MENU_LINK__NOTES; }
         }
 
         public string AcademicCalendarPageUrl
         {
-            get { return SharepointHelper.CurrentWeb.Url + @"/Sayfalar/DersTakvimi.aspx"; }
+            get { return SharepointHelper.CurrentWeb.Url + Constants.MENU_LINK__OFFERED_COURSE_CALENDAR; }
         }
 
         public string WhatIsRENTEROPageUrl
         {
-            get { return @"/Sayfalar/RenteroNedir.aspx"; }
+            get { return Constants.MENU_LINK__WHAT_IS_RENTERO_URL; }
         }
 
         public string MainPageUrl
@@ -66,37 +66,37 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
 
         public string WikiPageUrl
         {
-            get { return SharepointHelper.CurrentWeb.Url + @"/Ders%20Wikisi/"; }
+            get { return SharepointHelper.CurrentWeb.Url + Constants.MENU_LINK__COURSE_WIKI; }
         }
 
         public string MyAssignmentsPageUrl
         {
-            get { return SharepointHelper.CurrentWeb.Url + @"/Sayfalar/Odevler.aspx"; }
+            get { return SharepointHelper.CurrentWeb.Url + Constants.MENU_LINK__ASSIGNMENTS; }
         }
 
         public string SharedDocumentsPageUrl
         {
-            get { return SharepointHelper.CurrentWeb.Url + @"/Sayfalar/PaylasilanBelgeler.aspx"; }
+            get { return SharepointHelper.CurrentWeb.Url + Constants.MENU_LINK__SHARED_DOCUMENTS; }
         }
 
         public string LiveClassManagementPageUrl
         {
-            get { return SharepointHelper.CurrentWeb.Url + @"/Sayfalar/CanliDersYonetimi.aspx"; }
+            get { return SharepointHelper.CurrentWeb.Url + Constants.MENU_LINK__LIVE_COURSE_MANAGEMENT; }
         }
 
         public string DiscussionBoardPageUrl
         {
-            get { return SharepointHelper.CurrentWeb.Url + @"/Lists/Ders%20Forumu/"; }
+            get { return SharepointHelper.CurrentWeb.Url + Constants.MENU_LINK__DISCUSSION_BOARD; }
         }
 
         public string CourseMaterials
         {
-            get { return SharepointHelper.CurrentWeb.Url + @"/Sayfalar/Materyaller.aspx"; }
+            get { return SharepointHelper.CurrentWeb.Url + Constants.MENU_LINK__COURSE_MATERIALS; }
         }
 
         public string LiveClassWarningPageUrl
         {
-            get { return SharepointHelper.CurrentWeb.Url + @"/Sayfalar/CanliDersUyari.aspx"; }
+            get { return SharepointHelper.CurrentWeb.Url + Constants.MENU_LINK__LIVE_CLASS_WARNING; }
         }
 
         #endregion

@@ -19,7 +19,7 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
             {
                 FillFormats();
             }
-            btnExport.Text = "Seçili formatta kaydet";
+            btnExport.Text = Constants.BUTTON_TEXT_EXPORT;
             
         }
         public DataSet DataSource

@@ -79,7 +79,7 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
                 //if site url empty, return default url
                 if (string.IsNullOrEmpty(siteUrl))
                 {
-                    siteUrl = "/Sayfalar/SiteOlustur.aspx"; 
+                    siteUrl = Constants.MENU_LINK__CREATE_SITE; 
                 }
 
                 return siteUrl;

@@ -14,7 +14,7 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
             {
                 SetConstants();
                 BindOfferedCourses();
-                this.mvInstructorAssignments.ActiveViewIndex = 0;
+                this.mvInstructorAssignments.ActiveViewIndex = Constants.MULTI_VIEW__FIRST_VIEW_INDEX;
             }
             else if (this.hdnOfferedCourseGuid.Value != string.Empty)
                 this.AssignmentGrades1.WebGuid = new Guid(this.hdnOfferedCourseGuid.Value);
@@ -22,8 +22,8 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
 
         private void SetConstants()
         {
-            this.lblInstructorOfferedCourses.Text = "Bir sınıf seçerek, o sınıfın notlarını görebilirsiniz.";
-            this.lblInstructorOfferedCourses.CssClass = "yellow";
+            this.lblInstructorOfferedCourses.Text = Constants.INSTRUCTOR_ASSIGNMENT__SELECT_OFFERED_COURSE_TEXT;
+            this.lblInstructorOfferedCourses.CssClass = Constants.CSS_CLASS__WARNING;
             this.lblInstructorOfferedCourses.Visible = true;
         }
 
@@ -49,7 +49,7 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
 
         protected void gvInstructorAssignments_RowCommand(object sender, GridViewCommandEventArgs e)
         {
-            if (e.CommandName == "selectOfferedCourse")
+            if (e.CommandName == Constants.ROW_COMMAND_VALUE__SELECT_OFFERED_COURSE)
             {
                 Guid offeredCourseGuid = new Guid(e.CommandArgument.ToString());
                 this.hdnOfferedCourseGuid.Value = e.CommandArgument.ToString();
@@ -78,7 +78,7 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
         {
             RestartFields();
             BindOfferedCourses();
-            this.mvInstructorAssignments.ActiveViewIndex = 0;
+            this.mvInstructorAssignments.ActiveViewIndex = Constants.MULTI_VIEW__FIRST_VIEW_INDEX;
         }
 
         private void RestartFields()

@@ -20,7 +20,7 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
 
                 if (string.IsNullOrEmpty(url))
                 {
-                    url = "/Sayfalar/SiteOlustur.aspx";
+                    url = Constants.MENU_LINK__CREATE_SITE;
                 }
 
                 return url;

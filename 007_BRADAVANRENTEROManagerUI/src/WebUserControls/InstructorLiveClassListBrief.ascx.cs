@@ -61,7 +61,7 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
                     strInput = this.Request.Path;
                     iIndex = strInput.LastIndexOf('/');
                     string strParts = strInput.Substring(iIndex + 1);
-                    if (strParts == "default.aspx")
+                    if (strParts == Constants.MENU_LINK__DEFAULT_PAGE)
                         return true;
                     return false;
                 }
@@ -87,7 +87,7 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
         {
             if (DueDate == DateTime.MinValue)
             {
-                DueDate = DateTime.Now.AddDays(180);
+                DueDate = DateTime.Now.AddDays(Constants.LIVECALENDAR___NEXT_LIVE_CLASS_DAY_LIMIT);
             }
         }
 
@@ -143,10 +143,10 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
             if (LiveClassItemList.Count == 0)
             {
                 string message = string.Empty;
-                message = string.Format("{0} {1}", DueDate.ToShortDateString(), " e kadar canlı ders bulunmamaktadır.");
+                message = string.Format("{0} {1}", DueDate.ToShortDateString(), Constants.LIVE_CLASS__NO_LIVE_CLASS_TILL_FOUND);
 
                 lblInstructorLiveClassWarning.Text = message;
-                lblInstructorLiveClassWarning.CssClass = "yellow";
+                lblInstructorLiveClassWarning.CssClass = Constants.CSS_CLASS__WARNING;
                 lblInstructorLiveClassWarning.Visible = true;
             }
         }
@@ -159,7 +159,7 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
             DateTime dt = new DateTime();
             DueDate = dt;
             dt = DateTime.Now;
-            DueDate=dt.AddDays(7);
+            DueDate=dt.AddDays(Constants.INSTRUCTOR_PAGE__DUE_DAY_LIMIT);
         }
     }
 }

@@ -25,7 +25,7 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
             {
                 RestartLiveClassForm();
                 BindLiveClassData();
-                liveClassManagementMultiView.ActiveViewIndex = 0;
+                liveClassManagementMultiView.ActiveViewIndex = Constants.MULTI_VIEW__FIRST_VIEW_INDEX;
             }
         }
         private void BindLiveClassData()
@@ -37,8 +37,8 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
             hasData = DataManager.HasData(dt);
             if(!hasData)
             {
-                liveClassListWarningLabel.Text = "Bu ders için canlı ders bulunmamaktadır.";
-                liveClassListWarningLabel.CssClass = "yellow";
+                liveClassListWarningLabel.Text = Constants.COURSE_LIVE_CLASS__NO_LIVE_CLASS_FOUND;
+                liveClassListWarningLabel.CssClass = Constants.CSS_CLASS__WARNING;
                 liveClassListWarningLabel.Visible = true;
             }
             liveClassGridView.DataSource = dt;
@@ -52,7 +52,7 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
             bitisSaatDdl.Items.Clear();
             bitisDakikaDdl.Items.Clear();
             int minutesCount = 0;
-            for (int i = 0; i < 24; i++)
+            for (int i = 0; i < Constants.CALENDAR_TIME__MAX_HOUR; i++)
             {
                 baslangicSaatDdl.Items.Add(i.ToString("00"));
                 bitisSaatDdl.Items.Add(i.ToString("00"));
@@ -60,7 +60,7 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
             minutesCount = 12;
             for (int i = 0; i < minutesCount; i++)
             {
-                int minuteValue = i*5;
+                int minuteValue = i*Constants.CALENDAR_TIME__MINUTE_INTERVAL;
                 baslangicDakikaDdl.Items.Add(minuteValue.ToString("00"));
                 bitisDakikaDdl.Items.Add(minuteValue.ToString("00"));
             }
@@ -78,7 +78,7 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
             baglantiTextBox.Text = String.Empty;
             duyuruCheckBox.Checked = false;
             liveClassListHiddenField.Value = String.Empty;
-            liveClassGridView.SelectedIndex = -1;
+            liveClassGridView.SelectedIndex = Constants.GRID_VIEW__UNSELECT_INDEX;
             liveClassListWarningLabel.Text = String.Empty;
             liveClassListWarningLabel.Visible = false;
         }
@@ -94,11 +94,11 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
             try
             {
 
-                if (e.CommandName == "editLiveClass")
+                if (e.CommandName == Constants.ROW_COMMAND_VALUE__EDIT_LIVE_CLASS)
                 {
                     UpdateLiveClass(e);
                 }
-                else if (e.CommandName == "deleteLiveClass")
+                else if (e.CommandName == Constants.ROW_COMMAND_VALUE__DELETE_LIVE_CLASS)
                 {
                     DeleteLiveClass(e);
                 }
@@ -119,9 +119,9 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
             RestartLiveClassForm();
             BindLiveClassData();
             liveClassListWarningLabel.Visible = true;
-            liveClassListWarningLabel.CssClass="green";
-            liveClassListWarningLabel.Text = "Kayıt Silindi.";
-            liveClassManagementMultiView.ActiveViewIndex = 0;
+            liveClassListWarningLabel.CssClass=Constants.CSS_CLASS__SUCCESS;
+            liveClassListWarningLabel.Text = Constants.MESSAGE__FEEDBACK_DELETE;
+            liveClassManagementMultiView.ActiveViewIndex = Constants.MULTI_VIEW__FIRST_VIEW_INDEX;
            
         }
         private void UpdateLiveClass(GridViewCommandEventArgs e)
@@ -133,28 +133,28 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
             BindDropDownDatas();
             itemId = Convert.ToInt32(e.CommandArgument);
             liveClassItem = SharepointHelper.GetLiveClassItemById(siteWeb,itemId);
-            baslikTextBox.Text = liveClassItem["Title"].ToString();
-            if (liveClassItem["Description"] != null)
+            baslikTextBox.Text = liveClassItem[Constants.LIVECALENDAR___TITLE].ToString();
+            if (liveClassItem[Constants.LIVECALENDAR___DESCRIPTION] != null)
             {
-                aciklamaTextBox.Text = liveClassItem["Description"].ToString();
+                aciklamaTextBox.Text = liveClassItem[Constants.LIVECALENDAR___DESCRIPTION].ToString();
             }
-            if (liveClassItem["CanliDersBaglantisi"] != null)
+            if (liveClassItem[Constants.LIVECALENDAR___LIVE_CLASS_LINK] != null)
             {
-                baglantiTextBox.Text = liveClassItem["CanliDersBaglantisi"].ToString();
+                baglantiTextBox.Text = liveClassItem[Constants.LIVECALENDAR___LIVE_CLASS_LINK].ToString();
             }
-            if (liveClassItem["EventDate"] != null)
+            if (liveClassItem[Constants.LIVECALENDAR___EVENT_DATE] != null)
             {
-                DateTime eventDate = Convert.ToDateTime(liveClassItem["EventDate"].ToString());
+                DateTime eventDate = Convert.ToDateTime(liveClassItem[Constants.LIVECALENDAR___EVENT_DATE].ToString());
                 baslangicTextBox.Text = eventDate.ToShortDateString();
                 baslangicSaatDdl.SelectedValue = eventDate.Hour.ToString("00");
-                baslangicDakikaDdl.SelectedValue = (eventDate.Minute / 5 * 5).ToString("00");
+                baslangicDakikaDdl.SelectedValue = (eventDate.Minute / Constants.CALENDAR_TIME__MINUTE_INTERVAL * Constants.CALENDAR_TIME__MINUTE_INTERVAL).ToString("00");
             }
-            if (liveClassItem["EndDate"] != null)
+            if (liveClassItem[Constants.LIVECALENDAR___END_DATE] != null)
             {
-                DateTime endDate = Convert.ToDateTime(liveClassItem["EndDate"].ToString());
+                DateTime endDate = Convert.ToDateTime(liveClassItem[Constants.LIVECALENDAR___END_DATE].ToString());
                 bitisTextBox.Text = endDate.ToShortDateString();
                 bitisSaatDdl.SelectedValue = endDate.Hour.ToString("00");
-                bitisDakikaDdl.SelectedValue = (endDate.Minute / 5 * 5).ToString("00");
+                bitisDakikaDdl.SelectedValue = (endDate.Minute / Constants.CALENDAR_TIME__MINUTE_INTERVAL * Constants.CALENDAR_TIME__MINUTE_INTERVAL).ToString("00");
             }
             liveClassListHiddenField.Value = itemId.ToString();
             liveClassManagementMultiView.ActiveViewIndex = 1;
@@ -168,7 +168,7 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
         protected void cancelLiveClassFormButton_Click(object sender, EventArgs e)
         {
             RestartLiveClassForm();
-            liveClassManagementMultiView.ActiveViewIndex = 0;
+            liveClassManagementMultiView.ActiveViewIndex = Constants.MULTI_VIEW__FIRST_VIEW_INDEX;
         }
         protected void saveLiveClassButton_Click(object sender, EventArgs e)
         {
@@ -191,9 +191,9 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
             RestartLiveClassForm();
             BindLiveClassData();
             liveClassListWarningLabel.Visible = true;
-            liveClassListWarningLabel.CssClass="green";
+            liveClassListWarningLabel.CssClass=Constants.CSS_CLASS__SUCCESS;
             liveClassListWarningLabel.Text = returnMessage;
-            liveClassManagementMultiView.ActiveViewIndex = 0;
+            liveClassManagementMultiView.ActiveViewIndex = Constants.MULTI_VIEW__FIRST_VIEW_INDEX;
         }
 
         private string EditLiveClass()
@@ -204,7 +204,7 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
             LiveClassCalendarItem calendarItem = ConstructLiveClassCalendarItemFromForms();
             calendarItem.id = Convert.ToInt32(liveClassListHiddenField.Value);
             SharepointHelper.EditItemFromLiveClassCalendar(siteWeb, calendarItem);
-            editStatus = "Kayıt başarılı";
+            editStatus = Constants.SAVE_SUCCESSFUL_MESSAGE;
             return editStatus;
         }
         private string SaveLiveClass()
@@ -213,7 +213,7 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
             SPWeb siteWeb = SharepointHelper.CurrentWeb;
             LiveClassCalendarItem calendarItem = ConstructLiveClassCalendarItemFromForms();
             SharepointHelper.AddItemToLiveClassCalendar(siteWeb, calendarItem);
-            saveStatus = "Kayıt başarılı";
+            saveStatus = Constants.SAVE_SUCCESSFUL_MESSAGE;
             return saveStatus;
         }
         private LiveClassCalendarItem ConstructLiveClassCalendarItemFromForms()

@@ -26,7 +26,7 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
             {
 
                 SetFirstPage();
-                mvLiveClassWarning.ActiveViewIndex = 0;
+                mvLiveClassWarning.ActiveViewIndex = Constants.MULTI_VIEW__FIRST_VIEW_INDEX;
             }
         }
 
@@ -49,7 +49,7 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
                 compare = Request.Path;
                 i = compare.LastIndexOf('/');
                 string pageName = compare.Substring(i + 1);
-                if (pageName == "CanliDersUyari.aspx")
+                if (pageName == Constants.MENU_LINK__LIVE_CLASS_WARNING_PAGE)
                 {
                     isInLiveClassListPage = true;
                 }
@@ -68,7 +68,7 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
         {
             DateTime endDate;
             SPWeb web = SharepointHelper.CurrentWeb;
-            endDate = DateTime.Now.AddDays(180);
+            endDate = DateTime.Now.AddDays(Constants.LIVECALENDAR___NEXT_LIVE_CLASS_DAY_LIMIT);
 
             calendarItems = SharepointHelper.GetNextLiveClasses(web, endDate);
         }
@@ -87,8 +87,8 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
 
                 if (!hasData)
                 {
-                    lblLiveClassRequestListWarning.Text = "Bu ders için canlı ders talebiniz bulunmamaktadır.";
-                    lblLiveClassRequestListWarning.CssClass = "yellow";
+                    lblLiveClassRequestListWarning.Text = Constants.COURSE_LIVE_CLASS__NO_LIVE_CLASS_REQUEST_FOUND;
+                    lblLiveClassRequestListWarning.CssClass = Constants.CSS_CLASS__WARNING;
                     lblLiveClassRequestListWarning.Visible = true;
                 }
                 gvLiveClassRequest.DataSource = dtLiveClassRequests;
@@ -103,10 +103,10 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
                 if (calendarItems.Count == 0)
                 {
                     string message = string.Empty;
-                    message = 180.ToString() + " gün içinde canlı ders bulunmamaktadır.";
+                    message = Constants.LIVECALENDAR___NEXT_LIVE_CLASS_DAY_LIMIT.ToString() + Constants.LIVE_CLASS__NO_LIVE_CLASS_FOUND;
 
                     lblLiveClassListWarning.Text = message;
-                    lblLiveClassListWarning.CssClass = "yellow";
+                    lblLiveClassListWarning.CssClass = Constants.CSS_CLASS__WARNING;
                     lblLiveClassListWarning.Visible = true;
                 }
             }
@@ -142,7 +142,7 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
             ddlDueMinute.Items.Clear();
 
             int totalMin = 0;
-            for (int i = 0; i < 24; i++)
+            for (int i = 0; i < Constants.CALENDAR_TIME__MAX_HOUR; i++)
             {
                 ddlStartHour.Items.Add(i.ToString("00"));
                 ddlDueHour.Items.Add(i.ToString("00"));
@@ -150,7 +150,7 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
             totalMin = 12;
             for (int i = 0; i < totalMin; i++)
             {
-                int min = i * 5;
+                int min = i * Constants.CALENDAR_TIME__MINUTE_INTERVAL;
                 ddlStartMinute.Items.Add(min.ToString("00"));
                 ddlDueMinute.Items.Add(min.ToString("00"));
             }
@@ -179,15 +179,15 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
         protected void btnCancelLiveClassForm_Click(object sender, EventArgs e)
         {
             SetFirstPage();
-            mvLiveClassWarning.ActiveViewIndex = 0;
+            mvLiveClassWarning.ActiveViewIndex = Constants.MULTI_VIEW__FIRST_VIEW_INDEX;
         }
 
         protected void btnSaveLiveClass_Click(object sender, EventArgs e)
         {
             if (!ValidateFields())
             {
-                lblLiveClassRequestFormWarning.Text = "Yetersiz bilgi girdiniz. Lütfen zorunlu olan bütün alanları giriniz.";
-                lblLiveClassRequestFormWarning.CssClass = "yellow";
+                lblLiveClassRequestFormWarning.Text = Constants.LIVECALENDAR___INSUFFICIENT_VALUE_STRING;
+                lblLiveClassRequestFormWarning.CssClass = Constants.CSS_CLASS__WARNING;
                 lblLiveClassRequestFormWarning.Visible = true;
             }
             else
@@ -198,7 +198,7 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
                 {
                     calendarItem= ConstructCalendarItem();
                     SharepointHelper.AddRequestItemToLiveClassCalendar(SharepointHelper.CurrentWeb, calendarItem);
-                    message = "Kayıt Kaydedildi.";
+                    message = Constants.MESSAGE__FEEDBACK_SAVE;
                 }
                 else
                 {
@@ -206,13 +206,13 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
                     calendarItem.id = Convert.ToInt32(hdnLiveClassRequest.Value);
                     SharepointHelper.EditItemFromLiveClassCalendar(SharepointHelper.CurrentWeb, calendarItem);
 
-                    message = "Kayıt başarılı";
+                    message = Constants.SAVE_SUCCESSFUL_MESSAGE;
                 }
                 lblLiveClassRequestListWarning.Text = message;
-                lblLiveClassRequestListWarning.CssClass = "green";
+                lblLiveClassRequestListWarning.CssClass = Constants.CSS_CLASS__SUCCESS;
                 lblLiveClassRequestListWarning.Visible = true;
                 SetFirstPage();
-                mvLiveClassWarning.ActiveViewIndex = 0;
+                mvLiveClassWarning.ActiveViewIndex = Constants.MULTI_VIEW__FIRST_VIEW_INDEX;
             }
         }
 
@@ -261,7 +261,7 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
         protected void gvLiveClassRequest_RowCommand(object sender, GridViewCommandEventArgs e)
         {
             SPWeb web = SharepointHelper.CurrentWeb;
-            if (e.CommandName == "editLiveClassRequest")
+            if (e.CommandName == Constants.ROW_COMMAND_VALUE__EDIT_LIVE_CLASS_REQUEST)
             {
                 RestartLiveClassForm();
                 BindDropDownDatas();
@@ -270,39 +270,39 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
                 FillLiveClassRequestForm(calendarItem, itemId);
                 mvLiveClassWarning.ActiveViewIndex = 1;
             }
-            else if (e.CommandName == "deleteLiveClassRequest")
+            else if (e.CommandName == Constants.ROW_COMMAND_VALUE__DELETE_LIVE_CLASS_REQUEST)
             {
                 int itemId = Convert.ToInt32(e.CommandArgument);
                 SharepointHelper.RemoveItemFromLiveClassCalendar(web, itemId);
                 RestartLiveClassForm();
                 SetFirstPage();
                 lblLiveClassRequestListWarning.Visible = true;
-                lblLiveClassRequestListWarning.CssClass = "green";
-                lblLiveClassRequestListWarning.Text = "Kayıt Silindi.";
-                mvLiveClassWarning.ActiveViewIndex = 0;
+                lblLiveClassRequestListWarning.CssClass = Constants.CSS_CLASS__SUCCESS;
+                lblLiveClassRequestListWarning.Text = Constants.MESSAGE__FEEDBACK_DELETE;
+                mvLiveClassWarning.ActiveViewIndex = Constants.MULTI_VIEW__FIRST_VIEW_INDEX;
             }
         }
 
         private void FillLiveClassRequestForm(SPListItem calendarItem, int listItemId)
         {
-            txtTitle.Text = calendarItem["Title"].ToString();
-            if (calendarItem["Description"] != null)
+            txtTitle.Text = calendarItem[Constants.LIVECALENDAR___TITLE].ToString();
+            if (calendarItem[Constants.LIVECALENDAR___DESCRIPTION] != null)
             {
-                txtDescription.Text = calendarItem["Description"].ToString();
+                txtDescription.Text = calendarItem[Constants.LIVECALENDAR___DESCRIPTION].ToString();
             }
-            if (calendarItem["EventDate"] != null)
+            if (calendarItem[Constants.LIVECALENDAR___EVENT_DATE] != null)
             {
-                DateTime startDate = Convert.ToDateTime(calendarItem["EventDate"].ToString());
+                DateTime startDate = Convert.ToDateTime(calendarItem[Constants.LIVECALENDAR___EVENT_DATE].ToString());
                 txtStart.Text = startDate.ToShortDateString();
                 ddlStartHour.SelectedValue = startDate.Hour.ToString("00");
-                ddlStartMinute.SelectedValue = (startDate.Minute / 5 * 5).ToString("00");
+                ddlStartMinute.SelectedValue = (startDate.Minute / Constants.CALENDAR_TIME__MINUTE_INTERVAL * Constants.CALENDAR_TIME__MINUTE_INTERVAL).ToString("00");
             }
-            if (calendarItem["EndDate"] != null)
+            if (calendarItem[Constants.LIVECALENDAR___DUE_DATE] != null)
             {
-                DateTime dueDate = Convert.ToDateTime(calendarItem["EndDate"].ToString());
+                DateTime dueDate = Convert.ToDateTime(calendarItem[Constants.LIVECALENDAR___DUE_DATE].ToString());
                 txtDue.Text = dueDate.ToShortDateString();
                 ddlDueHour.SelectedValue = dueDate.Hour.ToString("00");
-                ddlDueMinute.SelectedValue = (dueDate.Minute / 5 * 5).ToString("00");
+                ddlDueMinute.SelectedValue = (dueDate.Minute / Constants.CALENDAR_TIME__MINUTE_INTERVAL * Constants.CALENDAR_TIME__MINUTE_INTERVAL).ToString("00");
             }
             hdnLiveClassRequest.Value = listItemId.ToString();
         }

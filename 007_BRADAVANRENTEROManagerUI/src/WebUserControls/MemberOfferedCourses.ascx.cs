@@ -29,12 +29,12 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
             if (offeredCourses.Count > 0)
             {
                 lblMemberOfferedCourses.Visible = true;
-                lblMemberOfferedCourses.Text = "Kayıtlı olduğunuz dersler ile ilgili işlem yapabilmek için bir ders seçiniz..";
+                lblMemberOfferedCourses.Text = Constants.MEMBER_OFFERED_COURSES__SELECT_OFFERED_COURSE_TEXT;
             }
             else
             {
                 lblMemberOfferedCourses.Visible = true;
-                lblMemberOfferedCourses.Text = "Kayıtlı olduğunuz ders bulunmamaktadır";
+                lblMemberOfferedCourses.Text = Constants.MEMBER_OFFERED_COURSES__USER_DOES_NOT_HAVE_ANY_OFFERED_COURSE_TEXT;
             }
 
             FillOfferedCourses(offeredCourses);
@@ -52,12 +52,12 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
             {
                 FillOfferedCourses(offeredCourses);
                 lblMemberOfferedCourses.Visible = true;
-                lblMemberOfferedCourses.Text = "Kayıtlı olduğunuz dersler ile ilgili işlem yapabilmek için bir ders seçiniz..";
+                lblMemberOfferedCourses.Text = Constants.MEMBER_OFFERED_COURSES__SELECT_OFFERED_COURSE_TEXT;
             }
             else
             {
                 lblMemberOfferedCourses.Visible = true;
-                lblMemberOfferedCourses.Text = "Kayıtlı olduğunuz ders bulunmamaktadır";
+                lblMemberOfferedCourses.Text = Constants.MEMBER_OFFERED_COURSES__USER_DOES_NOT_HAVE_ANY_OFFERED_COURSE_TEXT;
             }
         }
 
@@ -68,12 +68,12 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
             {
                 FillOfferedCourses(offeredCourses);
                 lblMemberOfferedCourses.Visible = true;
-                lblMemberOfferedCourses.Text = "Kayıtlı olduğunuz dersler ile ilgili işlem yapabilmek için bir ders seçiniz..";
+                lblMemberOfferedCourses.Text = Constants.MEMBER_OFFERED_COURSES__SELECT_OFFERED_COURSE_TEXT;
             }
             else
             {
                 lblMemberOfferedCourses.Visible = true;
-                lblMemberOfferedCourses.Text = "Kayıtlı olduğunuz ders bulunmamaktadır";
+                lblMemberOfferedCourses.Text = Constants.MEMBER_OFFERED_COURSES__USER_DOES_NOT_HAVE_ANY_OFFERED_COURSE_TEXT;
             }
             if (FromCoursePage)
             {

@@ -18,7 +18,7 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
                 personalSiteUrl = SharepointHelper.GetPersonalSiteUrl();
                 if (string.IsNullOrEmpty(personalSiteUrl))
                 {
-                    personalSiteUrl = "/Sayfalar/SiteOlustur.aspx";
+                    personalSiteUrl = Constants.MENU_LINK__CREATE_SITE;
                 }
                 return personalSiteUrl;
             }

@@ -41,8 +41,8 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
                 
             if (offeredCourseList.Count == 0)
             {
-                lblOfferedCoursesWarning.Text = "Öğrenci olarak bir sınıfa kayıtlı bulunmamaktasınız.";
-                lblOfferedCoursesWarning.CssClass = "yellow";
+                lblOfferedCoursesWarning.Text = Constants.STUDENT_OFFERED_COURSES__NO_COURSE_TEXT;
+                lblOfferedCoursesWarning.CssClass = Constants.CSS_CLASS__WARNING;
                 lblOfferedCoursesWarning.Visible = true; 
             }
 

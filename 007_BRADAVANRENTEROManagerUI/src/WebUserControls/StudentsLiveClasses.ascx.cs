@@ -98,7 +98,7 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
             //Set due date if not set
             if (DueDate == DateTime.MinValue)
             {
-                DueDate = System.DateTime.Now.AddDays(180);
+                DueDate = System.DateTime.Now.AddDays(Constants.LIVECALENDAR___NEXT_LIVE_CLASS_DAY_LIMIT);
             }
         }
 
@@ -162,10 +162,10 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
 
 
                 string message = string.Empty;
-                message = string.Format("{0} {1}", DueDate.ToShortDateString(), " e kadar canlı ders bulunmamaktadır.");
+                message = string.Format("{0} {1}", DueDate.ToShortDateString(), Constants.LIVE_CLASS__NO_LIVE_CLASS_TILL_FOUND);
 
                 lblLiveClassWarning.Text = message;
-                lblLiveClassWarning.CssClass = "yellow";
+                lblLiveClassWarning.CssClass = Constants.CSS_CLASS__WARNING;
                 lblLiveClassWarning.Visible = true;
             }
 
@@ -184,7 +184,7 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
 
             DueDate = temp;
             temp = DateTime.Now;
-            DueDate = temp.AddDays(7);
+            DueDate = temp.AddDays(Constants.STUDENT_PAGE__DUE_DAY_LIMIT);
 
 
         }
