@@ -249,9 +249,9 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
                 {
                     if (!string.IsNullOrEmpty(hdnSurveyForm.Value))
                     {
-                        CreateSurvey();
+                        UpdateSurvey();
                     }
-                    else { UpdateSurvey(); }
+                    else { CreateSurvey(); }
                 }
                 catch (Exception ex)
                 {
@@ -259,10 +259,10 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
                 }
         }
 
-        private void UpdateSurvey()
+        private void CreateSurvey()
         {
-            SPSurvey updatingSurvey = FillSPSurvey();
-            SharepointHelper.CreateSurvey(updatingSurvey);
+            SPSurvey newSurvey = FillSPSurvey();
+            SharepointHelper.CreateSurvey(newSurvey);
             RestartSurveyList();
             lblSurveyListWarning.Text = Constants.SAVE_SUCCESSFUL_MESSAGE;
             lblSurveyListWarning.CssClass = Constants.CSS_CLASS__SUCCESS;
@@ -271,12 +271,11 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
             surveyMultiView.ActiveViewIndex = Constants.MULTI_VIEW__FIRST_VIEW_INDEX;
         }
 
-        private void CreateSurvey()
+        private void UpdateSurvey()
         {
-            Guid surveyId = new Guid(hdnSurveyForm.Value.ToString());
-            SPSurvey newSurvey = new SPSurvey();
-            newSurvey = FillSPSurvey();
-            SharepointHelper.EditSurvey(surveyId, newSurvey);
+            Guid surveyId = new Guid(hdnSurveyForm.Value);
+            SPSurvey updatingSurvey = FillSPSurvey();
+            SharepointHelper.EditSurvey(surveyId, updatingSurvey);
             RestartSurveyList();
             lblSurveyListWarning.Text = Constants.SAVE_SUCCESSFUL_MESSAGE;
             lblSurveyListWarning.CssClass = Constants.CSS_CLASS__SUCCESS;
