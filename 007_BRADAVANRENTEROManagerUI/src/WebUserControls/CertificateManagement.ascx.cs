@@ -272,7 +272,7 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
         {
             bool result = false;
 
-            int updateResult = 0;
+            int saveResult = 0;
             
             if (Certificate.Id > 0)
             {
@@ -280,10 +280,10 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
             }
             else
             {
-                updateResult = Certificate.Save();
+                saveResult = Certificate.Save();
             }
 
-            return result || updateResult > 0;
+            return result || saveResult > 0;
         }
 
         private void ClearFields()

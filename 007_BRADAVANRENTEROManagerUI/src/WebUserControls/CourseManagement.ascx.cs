@@ -54,7 +54,7 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
 
 			if (hdnCourseId.Value != string.Empty)
 			{
-				course.Id = int.Parse(hdnCourseId.Value.ToString());
+				course.Id = int.Parse(hdnCourseId.Value);
 			}
 
 			course.GradeSchemaId = int.Parse(ddlGradeSchema.SelectedValue);

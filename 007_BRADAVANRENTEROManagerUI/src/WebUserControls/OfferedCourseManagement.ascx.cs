@@ -484,15 +484,15 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
         /// </summary>
         private void SaveOfferedCourse()
         {
-            int courseId = Constants.UNSUCCESSFUL_OPERATION_VALUE;
+            int offeredCourseId = Constants.UNSUCCESSFUL_OPERATION_VALUE;
             OfferedCourse offeredCourse;
 
             offeredCourse = this.OfferedCourse;
 
-            courseId = offeredCourse.Save();
+            offeredCourseId = offeredCourse.Save();
 
             //if operation successful
-            if (courseId > 0)
+            if (offeredCourseId > 0)
             {
                 bool isSuccess = false;
 

@@ -308,7 +308,7 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
                 if (!string.IsNullOrEmpty(txtLastname.Text))
                     if (!string.IsNullOrEmpty(txtUsername.Text))
                         if (!string.IsNullOrEmpty(txtEmail.Text))
-                            if (!string.IsNullOrEmpty(hdnOrganizationId.Value.ToString()))
+                            if (!string.IsNullOrEmpty(hdnOrganizationId.Value))
                                 if (chklist.Items[Constants.CHECKBOXLIST_INDEX__DIRECTOR].Selected || chklist.Items[Constants.CHECKBOXLIST_INDEX__INSTRUCTOR].Selected || chklist.Items[Constants.CHECKBOXLIST_INDEX__STUDENT].Selected)
                                 {
                                     return true;
