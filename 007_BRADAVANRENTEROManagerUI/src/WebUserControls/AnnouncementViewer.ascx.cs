@@ -49,15 +49,13 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
 
         protected void Page_Load(object sender, EventArgs e)
         {
+            Initialize();
+
+            Announcements = Announcement.GetUnexpiredAnnouncementsForUsers();
+
+            if (SPContext.Current.Site.RootWeb.ID != SPContext.Current.Web.ID)
             {
-                Initialize();
-
-                Announcements = Announcement.GetUnexpiredAnnouncementsForUsers();
-
-                if (SPContext.Current.Site.RootWeb.ID != SPContext.Current.Web.ID)
-                {
-                    WebAnnouncements = Announcement.GetUnexpiredAnnouncementsFromWeb(SPContext.Current.Web);
-                }
+                WebAnnouncements = Announcement.GetUnexpiredAnnouncementsFromWeb(SPContext.Current.Web);
             }
 
             IsInStudentMode = DetectIfUserIsStudent();        
