@@ -105,11 +105,11 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebUserControls
 
             int intActiveStatus = Convert.ToInt32(activeStatus);
 
-            if (intActiveStatus == 0)
+            if (intActiveStatus == Constants.VALUE__OFFEREDCOURSE_ACTIVE_NO)
             {
                 resultString = "Pasif";
             }
-            else if (intActiveStatus == 1)
+            else if (intActiveStatus == Constants.VALUE__OFFEREDCOURSE_ACTIVE_YES)
             {
                 resultString = "Aktif";
             }
