@@ -161,7 +161,7 @@ namespace BRADAVAN.RENTERO.Manager.UI.WebControls
         {
             bool hasDirectorRole, hasInstructorRole, hasStudentRole;
             
-            PersonRole personRole = new PersonRole();
+            PersonRoleGroup personRole = new PersonRoleGroup();
             Person person = null;
             hasDirectorRole = chklist.Items[(int)Role.Director].Selected;
             hasInstructorRole = chklist.Items[(int)Role.Instructor].Selected;
